@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public static class DataManager {
+	public static void Init() {
+	}
+
+	public static void OnDestroy() {
+		AssetManager.OnDestroy();
+		Installer.CloseFile();
+	}
+}

@@ -1,0 +1,61 @@
+using Garrimex;
+using System.Collections.Generic;
+
+public class OriginBattleStageEffect
+{
+    private static OriginBattleStageEffect[] list_;
+    private static Dictionary<string, int> dic_;
+
+    public string Label { get; private set; }
+    public string Name { get; private set; }
+
+
+    public static OriginBattleStageEffect GetData(int id)
+    {
+        return list_[id];
+    }
+
+    public static OriginBattleStageEffect GetData(string label)
+    {
+        if (!dic_.ContainsKey(label))
+            return null;
+        return list_[dic_[label]];
+    }
+
+    public static int Count
+    {
+        get { return list_.Length; }
+    }
+    public static int GetId(string label)
+    {
+        if (!dic_.ContainsKey(label))
+            return -1;
+        return dic_[label];
+    }
+
+    public static void Init()
+    {
+        BinaryReader reader = Loader.Bytes.Load(ID.Bytes.EFFBATTLESTAGE);
+        reader.Pos = 8;
+        int cnt = reader.GetInt();
+        list_ = new OriginBattleStageEffect[cnt];
+        dic_ = new Dictionary<string, int>();
+        for (int i = 0; i < cnt; ++i)
+        {
+            OriginBattleStageEffect data = new OriginBattleStageEffect();
+            data.Label = reader.GetString();
+            data.Name = reader.GetString();
+            list_[i] = data;
+            if (dic_.ContainsKey(data.Label))
+                continue;
+            dic_.Add(data.Label, i);
+        }
+    }
+    public static void OnDestroy()
+    {
+        list_ = null;
+        if (dic_ != null)
+            dic_.Clear();
+        dic_ = null;
+    }
+}

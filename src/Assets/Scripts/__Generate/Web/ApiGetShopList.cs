@@ -1,0 +1,37 @@
+namespace Web
+{
+	public class ApiGetShopList : Api
+	{
+		private const string model = "shop";
+		private const string method = "get_shop_list";
+		private const string model_method = model + "/" + method;
+
+		private ResultData result_;
+
+		public ApiGetShopList() : base(true)
+		{
+			string body_str = string.Empty;
+			
+			Model = model;
+			Method = method;
+			Body = body_str;
+		}
+
+		protected override void Finish(string bodys)
+		{
+			result_ = UnityEngine.JsonUtility.FromJson<ResultData>(bodys);
+		}
+
+		public ResultData Result
+		{
+			get{return result_;}
+		}
+
+		[System.Serializable]
+		public class ResultData
+		{
+			public ResultShopData[] list;
+		};
+
+	};
+};

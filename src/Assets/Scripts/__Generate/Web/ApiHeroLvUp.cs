@@ -1,0 +1,43 @@
+namespace Web
+{
+	public class ApiHeroLvUp : Api
+	{
+		private const string model = "hero";
+		private const string method = "lv_up";
+		private const string model_method = model + "/" + method;
+		
+		private ResultData result_;
+
+		public ApiHeroLvUp(HeroData hero, int up_lv) : base(true)
+		{
+			var data = new SendData(){id = hero.Id, up_lv = up_lv};
+			string body_str = UnityEngine.JsonUtility.ToJson(data);
+			
+			Model = model;
+			Method = method;
+			Body = body_str;
+		}
+
+		protected override void Finish(string bodys)
+		{
+			result_ = UnityEngine.JsonUtility.FromJson<ResultData>(bodys);
+		}
+
+		public ResultData Result
+		{
+			get{return result_;}
+		}
+
+		public class ResultData
+		{
+			public ResultUnitData hero;
+		};
+
+		private class SendData
+		{
+			public int id;
+			public int up_lv;
+		};
+
+	};
+};

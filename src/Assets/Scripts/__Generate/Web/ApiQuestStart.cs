@@ -1,0 +1,42 @@
+namespace Web
+{
+	public class ApiQuestStart : Api
+	{
+		private const string model = "quest";
+		private const string method = "start";
+		private const string model_method = model + "/" + method;		
+		
+		private ResultData result_;
+
+		public ApiQuestStart(string quest) : base(true)
+		{
+			var data = new SendData(){quest = quest};
+			string body_str = UnityEngine.JsonUtility.ToJson(data);
+			
+			Model = model;
+			Method = method;
+			Body = body_str;
+		}
+
+		protected override void Finish(string bodys)
+		{
+			result_ = UnityEngine.JsonUtility.FromJson<ResultData>(bodys);
+		}
+
+		public ResultData Result
+		{
+			get{return result_;}
+		}
+
+		public class ResultData
+		{
+			public int time;
+		};
+
+		private class SendData
+		{
+			public string quest;
+		};
+
+	};
+};

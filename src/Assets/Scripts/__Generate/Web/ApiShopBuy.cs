@@ -1,0 +1,52 @@
+namespace Web
+{
+	public class ApiShopBuy : Api
+	{
+		private const string model = "shop";
+		private const string method = "buy";
+		private const string model_method = model + "/" + method;
+
+		private ResultData result_;
+
+		public ApiShopBuy(string label) : base(true)
+		{
+			var data = new SendData(){label = label};
+			string body_str = UnityEngine.JsonUtility.ToJson(data);
+			
+			Model = model;
+			Method = method;
+			Body = body_str;
+		}
+
+		protected override void Finish(string bodys)
+		{
+			result_ = UnityEngine.JsonUtility.FromJson<ResultData>(bodys);
+		}
+
+		public ResultData Result
+		{
+			get{return result_;}
+		}
+
+		public class ResultData
+		{
+			public ResultSxCoinData sx_coin;
+			public ResultBuyItemData[] items;
+		};
+
+		[System.Serializable]
+		public class ResultBuyItemData
+		{
+			public ResultWeaponData weapon;
+			public ResultUnitData hero;
+			public string money;
+			public ResultShopEffectData item;
+		};
+
+		private class SendData
+		{
+			public string label;
+		};
+
+	};
+};

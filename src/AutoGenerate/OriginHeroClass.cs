@@ -1,0 +1,80 @@
+using System.IO;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class OriginHeroClass
+{
+	private static OriginHeroClass[] list_;
+	private static Dictionary<string, int> dic_;
+
+	public string Label
+	{
+		get;
+		private set;
+	}
+	public string Name
+	{
+		get;
+		private set;
+	}
+
+	public static OriginHeroClass GetData( int id )
+	{
+		return list_[id];
+	}
+	public static OriginHeroClass GetData( string label )
+	{
+		if( !dic_.ContainsKey(label) ) return null;
+		return list_[dic_[label]];
+	}
+	public static int Count
+	{
+		get
+		{
+			return list_.Length;
+		}
+	}
+	public static int GetId( string label )
+	{
+		if( !dic_.ContainsKey(label) ) return( -1 );
+		return dic_[label];
+	}
+	
+	//	それぞれの初期化
+	public static void	Init()
+	{
+		//	インスタンス作成
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATHEROCLASSLIST);
+		reader.Pos = 8;
+		int count = reader.GetInt();
+		
+		list_ = new OriginHeroClass[count];
+		dic_ = new Dictionary<string, int>();
+		for( int i = 0; i < count; i++ )
+		{
+			OriginHeroClass component			= new OriginHeroClass();
+				//	データ格納
+				component.Label = reader.GetString();
+				component.Name = reader.GetString();
+			
+			list_[i] = component;
+			if( !dic_.ContainsKey(component.Label) ) dic_.Add( component.Label, i );
+		}
+		
+		return;
+	}
+
+	//	それぞれの開放
+	public static void	OnDestroy()
+	{
+		list_ = null;
+		if( dic_ != null ) 
+		{
+			dic_.Clear();
+			dic_ = null;
+		}
+		
+		return;
+	}
+
+}

@@ -1,0 +1,11 @@
+using System.Diagnostics;
+
+public static class DebugHelpMenu {
+	[Conditional("SX_DEBUG")]
+	public static void Init() {
+	}
+
+	[Conditional("SX_DEBUG")]
+	public static void OnDestroy() {
+	}
+}

@@ -1,0 +1,9 @@
+using System.Diagnostics;
+using Garrimex;
+
+public class ErrorLog {
+	
+	[Conditional("SX_DEBUG")]
+	public static void DebugOn() {
+	}
+}

@@ -1,0 +1,7 @@
+using System.Diagnostics;
+
+public class MemCheck {
+	[Conditional("SX_DEBUG")]
+	public static void DebugOn() {
+	}
+}

@@ -1,0 +1,2 @@
+public class CheckAe : Garrimex.BaseScene {
+}
