@@ -119,7 +119,7 @@ namespace QuestEffect
 			if (this.rate_ > CommonData.GetPowUpRate(this.type_))
 			{
 				CommonData.SetPowUpRate(this.type_, this.rate_);
-				HeroData[] list = HeroData.GetList();
+				var list = HeroData.GetList();
 				foreach (HeroData heroData in list)
 				{
 					if (heroData.OriginBase.Job == this.type_)

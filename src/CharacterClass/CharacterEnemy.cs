@@ -73,13 +73,13 @@ public class CharacterEnemy : Character
             // ガードの計算
             if (Enemy.Origin.GuardRating > UnityEngine.Random.value) {
                 // ガード成功
-                SePlayer.Play(Id.Se.YOUTOBE_SE_17);
+                SePlayer.Play(ID.SE.youtobe_se_17);
 
                 // ガード成功はダメージ半分
                 damage >>= 1;
             } else {
                 // ガード失敗
-                SePlayer.Play(Id.Se.YOUTOBE_SE_15);
+                SePlayer.Play(ID.SE.youtobe_se_15);
             }
 
             // ダメージ
@@ -87,7 +87,7 @@ public class CharacterEnemy : Character
 
         } else {
             // ミス
-            SePlayer.Play(Id.Se.YOUTOBE_SE_17);
+            SePlayer.Play(ID.SE.youtobe_se_17);
         }
 
         // ダメージ表示

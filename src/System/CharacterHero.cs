@@ -91,7 +91,7 @@ public class CharacterHero : Character
             // ダメージ
             Hero.SubHp(damage);
         }
-        SePlayer.Play(Id.Se.YOUTOBE_SE_15);
+        SePlayer.Play(ID.SE.youtobe_se_15);
 
         // ダメージ表示
         DamageManager.Start(this, damage);

@@ -192,12 +192,12 @@ public class CreateUser
 			if( !win_.Done ) break;
 			win_ = null;
 			CreateComplete = false;
-			Sx.Fade.Out( 0.3f );
+			Garrimex.Fade.Out( 0.3f );
 			state_ = State.FADE_OUT;
 			break;
 
 		case State.FADE_OUT:
-			if( !Sx.Fade.Check() ){
+			if( !Garrimex.Fade.Check() ){
 				GameManager.LoadScene(RESTART);
 				state_ = State.NONE;
 			}

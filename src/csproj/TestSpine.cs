@@ -1,7 +1,5 @@
 using UnityEngine;
-using Ex2;
 using Garrimex;
-using Ex2.SXPackage;
 
 //=============================================================================
 /**

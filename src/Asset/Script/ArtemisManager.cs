@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Garrimex;
-using Sx.File;
 
 public class AssetBundleList {
 	public struct Item {
@@ -58,6 +57,12 @@ public class AssetBundleList {
 }
 
 public class AssetManager {
+	public static class Type {
+		public const int ATLAS = Data.ASSET_ATLAS;
+		public const int PREFAB = Data.ASSET_PREFAB;
+		public const int AE = Data.ASSET_AE;
+		public const int BYTES = Data.ASSET_BYTES;
+	}
 	public struct Item {
 		public uint		pos;
 		public int		size;

@@ -87,7 +87,7 @@ class StartUp
 			ae_ = Loader.PkgAePlayer.Load(Id.PkgAe.DOWNLOAD,atlas_);
 			ae_.Play();
 
-			bar_ = new Utility.AeLayerGauge(ae_[13]);
+			bar_ = new Util.AeLayerGauge(ae_[13]);
 			ae_[13] = bar_;  
 
 			ServerReader.Init();
@@ -112,7 +112,7 @@ class StartUp
 			installer_ = null;
 		}
 
-		Utility.AeLayerGauge		bar_;
+		Util.AeLayerGauge			bar_;
 		int							full_install_num_;
 		Web.ApiCheckVersion			api_;
 

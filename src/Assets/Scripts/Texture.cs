@@ -2,31 +2,31 @@ using UnityEngine;
 
 namespace Garrimex
 {
-    public class Texture
+    public class TextureHolder
     {
         protected UnityEngine.Texture texture_;
         protected bool asset_bundle_;
 
-        public Texture(string file)
+        public TextureHolder(string file)
         {
             texture_ = Resources.Load<UnityEngine.Texture>(file);
             texture_.wrapMode = TextureWrapMode.Clamp;
             asset_bundle_ = false;
         }
-        public Texture(Texture2D tex)
+        public TextureHolder(Texture2D tex)
         {
             texture_ = tex;
             texture_.wrapMode = TextureWrapMode.Clamp;
             asset_bundle_ = false;
         }
-        public Texture(AssetBundle asset, string name)
+        public TextureHolder(AssetBundle asset, string name)
         {
             texture_ = asset.LoadAsset(name) as UnityEngine.Texture;
             texture_.wrapMode = TextureWrapMode.Clamp;
             asset_bundle_ = true;
         }
 
-        public static implicit operator UnityEngine.Texture(Texture t)
+        public static implicit operator UnityEngine.Texture(TextureHolder t)
         {
             return t.texture_;
         }

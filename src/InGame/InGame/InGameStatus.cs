@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using OriginSystem;
-using OriginText;
-using OriginParameter;
 
 /*! @ingroup VitalizeGirl
     @addtogroup InGame

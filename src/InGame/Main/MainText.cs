@@ -1,6 +1,4 @@
 using UnityEngine;
-using OriginSystem;
-using OriginText;
 
 /*! @ingroup FluffyPack
     @addtogroup Main

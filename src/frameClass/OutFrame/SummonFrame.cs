@@ -94,7 +94,7 @@ namespace OutFrame {
 			
 
 			//攻撃力　及び　索敵力計算
-			int atk = GameCalc.AttackCalc(data_.Origin.AtkBase, 0, 1);
+			int atk = GameCalc.AttackCalc(data_.Origin.AtkBase, 0, 1, CommonData.GetPowUpRate(data_.Origin.Job));
 			int power = GameCalc.PowerCalc(atk, GameCalc.HpCalc(data_.Origin.HpBase, 1));
 			int power_rank = GameCalc.PowerRank(power);
 			int find_rank = GameCalc.FindRank(GameCalc.FindCalc(data_.Origin.Find, 1));

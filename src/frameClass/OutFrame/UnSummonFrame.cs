@@ -140,8 +140,8 @@ namespace OutFrame {
 
 			//----
 			//顔
-			Vector3 tmp = new Vector3(ae_[14].X + 70.0f, ae_[14].Y + 20.0f);
-			data_.IconSpine.SetInit(tmp, SPINE_ICON_SIZE);
+			Vector3 icon_pos = new Vector3(ae_[14].X + 70.0f, ae_[14].Y + 20.0f);
+			data_.IconSpine.SetInit(icon_pos, SPINE_ICON_SIZE);
 
 			float hp_bar_x = ae_[14].X + 100.0f;
 			float hp_bar_y = ae_[14].Y + 5.0f;

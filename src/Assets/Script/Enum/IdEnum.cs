@@ -164,6 +164,38 @@ namespace Id {
         BYTES_SIZE = 41,
     };
 
+    //-------------------------------------
+    // プレハブ群
+    public enum Prefab {
+        UNDEFINE = -1,
+        EFFECT_BRIGHT_SORO = 0,
+        EFFECT_EARTH_SORO = 1,
+        EFFECT_FIRE_SORO = 2,
+        EFFECT_HEEL_SORO = 3,
+        EFFECT_HIT_EFFECT = 4,
+        EFFECT_ICE_SORO = 5,
+        EFFECT_SHADOW_SORO = 6,
+        EFFECT_SLASH_LINE = 7,
+        EFFECT_THUNDER_SORO = 8,
+        EFFECT_WATER_SORO = 9,
+        EFFECT_WIND_SORO = 10,
+        SPINE_BOX = 11,
+        SPINE_DRAGON = 12,
+        SPINE_EXPLORER_BW = 13,
+        SPINE_GOBLIN = 14,
+        SPINE_GOLEM = 15,
+        SPINE_KING_SW = 16,
+        SPINE_LICH = 17,
+        SPINE_MAGE_RD = 18,
+        SPINE_OWL = 19,
+        SPINE_PRIEST_HM = 20,
+        SPINE_SKELETON = 21,
+        SPINE_SKILLSTONE = 22,
+        SPINE_WARRIOR_SW = 23,
+        SPINE_WPI_ARROW_02 = 24,
+        PREFAB_SIZE = 25,
+    };
+
     //----------------------------------------------------
     // スクリーンをまたぐリソース群のID
     //----------------------------------------------------

@@ -42,7 +42,7 @@ public class OriginSkillEffect
 	{
 		get; private set;
 	}
-	public Id.Se Se
+	public ID.SE Se
 	{
 		get; private set;
 	}
@@ -103,7 +103,7 @@ public class OriginSkillEffect
 			work.Width = reader.GetFloat();
 			work.Height = reader.GetFloat();
 			work.Info = reader.GetInt();
-			work.Se = (Id.Se)reader.GetInt();
+			work.Se = (ID.SE)reader.GetInt();
 			work.SeTime = reader.GetFloat();
 			work.Prefab1 = (Id.Prefab)reader.GetInt();
 			work.Prefab2 = (Id.Prefab)reader.GetInt();

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Web;
-using Id = ID.Atlas;
+using IdAtlas = Id.Atlas;
 public class MailData
 {
     //状態
@@ -54,7 +54,7 @@ public class MailData
             mail_data.State = data.state;
             mail_data.Title = data.title;
             mail_data.Text = data.text;
-            mail_data.Time = Utility.CustomDateTime.StringToDate(data.received_at);
+            mail_data.Time = Util.CustomDateTime.StringToDate(data.received_at);
             mail_data.Limit = data.limit;
 
             //報酬あり
@@ -165,7 +165,7 @@ public class MailData
         data.Text="あああああああああああああああ";
         data.Time = DateTime.Now;
         data.Limit = 30;
-        data.Reward.Icon = Id.ICON_IC_SXCOIN;
+        data.Reward.Icon = IdAtlas.ICON_IC_SXCOIN;
         data.Reward.Param = 1;
 
         dic_.Add(data.ID.ToString(), data);
@@ -186,6 +186,6 @@ public class MailData
         public string Label;//報酬の種類
         public int Type;    //報酬の種類(共通パラメータ）
         public int Param;   //報酬の詳細
-        public Id Icon;     //バナー
+        public IdAtlas Icon;     //バナー
     }
 }

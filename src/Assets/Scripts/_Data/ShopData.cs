@@ -89,7 +89,7 @@ public class ShopData {
 
         foreach(var data in list_)
         {
-            if (data.CostType == ID.COST_TYPE.REAL)
+            if (PayShopData.GetData(data.Label) != null)
                 list.Add(data);
         }
 

@@ -30,7 +30,7 @@ public class WeaponData {
     {
         get { return Origin.Name; }
     }
-    public ID.Atlas Icon
+    public Id.Atlas Icon
     {
         get { return Origin.Icon; }
     }

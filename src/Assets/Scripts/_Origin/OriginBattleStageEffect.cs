@@ -35,7 +35,7 @@ public class OriginBattleStageEffect
 
     public static void Init()
     {
-        BinaryReader reader = Loader.Bytes.Load(ID.Bytes.EFFBATTLESTAGE);
+        BinaryReader reader = Loader.Bytes.Load(Id.Bytes.EFFBATTLESTAGE);
         reader.Pos = 8;
         int cnt = reader.GetInt();
         list_ = new OriginBattleStageEffect[cnt];

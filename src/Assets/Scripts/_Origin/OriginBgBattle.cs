@@ -41,7 +41,7 @@ public class OriginBgBattle
 
     public static void Init()
     {
-        BinaryReader reader = Loader.Bytes.Load(ID.Bytes.RESBGBATTLELIST);
+        BinaryReader reader = Loader.Bytes.Load(Id.Bytes.RESBGBATTLELIST);
         reader.Pos = 8;
         int cnt = reader.GetInt();
         list_ = new OriginBgBattle[cnt];

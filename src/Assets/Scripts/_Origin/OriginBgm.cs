@@ -35,7 +35,7 @@ public class OriginBgm
 
     public static void Init()
     {
-        BinaryReader reader = Loader.Bytes.Load(ID.Bytes.SNDBGMLIST);
+        BinaryReader reader = Loader.Bytes.Load(Id.Bytes.SNDBGMLIST);
         reader.Pos = 8;
         int cnt = reader.GetInt();
         list_ = new OriginBgm[cnt];

@@ -1,7 +1,7 @@
 public class OriginChara {
 
     //生成可能なプレハブ名一覧
-    public ID.Prefab[] Prefabs;
+    public Id.Prefab[] Prefabs;
 
     protected string name_ja_;
     protected string name_en_;

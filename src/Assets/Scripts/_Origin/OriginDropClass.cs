@@ -35,7 +35,7 @@ public class OriginDropClass
 
     public static void Init()
     {
-        BinaryReader reader = Loader.Bytes.Load(ID.Bytes.DATDROPCLASSLIST);
+        BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATDROPCLASSLIST);
         reader.Pos = 8;
         int cnt = reader.GetInt();
         list_ = new OriginDropClass[cnt];

@@ -14,8 +14,8 @@ namespace SoundDebug
 			SKILL_PLAY,
 			ATTACK,
 		}
-		[SerializeField] Text Title;
-		[SerializeField] Text PlayButton;
+		[SerializeField] UnityEngine.UI.Text Title;
+		[SerializeField] UnityEngine.UI.Text PlayButton;
 		[SerializeField] int HeroNo;
 		[SerializeField] int HeroEquipType;
 		[SerializeField] int EquipNo;

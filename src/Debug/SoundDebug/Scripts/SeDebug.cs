@@ -10,9 +10,9 @@ namespace SoundDebug
 		[SerializeField] Slider Volume;
 		[SerializeField] Text VolumeTitle;
 
-		[SerializeField] Id.Se No;
+		[SerializeField] ID.SE No;
 
-		Id.Se SetNo;
+		ID.SE SetNo;
 
 		public void Init()
 		{
@@ -45,7 +45,7 @@ namespace SoundDebug
 
 		public void OnClickNext()
 		{
-            if (SetNo < (Id.Se)34)
+            if (SetNo < (ID.SE)34)
             {
                 SetNo = SetNo + 1;
                 Title.text = GetTitle;
@@ -54,7 +54,7 @@ namespace SoundDebug
 		
 		public void OnClickPrev()
 		{
-            if (SetNo > (Id.Se)0)
+            if (SetNo > (ID.SE)0)
             {
                 SetNo = SetNo - 1;
                 Title.text = GetTitle;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Web.Api;
+using static Web.Api;
 using Garrimex;
 
 /// <summary>

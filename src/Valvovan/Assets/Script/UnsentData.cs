@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Web;
-using Web.Api;
+using static Web.Api;
 
 // 未送信データ
 public static class UnsentData

@@ -1,7 +1,7 @@
 namespace Popup
 {
 	using Garrimex;
-	using System;
+	using global::System;
 	using UnityEngine;
 
 	public class ListSortWindow : OutGameWindow

@@ -1,6 +1,6 @@
 namespace Popup
 {
-	using System;
+	using global::System;
 
 	public class PointGetWindow : PauseWindow
 	{

@@ -1,7 +1,7 @@
 namespace Popup
 {
 	using Garrimex;
-	using System;
+	using global::System;
 	using UnityEngine;
 
 	public class SxCoinWindow : PauseWindow
@@ -44,7 +44,7 @@ namespace Popup
 
 		public Boolean Result { get; private set; }
 
-		public SxCoinWindow( Mode mode, System.Object product_data )
+		public SxCoinWindow( Mode mode, global::System.Object product_data )
 			: base( Id.Atlas.SHOP, Id.Ae.SXCOIN_DIALOG )
 		{
 			state_ = State.CREATE;

@@ -19,7 +19,7 @@ public class SummonTab : BaseTab {
 	private SummonListData fetch_data_;
 
 	//フレーム
-	private SummonFrame[] frames_ = new SummonFrame[MAX_FRAME];
+	private SummonFrame[] frames_ = new SummonFrame[FRAME_MAX];
 	//詳細ウイドウ
 	private Popup.AbilityRisingWindow detail_win_;
 	//API関連
@@ -36,7 +36,7 @@ public class SummonTab : BaseTab {
 	// ■コンストラクタ
 	//---------------------------------------------------------
 	public SummonTab(Atlas atlas) {
-		for (int i = 0; i < MAX_FRAME; i++) frames_[i] = new SummonFrame(atlas);
+		for (int i = 0; i < FRAME_MAX; i++) frames_[i] = new SummonFrame(atlas);
 		mode_ = Mode.FREE;
 		fetch_data_ = null;
 	}
@@ -190,7 +190,7 @@ public class SummonTab : BaseTab {
 		float pos = SwipeY;
 		foreach (SummonListData data in SummonListData.GetList()) {
 			//必要なフレームに表示用データをセット
-			if ((MAX_FRAME > frame_num) && IsDispRange(pos)) {
+			if ((FRAME_MAX > frame_num) && IsDispRange(pos)) {
 				frames_[frame_num].SetData(data);
 				data.IconSpine.Visible = true;
 				frames_[frame_num++].Disp(pos);

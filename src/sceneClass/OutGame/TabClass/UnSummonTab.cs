@@ -20,7 +20,7 @@ public class UnSummonTab : BaseTab {
 	private HeroData fetch_data_;
 
 	//フレーム
-	private UnSummonFrame[] frames_ = new UnSummonFrame[MAX_FRAME];
+	private UnSummonFrame[] frames_ = new UnSummonFrame[FRAME_MAX];
 	//API関連
 	private Web.ApiHeroReturn api_hero_ret_;
 	//確認ウイドウ
@@ -32,7 +32,7 @@ public class UnSummonTab : BaseTab {
 	// ■コンストラクタ
 	//---------------------------------------------------------
 	public UnSummonTab(Atlas atlas) {
-		for (int i = 0; i < MAX_FRAME; i++) frames_[i] = new UnSummonFrame(atlas);
+		for (int i = 0; i < FRAME_MAX; i++) frames_[i] = new UnSummonFrame(atlas);
 		mode_ = Mode.FREE;
 		fetch_data_ = null;
 	}
@@ -162,7 +162,7 @@ public class UnSummonTab : BaseTab {
 		float pos = SwipeY;
 		foreach (HeroData data in HeroData.GetList()) {
 			//必要なフレームに表示用データをセット
-			if ((MAX_FRAME > frame_num) && IsDispRange(pos)) {
+			if ((FRAME_MAX > frame_num) && IsDispRange(pos)) {
 				frames_[frame_num].SetData(data);
 				data.IconSpine.Visible = true;
 				frames_[frame_num++].Disp(pos);

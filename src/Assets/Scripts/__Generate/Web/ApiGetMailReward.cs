@@ -37,7 +37,7 @@ namespace Web
 			get{return result_;}
 		}
 
-		[System.Serializable]
+		[global::System.Serializable]
 		public class ResultData
 		{
 			public int success;

@@ -28,7 +28,7 @@ namespace Web
 			get{return result_;}
 		}
 
-		[System.Serializable]
+		[global::System.Serializable]
 		public class ResultData
 		{
 			public ResultPayShopData[] list;

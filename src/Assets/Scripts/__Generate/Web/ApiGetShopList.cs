@@ -27,7 +27,7 @@ namespace Web
 			get{return result_;}
 		}
 
-		[System.Serializable]
+		[global::System.Serializable]
 		public class ResultData
 		{
 			public ResultShopData[] list;

@@ -66,7 +66,7 @@ namespace Web
 			public string logout_time_bonus;
 		};
 
-		[System.Serializable]
+		[global::System.Serializable]
 		public class ResultQuestData
 		{
 			public int id;

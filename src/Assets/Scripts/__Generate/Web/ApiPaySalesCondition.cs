@@ -35,7 +35,7 @@ namespace Web
 			public ResultBuyItemData[] items;
 		};
 
-		[System.Serializable]
+		[global::System.Serializable]
 		public class ResultBuyItemData
 		{
 			public ResultWeaponData weapon;

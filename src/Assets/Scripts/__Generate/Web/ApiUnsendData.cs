@@ -20,14 +20,14 @@ namespace Web
 			UnsentData.Result(result_);
 		}
 
-		[System.Serializable]
+		[global::System.Serializable]
 		public class ResultData
 		{
 			public int state;
 			public ResultDropData drops;
 		};
 
-		[System.Serializable]
+		[global::System.Serializable]
 		public class ResultDropData
 		{
 			public ResultWeaponData[] weapons;

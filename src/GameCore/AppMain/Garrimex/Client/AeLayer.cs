@@ -162,7 +162,7 @@ namespace Garrimex {
 			return new AeLayerTexture(tex);
 		}
 
-		public static implicit operator AeLayer(Texture tex) {
+		public static implicit operator AeLayer(TextureHolder tex) {
 			return new AeLayerTexture((UnityEngine.Texture)tex);
 		}
 

@@ -1,7 +1,7 @@
 namespace Popup
 {
 	using Garrimex;
-	using System;
+	using global::System;
 
 	public class MailWindow : PauseWindow
 	{

@@ -74,6 +74,12 @@ public class Touch {
 		float x1 = rect.X, x2 = rect.X+rect.W, y1 = rect.Y, y2 = rect.Y+rect.H;
 		return(x1<=data_[no].X && data_[no].X<=x2 && y1<=data_[no].Y && data_[no].Y<y2);
 	}
+	public static bool CheckEdge(UnityEngine.Rect rect, TouchState state, int no=0)	// 指定エリアで離した瞬間か？（UP）
+	{
+		if(!Enable){return(false);}
+		if(!data_[no].End){return(false);}
+		return(rect.x<=data_[no].X && data_[no].X<=rect.x+rect.width && rect.y<=data_[no].Y && data_[no].Y<rect.y+rect.height);
+	}
 	public static bool CheckEdge(ref Position4 pos, int no = 0)
 	{
 		if(!Enable){return(false);}

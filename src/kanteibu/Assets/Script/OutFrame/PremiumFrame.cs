@@ -1,8 +1,6 @@
 using System;
 using Garrimex;
 using Id;
-using OutGame;
-using Common;
 
 namespace OutFrame {
 /************************************************************/
@@ -12,10 +10,10 @@ public class PremiumFrame : BaseFrame {
 	
 	private ShopData data_;
 	
-	private Atlas 	icon_atlas_;
+	private Garrimex.Atlas 	icon_atlas_;
 	private bool    swipe_slide_;
 	
-	public PremiumFrame( Atlas atlas ) : base( atlas, Ae.PREMIUM_LIST ) {
+	public PremiumFrame( Garrimex.Atlas atlas ) : base( atlas, Ae.PREMIUM_LIST ) {
 		data_ = null;
 		ae_.Loop = false;
 		ae_[16].Visible = false;
@@ -168,7 +166,7 @@ public class PremiumFrame : BaseFrame {
 	public void SetData( ShopData data, Swipe page_swipe ) {
 		data_ = data;
 		if( data_ != null ) { 
-			Atlas.ID iconID = OriginShop.GetData( data_.Label ).Icon;
+			Id.Atlas iconID = OriginShop.GetData( data_.Label ).Icon;
 
 			icon_atlas_ = Loader.Atlas.LoadAsync( iconID );
 			if( page_swipe.Slide ) {

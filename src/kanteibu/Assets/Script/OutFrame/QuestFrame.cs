@@ -1,8 +1,6 @@
 using System;
 using Garrimex;
 using Id;
-using OutGame;
-using Common;
 using Web;
 
 namespace OutFrame
@@ -18,10 +16,10 @@ namespace OutFrame
 		private const int time_ = 60;
 
 		private QuestData data_;
-		private Atlas icon_atlas_;
-		private Atlas.ID icon_id_;
+		private Garrimex.Atlas icon_atlas_;
+		private Id.Atlas icon_id_;
 
-		public QuestFrame( Atlas atlas ) : base( atlas, Ae.QUEST_LIST ) {
+		public QuestFrame( Garrimex.Atlas atlas ) : base( atlas, Ae.QUEST_LIST ) {
 			data_ = null;
 			ae_[15] = new AeLayerNumberAbbr( ae_[15] );
 			ae_.Play();

@@ -1,10 +1,7 @@
 using UnityEngine;
 using Id;
 using Garrimex;
-using OutGame;
-using Common;
 
-using Input = OutGame.Input;
 using Popup;
 public struct Payment
 {

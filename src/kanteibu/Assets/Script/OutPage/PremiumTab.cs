@@ -8,9 +8,7 @@ using Id;
 
 using OutFrame;
 using Web;
-using Common;
 using Popup;
-using OutGame;
 
 public class PremiumTab : BaseTab
 {
@@ -42,7 +40,7 @@ public class PremiumTab : BaseTab
 
 	private Popup.OneWindow     win_;
 	
-	public PremiumTab( Atlas atlas , ShopPage.ShopMode mode){
+	public PremiumTab( Garrimex.Atlas atlas , ShopPage.ShopMode mode){
 		for( int n = 0; n < frames_.Length; ++n ) { 
 			frames_[ n ] = new PremiumFrame( atlas ); 
 		}

@@ -4,9 +4,6 @@ using Id;
 
 using OutFrame;
 using Popup;
-using OutGame;
-using Input = OutGame.Input;
-using Common;
 
 public class QuestPage : BasePage
 {
@@ -21,7 +18,7 @@ public class QuestPage : BasePage
 	private Step step_ = Step.NONE;
 
 	public QuestPage() {
-		atlas_ = Loader.Atlas.Load( Atlas.QUEST );
+		atlas_ = Loader.Atlas.Load( Id.Atlas.QUEST );
 		ae_bg_ = Loader.AePlayer.Load( Ae.QUEST_BG, atlas_, false );
 
 		quest_tab_ = new QuestTab( atlas_ );
@@ -44,7 +41,7 @@ public class QuestPage : BasePage
 	/** 初期化処理 */
 	public override void Init() {
 		for( int n = 0; n < QuestData.GetList().Count; ++n ) {
-			Atlas.ID t = OriginQuest.GetData( QuestData.GetList()[ n ].Label ).Icon;
+			Id.Atlas t = OriginQuest.GetData( QuestData.GetList()[ n ].Label ).Icon;
 			Loader.Atlas.LoadAsync( t );
 		}
 

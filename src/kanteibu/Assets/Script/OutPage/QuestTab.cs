@@ -7,8 +7,6 @@ using Id;
 
 using OutFrame;
 using Web;
-using Common;
-using OutGame;
 
 public class QuestTab : BaseTab
 {
@@ -37,7 +35,7 @@ public class QuestTab : BaseTab
 	private Popup.SxCoinWindow	sx_buy_win_;
 	
 	
-	public QuestTab( Atlas atlas ) {
+	public QuestTab( Garrimex.Atlas atlas ) {
 		for( int n = 0; n < frames_.Length; ++n ) {
 			frames_[ n ] = new QuestFrame( atlas );
 		}
@@ -60,7 +58,7 @@ public class QuestTab : BaseTab
 		SetItemCount( ref_possible_quests_.Count, QUEST_FRAME_MAX );
 
 		for( int n = 0; n < QuestData.GetList().Count; ++n ) {
-			Atlas.ID t = OriginQuest.GetData( QuestData.GetList()[ n ].Label ).Icon;
+			Id.Atlas t = OriginQuest.GetData( QuestData.GetList()[ n ].Label ).Icon;
 			Loader.Atlas.LoadAsync( t );
 		}
 

@@ -1,0 +1,322 @@
+// Stand-in for the Unity engine: rendering draws no pixels. GL, Graphics and Font record what a frame drew
+// (each quad's rectangle and each string's glyphs) into a FrameRecord, which is the screen a user reads.
+using System;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public enum TextureFormat { ARGB32 = 5, DXT1 = 10, DXT5 = 12, PVRTC_RGB4 = 32, ETC_RGB4 = 34 }
+    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum FontStyle { Normal = 0, Bold = 1 }
+    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2 }
+    public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
+
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, int> ids_ = new Dictionary<string, int>();
+
+        public static int PropertyToID(string name)
+        {
+            if (!ids_.TryGetValue(name, out int id)) ids_[name] = id = ids_.Count + 1;
+            return id;
+        }
+        public static Shader Find(string name)
+        {
+            return new Shader { name = name };
+        }
+    }
+
+    public class Material : Object
+    {
+        internal static Material Current;
+        readonly Dictionary<string, Texture> textures_ = new Dictionary<string, Texture>();
+
+        public Material(Shader shader) { name = shader != null ? shader.name : ""; }
+
+        public Texture mainTexture { get; set; }
+        public bool SetPass(int pass)
+        {
+            Current = this;
+            return true;
+        }
+        public void SetTexture(string name, Texture value) { textures_[name] = value; }
+    }
+
+    public class MaterialPropertyBlock
+    {
+        readonly Dictionary<int, Color> colors_ = new Dictionary<int, Color>();
+        public void SetColor(int nameID, Color value) { colors_[nameID] = value; }
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+        public TextureWrapMode wrapMode { get; set; }
+        public FilterMode filterMode { get; set; }
+        internal bool font_;
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            this.width = width;
+            this.height = height;
+            format = textureFormat;
+        }
+        public TextureFormat format { get; private set; }
+        public byte[] RawData { get; private set; }
+        public void LoadRawTextureData(byte[] data) { RawData = data; }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; }
+        public Vector2[] uv { get; set; }
+        public int[] triangles { get; set; }
+        public Color32[] colors32 { get; set; }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; }
+    }
+
+    public class Renderer : Component
+    {
+        public Material material { get; set; }
+        public int sortingOrder { get; set; }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Simulate(float t, bool withChildren) { }
+    }
+
+    public class Camera : Behaviour
+    {
+        public Color backgroundColor { get; set; }
+        public CameraClearFlags clearFlags { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public float depth { get; set; }
+        public float farClipPlane { get; set; }
+        public float nearClipPlane { get; set; }
+        public float fieldOfView { get; set; }
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; }
+        public bool useOcclusionCulling { get; set; }
+    }
+
+    public struct CharacterInfo
+    {
+        public int advance;
+        public int glyphWidth;
+        public int glyphHeight;
+        public int minX;
+        public int minY;
+        public Vector2 uvBottomLeft;
+        public Vector2 uvBottomRight;
+        public Vector2 uvTopLeft;
+        public Vector2 uvTopRight;
+    }
+
+    // 文字は描かない。グリフの UV の x に文字コードを入れ、記録側で文字列に戻す
+    public class Font : Object
+    {
+        public static event Action<Font> textureRebuilt;
+
+        public Font(string name)
+        {
+            this.name = name;
+            var tex = new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = name };
+            tex.font_ = true;
+            material = new Material(null) { mainTexture = tex };
+        }
+
+        public Material material { get; set; }
+        public int fontSize { get { return 64; } }
+        public int ascent { get { return 52; } }
+        public void RequestCharactersInTexture(string characters, int size) { }
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size)
+        {
+            int w = ch < 0x80 ? size / 2 : size;
+            info = new CharacterInfo
+            {
+                advance = w,
+                glyphWidth = w,
+                glyphHeight = size,
+                minX = 0,
+                minY = -size / 8,
+                uvBottomLeft = new Vector2(ch, 0),
+                uvBottomRight = new Vector2(ch, 0),
+                uvTopLeft = new Vector2(ch, 1),
+                uvTopRight = new Vector2(ch, 1),
+            };
+            return true;
+        }
+        internal static void Rebuilt(Font f) { textureRebuilt?.Invoke(f); }
+    }
+
+    public static class GL
+    {
+        public const int LINES = 1;
+        public const int QUADS = 7;
+
+        internal static FrameRecord Target;
+        static int mode_;
+        static Vector2 uv_;
+        static UnityEngine.Color col_ = UnityEngine.Color.white;
+        static readonly List<Vector3> vertex_ = new List<Vector3>();
+        static readonly List<Vector2> uvs_ = new List<Vector2>();
+
+        public static void Begin(int mode)
+        {
+            mode_ = mode;
+            vertex_.Clear();
+            uvs_.Clear();
+        }
+        public static void End() { mode_ = 0; }
+        public static void Clear(bool clearDepth, bool clearColor, UnityEngine.Color backgroundColor) { }
+        public static void Color(UnityEngine.Color c) { col_ = c; }
+        public static void TexCoord2(float x, float y) { uv_ = new Vector2(x, y); }
+        public static void Vertex3(float x, float y, float z)
+        {
+            vertex_.Add(new Vector3(x, y, z));
+            uvs_.Add(uv_);
+            if (mode_ == QUADS && vertex_.Count == 4)
+            {
+                Target?.AddQuad(vertex_, uvs_, Material.Current?.mainTexture, col_);
+                vertex_.Clear();
+                uvs_.Clear();
+            }
+            else if (mode_ == LINES && vertex_.Count == 2)
+            {
+                vertex_.Clear();
+                uvs_.Clear();
+            }
+        }
+        public static void PushMatrix() { }
+        public static void PopMatrix() { }
+    }
+
+    public static class Graphics
+    {
+        public static void DrawMeshNow(Mesh mesh, Matrix4x4 matrix)
+        {
+            if (mesh?.vertices == null || mesh.vertices.Length == 0) return;
+            var v = new List<Vector3>();
+            foreach (var p in mesh.vertices) v.Add(matrix.MultiplyPoint3x4(p));
+            Target(v, Material.Current?.mainTexture);
+        }
+        static void Target(List<Vector3> v, Texture tex)
+        {
+            GL.Target?.AddQuad(v, null, tex, Color.white);
+        }
+    }
+}
+
+namespace UnityEngine.StandIn
+{
+    // 1 フレームに描かれたもの: カメラ (レイヤ) ごとの四角形、文字列、レンダラを持つオブジェクト
+    public class FrameRecord
+    {
+        public class Quad
+        {
+            public int Camera;
+            public float X0, Y0, X1, Y1;     // 仮想画面座標 (中心原点、y 上向き)
+            public string Texture;
+            public Color Color;
+            public char Glyph;
+        }
+        public class Text
+        {
+            public int Camera;
+            public string String;
+            public float X, Y, Size;
+        }
+
+        public int Frame;
+        public readonly List<string> Cameras = new List<string>();
+        public readonly List<Quad> Quads = new List<Quad>();
+        public readonly List<string> Objects = new List<string>();
+        int camera_ = -1;
+
+        internal void BeginCamera(Camera cam)
+        {
+            if (cam == null) { Cameras.Add("GUI"); camera_ = Cameras.Count - 1; return; }
+            Cameras.Add(cam.gameObject.name + " (depth " + cam.depth + ")");
+            camera_ = Cameras.Count - 1;
+        }
+        internal void AddQuad(List<Vector3> v, List<Vector2> uv, Texture tex, Color col)
+        {
+            var q = new Quad { Camera = camera_, Color = col, X0 = float.MaxValue, Y0 = float.MaxValue, X1 = float.MinValue, Y1 = float.MinValue };
+            foreach (var p in v)
+            {
+                q.X0 = Math.Min(q.X0, p.x); q.Y0 = Math.Min(q.Y0, p.y);
+                q.X1 = Math.Max(q.X1, p.x); q.Y1 = Math.Max(q.Y1, p.y);
+            }
+            if (tex != null && tex.font_ && uv != null) q.Glyph = (char)(int)Math.Round(uv[0].x);
+            q.Texture = tex == null ? null : string.IsNullOrEmpty(tex.name) ? tex.width + "x" + tex.height : tex.name;
+            Quads.Add(q);
+        }
+        internal void AddObject(GameObject go)
+        {
+            var p = go.transform.position;
+            Objects.Add(go.name + " at (" + (p.x + 540).ToString("0") + ", " + (960 - p.y).ToString("0") + ")");
+        }
+
+        // グリフを文字列にまとめる。縁取りの重ね描きは最初の 1 つだけ残す
+        public List<Text> Texts
+        {
+            get
+            {
+                var glyphs = new List<Quad>();
+                foreach (var q in Quads)
+                {
+                    if (q.Glyph == 0 || q.Color.a <= 0) continue;
+                    float h = q.Y1 - q.Y0, near = Math.Max(2, h * 0.2f);
+                    bool dup = glyphs.Exists(g => g.Camera == q.Camera && g.Glyph == q.Glyph
+                        && Math.Abs(g.X0 - q.X0) <= near && Math.Abs(g.Y0 - q.Y0) <= near);
+                    if (!dup) glyphs.Add(q);
+                }
+                var texts = new List<Text>();
+                Quad last = null;
+                var sb = new System.Text.StringBuilder();
+                float x0 = 0, x1 = 0;
+                foreach (var g in glyphs)
+                {
+                    float h = g.Y1 - g.Y0;
+                    bool join = last != null && last.Camera == g.Camera && Math.Abs(last.Y0 - g.Y0) <= 2
+                        && g.X0 >= last.X1 - 2 && g.X0 <= last.X1 + h * 0.6f;
+                    if (!join && last != null) Flush(texts, sb, last, x0, x1);
+                    if (!join) { sb.Clear(); x0 = g.X0; }
+                    sb.Append(g.Glyph);
+                    x1 = g.X1;
+                    last = g;
+                }
+                if (last != null) Flush(texts, sb, last, x0, x1);
+                return texts;
+            }
+        }
+        static void Flush(List<Text> texts, System.Text.StringBuilder sb, Quad last, float x0, float x1)
+        {
+            float h = last.Y1 - last.Y0;
+            texts.Add(new Text { Camera = last.Camera, String = sb.ToString(), X = (x0 + x1) * 0.5f + 540, Y = 960 - (last.Y0 + last.Y1) * 0.5f, Size = h });
+        }
+        public bool Contains(string text)
+        {
+            return Texts.Exists(t => t.String.Contains(text));
+        }
+    }
+}
