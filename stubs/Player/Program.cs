@@ -28,6 +28,7 @@ public static class Program
                 default: scene = args[i]; break;
             }
         }
+        Engine.CatchExceptions = true;
         Scenes.Register();
         Engine.LoadScene(scene);
         Engine.Frame();

@@ -18,6 +18,8 @@ namespace UnityEngine.StandIn
         public static readonly Dictionary<string, string> HostMap = new Dictionary<string, string>();
         public static SystemLanguage Language = SystemLanguage.English;
         public static int Seed = 1;
+        // Unity と同じく、スクリプトの例外は記録して次へ進む (false なら呼び出し元へ投げる)
+        public static bool CatchExceptions = false;
         public static Action<string> Output = Console.WriteLine;
 
         public static int FrameCount { get; private set; }
@@ -200,7 +202,17 @@ namespace UnityEngine.StandIn
             while (co.stack_.Count > 0)
             {
                 var top = co.stack_.Peek();
-                if (!top.MoveNext())
+                bool next;
+                try
+                {
+                    next = top.MoveNext();
+                }
+                catch (Exception e) when (CatchExceptions)
+                {
+                    Log("Exception: " + e);
+                    break;
+                }
+                if (!next)
                 {
                     co.stack_.Pop();
                     continue;
@@ -309,7 +321,8 @@ namespace UnityEngine.StandIn
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                if (!CatchExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                Log("Exception: " + e.InnerException);
             }
         }
 
