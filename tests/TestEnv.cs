@@ -1,9 +1,9 @@
 using System.Reflection;
 using Garrimex;
 
-// テストどうしが干渉しないように、静的な状態を最初に戻す
 public static class TestEnv
 {
+    // タスクの一覧を空にする
     public static void ClearTasks()
     {
         var entry = typeof(Task).GetField("entry_", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);

@@ -4,6 +4,7 @@
 //   layers N                      layer count (layers not listed below are empty picture layers)
 //   layer I TYPE [key=value ...]  TYPE: atlas, button, text, number, ae, event, mask
 //       rect=X,Y,W,H   the layer's box on a 1080x1920 screen, top left origin, when the animation is drawn at 0,0
+//                      (written from its bottom-left corner up, as the game's Rect)
 //                      (for text: X,Y is the centre and H the font size; W is not used)
 //       tex=NAME       sub-texture of the atlas the code gives (atlas, button, mask; number: the digit 0)
 //       align=left|center|right (text)   digits=N (number)   name=NAME   in=F out=F (frames shown)
@@ -70,8 +71,8 @@ public static class AeSource
             b.Add((short)0);
             b.Add((short)0);
             b.Add(1);
-            // 左上原点の画面座標を、中心原点・上向きの座標にする
-            float x = l.X - 540, y = 960 - l.Y;
+            // 左上原点の画面座標を、中心原点・上向きの座標にする (四角形は左下の角から)
+            float x = l.X - 540, y = 960 - l.Y - l.H;
             switch (l.Type)
             {
                 case "text":
@@ -81,7 +82,7 @@ public static class AeSource
                     b.Add(0);
                     b.Add((short)0);
                     b.Add(0xffffffffu);
-                    b.Add(x); b.Add(y); b.Add(1f); b.Add(1f); b.Add(0f); b.Add(0f);
+                    b.Add(x); b.Add(960 - l.Y); b.Add(1f); b.Add(1f); b.Add(0f); b.Add(0f);
                     b.Add((short)0);
                     continue;
                 case "number":
@@ -95,7 +96,7 @@ public static class AeSource
             }
             b.Add((short)0);
             b.Add(0xffffffffu);
-            b.Add(l.W); b.Add(0f); b.Add(0f); b.Add(-l.H); b.Add(x); b.Add(y);
+            b.Add(l.W); b.Add(0f); b.Add(0f); b.Add(l.H); b.Add(x); b.Add(y);
         }
         return b.GetArray();
     }

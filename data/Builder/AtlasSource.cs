@@ -1,7 +1,7 @@
 // Atlases: the art is a blank placeholder; only the sub-texture names matter (the code and the
 // animations ask for them by name or by index). One "tex NAME" line a sub-texture, in index order.
 // An atlas without a source file has the standard set: num0..num9 (0-9), numdot (10), numminus (11),
-// box (12), button (13), then tex14..tex39.
+// box (12), button (13), then tex14..tex79.
 // Binary (Garrimex.Atlas): "Sx1.05", format 1 (ARGB32), 8 skipped bytes, w, h, the blank pixels,
 // then for each sub-texture its name, size, quad and UV.
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ public static class AtlasSource
         {
             for (int i = 0; i < 10; i++) names.Add("num" + i);
             names.AddRange(new[] { "numdot", "numminus", "box", "button" });
-            for (int i = names.Count; i < 40; i++) names.Add("tex" + i);
+            for (int i = names.Count; i < 80; i++) names.Add("tex" + i);
             return names;
         }
         foreach (var line in File.ReadAllLines(path))

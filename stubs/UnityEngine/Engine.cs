@@ -265,6 +265,8 @@ namespace UnityEngine.StandIn
             Render();
             FlushDestroy();
             Input.EndFrame();
+            // ゲームの作業スレッドがフレームの間に進めるように
+            System.Threading.Thread.Sleep(1);
         }
         static void Render()
         {
@@ -329,7 +331,10 @@ namespace UnityEngine.StandIn
         // 全オブジェクトを破棄して最初の状態に戻す (テスト用)
         public static void Reset()
         {
+            bool catching = CatchExceptions;
+            CatchExceptions = true;
             foreach (var go in objects_.ToArray()) DestroyNow(go);
+            CatchExceptions = catching;
             objects_.Clear();
             behaviours_.Clear();
             coroutines_.Clear();

@@ -96,11 +96,15 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    // 粒子は描かない。再生は duration 秒 (プレハブの代わりが決める) で終わる
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public float duration = 1.0f;
+        float end_ = -1;
+
+        public bool isPlaying { get { return Engine.GameTime < end_; } }
+        public void Play() { end_ = Engine.GameTime + duration; }
+        public void Stop() { end_ = -1; }
         public void Simulate(float t, bool withChildren) { }
     }
 

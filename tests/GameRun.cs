@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.StandIn;
+
+// 1 回の起動: ビルド済みのデータ、プロセス内の代わりのサーバ、シーン一覧を持つエンジン
+public sealed class GameRun : IDisposable
+{
+    static string build_;
+    public readonly GameServer Server;
+    public readonly string Dir;
+    public readonly List<string> Log = new List<string>();
+
+    public GameRun(string dir = null, Action<Settings> settings = null)
+    {
+        Dir = dir ?? Path.Combine(Path.GetTempPath(), "bravetobe-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Dir);
+        Engine.DataPath = Path.Combine(Dir, "player");
+        Engine.ResourcesPath = Path.Combine(Build, "Resources");
+        Engine.Output = Log.Add;
+        UnityEngine.Random.InitState(1);
+        var s = new Settings { BuildDir = Build, StateFile = Path.Combine(Dir, "server.json") };
+        settings?.Invoke(s);
+        Server = new GameServer(s);
+        Server.Start();
+        Engine.HostMap.Clear();
+        foreach (var h in new[] { "api.game.example", "s3-ap-northeast-1.amazonaws.com", "web-game.example" })
+            Engine.HostMap[h] = "127.0.0.1:" + Server.Port;
+        Scenes.Register();
+    }
+
+    // データは 1 度だけ作る
+    public static string Build
+    {
+        get
+        {
+            if (build_ == null)
+            {
+                // 同じプロセスのテストは同じデータを使う
+                string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-build-" + Environment.ProcessId);
+                if (!Directory.Exists(dir)) DataSet.Build(DataSet.FindDataDir(), dir);
+                build_ = dir;
+            }
+            return build_;
+        }
+    }
+
+    public void Start(string scene = "_Start_")
+    {
+        Engine.LoadScene(scene);
+        Engine.Frame();
+    }
+
+    public void Frames(int n)
+    {
+        for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();
+    }
+
+    // 条件が成り立つまで進める (最大 max フレーム)
+    public bool Until(Func<bool> done, int max = 3000)
+    {
+        for (int i = 0; i < max && !Engine.QuitRequested; i++)
+        {
+            if (done()) return true;
+            Engine.Frame();
+        }
+        return done();
+    }
+
+    // 画面座標 (左上原点) をタップする
+    public void Tap(float x, float y)
+    {
+        UnityEngine.Input.QueueTouch(x, 1920 - y, UnityEngine.TouchPhase.Began);
+        UnityEngine.Input.QueueTouch(x, 1920 - y, UnityEngine.TouchPhase.Ended);
+        Frames(2);
+    }
+
+    // 描かれた文字列を探してその位置をタップする
+    public void TapText(string text)
+    {
+        var t = Engine.LastFrame.Texts.Find(x => x.String.Contains(text));
+        if (t == null) throw new InvalidOperationException("not on screen: " + text + "\n" + Screen());
+        Tap(t.X, t.Y);
+    }
+
+    public bool OnScreen(string text)
+    {
+        return Engine.LastFrame.Contains(text);
+    }
+
+    public string Screen()
+    {
+        return string.Join("\n", Engine.LastFrame.Texts.ConvertAll(t => t.String + " @" + t.X + "," + t.Y));
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Server.Dispose();
+    }
+}
