@@ -15,8 +15,19 @@ public static class Scenes
         Add("Main", "Main", root =>
         {
             Set(root, "InGameRender", new Texture2D(1080, 768, TextureFormat.ARGB32, false) { name = "InGameRender" });
+            // 3D 背景: 奥・中・手前のメッシュ
             var bg = new GameObject("InGameBG");
-            bg.AddComponent(FindType("InGameBG"));
+            bg.SetActive(false);
+            var component = bg.AddComponent(FindType("InGameBG"));
+            foreach (var mesh in new[] { "MeshBack", "MeshMain", "MeshFront" })
+            {
+                var go = new GameObject(mesh);
+                go.transform.SetParent(bg.transform);
+                go.AddComponent<MeshRenderer>();
+                go.AddComponent<MeshFilter>();
+                Set(component, mesh, go);
+            }
+            bg.SetActive(true);
             Set(root, "InGameBG", bg);
         });
         foreach (var name in new[] { "SoundDebugManager", "TestSpine", "TestWeb", "CheckAe" }) Add(name, name);

@@ -9,6 +9,17 @@ public partial class ApiServer
     // 返す結果コード (Web.ResultCode と同じ番号)
     public const int NORMAL = 0, ERROR_API = 1, USER_ERROR = 4;
 
+    // ハンドラーが NORMAL 以外で答えるとき
+    public class ApiError : Exception
+    {
+        public readonly int Code;
+
+        public ApiError(int code, string message) : base(message)
+        {
+            Code = code;
+        }
+    }
+
     [Serializable]
     class SendData
     {
@@ -76,7 +87,25 @@ public partial class ApiServer
                 result.result = USER_ERROR;
                 break;
             }
-            var reply = new Web.Api.CommonBodysData { model = b.model, method = b.method, update_flag = b.update_flag, body = h.handler(user, b.body) };
+            string answer;
+            try
+            {
+                answer = h.handler(user, b.body);
+            }
+            catch (ApiError e)
+            {
+                result.result = e.Code;
+                result.error = e.Message;
+                break;
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(api + ": " + e);
+                result.result = ERROR_API;
+                result.error = api + ": " + e.Message;
+                break;
+            }
+            var reply = new Web.Api.CommonBodysData { model = b.model, method = b.method, update_flag = b.update_flag, body = answer };
             answers.Add(JsonUtility.ToJson(reply));
         }
         if (result.result == NORMAL)

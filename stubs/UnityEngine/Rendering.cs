@@ -89,7 +89,13 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material material { get; set; }
+        Material material_;
+
+        public Material material
+        {
+            get { return material_ ?? (material_ = new Material(null)); }
+            set { material_ = value; }
+        }
         public int sortingOrder { get; set; }
         public void SetPropertyBlock(MaterialPropertyBlock properties) { }
     }
@@ -289,9 +295,9 @@ namespace UnityEngine.StandIn
                 foreach (var q in Quads)
                 {
                     if (q.Glyph == 0 || q.Color.a <= 0) continue;
-                    float h = q.Y1 - q.Y0, near = Math.Max(2, h * 0.2f);
+                    float w = (q.X1 - q.X0) * 0.5f, h = (q.Y1 - q.Y0) * 0.5f;
                     bool dup = glyphs.Exists(g => g.Camera == q.Camera && g.Glyph == q.Glyph
-                        && Math.Abs(g.X0 - q.X0) <= near && Math.Abs(g.Y0 - q.Y0) <= near);
+                        && Math.Abs(g.X0 - q.X0) < w && Math.Abs(g.Y0 - q.Y0) < h);
                     if (!dup) glyphs.Add(q);
                 }
                 var texts = new List<Text>();

@@ -128,9 +128,13 @@ public class Title : Garrimex.BaseScene
 		CommonData.UpdateSmileCoin(result.sx_coin);
 
 		foreach (var unit in result.unit) HeroData.AddData(unit);
-		foreach (var weapon in result.weapon) WeaponData.AddWeapon(weapon);
+		foreach (var weapon in result.weapon) {
+			WeaponData.AddWeapon(weapon);
+			if (weapon.equip_hero_id >= 0) EquipData.UpdateEquip(weapon.equip_hero_id, weapon.server_id);
+		}
 		foreach (var item in result.item) ItemData.UpdateData(item);
 		QuestData.AddData(result.quest);
+		foreach (var quest in result.quest) QuestData.GetData(quest.label).UpdateParam(quest.count);
 		ShopData.AddData(result.shop.list);
 		PayShopData.AddData(result.pay_shop.list);
 		foreach (var effect in result.shop_effect) ShopEffect.System.SetActive(effect);
