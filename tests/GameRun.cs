@@ -51,6 +51,29 @@ public sealed class GameRun : IDisposable
         Engine.Frame();
     }
 
+    // 新しい端末: データを入れて Title を開く
+    public void ToTitle()
+    {
+        Start();
+        Until(() => OnScreen("Download the game data?"));
+        TapText("Download");
+        Until(() => OnScreen("Start"));
+    }
+
+    // Title の Start から Main へ。新しいアカウントはオープニングの会話を送り、2 つのチュートリアルを閉じる
+    public void Login()
+    {
+        bool fresh = UnityEngine.PlayerPrefs.GetString("UserId", "") == "";
+        TapText("Start");
+        if (!Until(() => Engine.SceneName == "Main")) throw new InvalidOperationException("no Main\n" + Screen());
+        for (int yes = 0, i = 0; fresh && yes < 2 && i < 300; i++)
+        {
+            Frames(10);
+            if (OnScreen("Yes")) { TapText("Yes"); yes++; }
+            else if (Script.Player.Active) Tap(540, 400);
+        }
+    }
+
     public void Frames(int n)
     {
         for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();

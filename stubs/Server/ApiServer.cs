@@ -7,7 +7,7 @@ using UnityEngine;
 public partial class ApiServer
 {
     // 返す結果コード (Web.ResultCode と同じ番号)
-    public const int NORMAL = 0, ERROR_API = 1, USER_ERROR = 4;
+    public const int NORMAL = 0, ERROR_API = 1, MAINTENANCE = 2, USER_ERROR = 4;
 
     // ハンドラーが NORMAL 以外で答えるとき
     public class ApiError : Exception
@@ -55,6 +55,13 @@ public partial class ApiServer
 
     public ServerState State { get; }
 
+    // テスト用 (ゲームからは使わない): 次の 1 回の呼び出しへの答えを変える
+    //   NextResult      NORMAL 以外のこの結果コードで答える (NextError がその error)
+    //   LoseNextAnswer  処理して答えを覚えた後、答えを返さずに切る (届かなかった答え)
+    public int NextResult;
+    public string NextError = "";
+    public bool LoseNextAnswer;
+
     partial void Register();
 
     void On(string api, bool need_user, Handler handler)
@@ -68,6 +75,12 @@ public partial class ApiServer
         // 再送 (retry > 0) には同じ答えを返す
         string key = send.hash + "/" + send.date + "/" + send.iv;
         if (send.retry > 0 && replies_.TryGetValue(key, out var again)) return again;
+        if (NextResult != NORMAL)
+        {
+            var forced = new ResultData { result = NextResult, error = NextError ?? "" };
+            NextResult = NORMAL;
+            return JsonUtility.ToJson(forced);
+        }
 
         var bodys = JsonHelper.FromJsonList<Web.Api.CommonBodysData>(AESManager.DecryptRJ256(send.iv, send.bodys));
         var result = new ResultData { error = "" };
@@ -75,6 +88,12 @@ public partial class ApiServer
         foreach (var b in bodys)
         {
             string api = b.model + "/" + b.method;
+            // メンテナンス中はバージョン確認のほかは受け付けない
+            if (settings_.Maintenance != 0 && api != "system/check_version")
+            {
+                result.result = MAINTENANCE;
+                break;
+            }
             if (!handlers_.TryGetValue(api, out var h))
             {
                 result.result = ERROR_API;
@@ -115,6 +134,11 @@ public partial class ApiServer
         }
         string json = JsonUtility.ToJson(result);
         replies_[key] = json;
+        if (LoseNextAnswer)
+        {
+            LoseNextAnswer = false;
+            return null;
+        }
         return json;
     }
 

@@ -86,7 +86,16 @@ public class GameServer : IDisposable
             if (path == "/Api/abs_api" && ctx.Request.HttpMethod == "POST")
             {
                 string form = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                body = Encoding.UTF8.GetBytes(Api.Handle(Form(form, "post")));
+                string answer = Api.Handle(Form(form, "post"));
+                if (answer == null)
+                {
+                    // 答えの途中で切る (届いた分は続きのない JSON の 1 文字)
+                    ctx.Response.ContentLength64 = 2;
+                    ctx.Response.OutputStream.Write(new[] { (byte)'{' }, 0, 1);
+                    ctx.Response.Abort();
+                    return;
+                }
+                body = Encoding.UTF8.GetBytes(answer);
             }
             else if (path.StartsWith("/" + Bucket + "/"))
             {
