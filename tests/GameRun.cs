@@ -51,6 +51,24 @@ public sealed class GameRun : IDisposable
         Engine.Frame();
     }
 
+    // 新しい端末から Main まで: ダウンロード、Title の Start、新しいアカウントの始まりのイベントと説明
+    public void Login()
+    {
+        Start();
+        Until(() => Engine.SceneName == "Title" || OnScreen("Download the game data?"));
+        if (Engine.SceneName != "Title") TapText("Download");
+        Until(() => Engine.SceneName == "Title" && OnScreen("Start"));
+        TapText("Start");
+        Until(() => Engine.SceneName == "Main" && (InGame.Playing || Event.Manager.Active));
+        // 始まりのイベントの会話を送り、フッターとクエストの説明 2 つを閉じる
+        for (int yes = 0, i = 0; yes < 2 && i < 300; i++)
+        {
+            Frames(10);
+            if (OnScreen("Yes")) { TapText("Yes"); yes++; }
+            else if (Event.Manager.Active) Tap(540, 400);
+        }
+    }
+
     public void Frames(int n)
     {
         for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();

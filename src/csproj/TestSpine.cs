@@ -13,7 +13,7 @@ public class TestSpine : BaseScene
 	//-----------------------------------------------------------------------------
 	// 開始
 	//-----------------------------------------------------------------------------
-	void Start()
+	void Create()
 	{
 		spine_ = SpineController.Create(Id.Prefab.SPINE_EXPLORER_BW, new Color(0f, 1f, 0f, 1f), new Color(0f, 0f, 1f, 1f));
 		spine_.SetMotion(ID.MOTION.IDLE, true, 0);
@@ -34,6 +34,7 @@ public class TestSpine : BaseScene
 	//-----------------------------------------------------------------------------
 	public override void UpdateMain()
 	{
+		if (spine_ == null) Create();
 		if (Input.GetKeyDown(KeyCode.Keypad0))
 		{
 			spine_.SetMotion(ID.MOTION.ATTACK_01, false, 0);

@@ -14,23 +14,56 @@ public static class Scenes
         Add("Restart", "Restart");
         Add("Main", "Main", root =>
         {
-            Set(root, "InGameRender", new Texture2D(1080, 768, TextureFormat.ARGB32, false) { name = "InGameRender" });
-            // 3D 背景: 奥・中・手前のメッシュ
-            var bg = new GameObject("InGameBG");
-            bg.SetActive(false);
-            var component = bg.AddComponent(FindType("InGameBG"));
-            foreach (var mesh in new[] { "MeshBack", "MeshMain", "MeshFront" })
-            {
-                var go = new GameObject(mesh);
-                go.transform.SetParent(bg.transform);
-                go.AddComponent<MeshRenderer>();
-                go.AddComponent<MeshFilter>();
-                Set(component, mesh, go);
-            }
-            bg.SetActive(true);
-            Set(root, "InGameBG", bg);
+            Set(root, "InGameRender", InGameRender());
+            Set(root, "InGameBG", InGameBG());
         });
-        foreach (var name in new[] { "SoundDebugManager", "TestSpine", "TestWeb", "CheckAe" }) Add(name, name);
+        // 音・勇者・エフェクトの確認: 4 つの部品はそれぞれ自分のオブジェクトに置き、その Text と Slider も同じく
+        Add("SoundDebugManager", "SoundDebugManager", root =>
+        {
+            Parts(root);
+            var hero = (Component)root.GetType().GetField("HeroPlayer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(root);
+            Set(hero, "InGameRender", InGameRender());
+            Set(hero, "InGameBG", InGameBG());
+            new GameObject("Main Camera").AddComponent<Camera>().depth = -1;
+        });
+        // スパインの確認: シーンのカメラ (Default レイヤーのスパインを写す) だけ
+        Add("TestSpine", "TestSpine", root => new GameObject("Main Camera").AddComponent<Camera>().depth = -1);
+        foreach (var name in new[] { "TestWeb", "CheckAe" }) Add(name, name);
+    }
+
+    static Texture InGameRender()
+    {
+        return new Texture2D(1080, 768, TextureFormat.ARGB32, false) { name = "InGameRender" };
+    }
+
+    // 3D 背景: 奥・中・手前のメッシュ
+    static GameObject InGameBG()
+    {
+        var bg = new GameObject("InGameBG");
+        bg.SetActive(false);
+        var component = bg.AddComponent(FindType("InGameBG"));
+        foreach (var mesh in new[] { "MeshBack", "MeshMain", "MeshFront" })
+        {
+            var go = new GameObject(mesh);
+            go.transform.SetParent(bg.transform);
+            go.AddComponent<MeshRenderer>();
+            go.AddComponent<MeshFilter>();
+            Set(component, mesh, go);
+        }
+        bg.SetActive(true);
+        return bg;
+    }
+
+    // 部品を指すインスペクタの欄: 欄の名前のオブジェクトにその部品を付けて入れる (部品の欄も同じく)
+    static void Parts(Component target)
+    {
+        foreach (var f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        {
+            if (!typeof(Component).IsAssignableFrom(f.FieldType) || f.GetValue(target) != null) continue;
+            var part = new GameObject(f.Name).AddComponent(f.FieldType);
+            Parts(part);
+            f.SetValue(target, part);
+        }
     }
 
     // シーンの根: 非アクティブのまま部品を付け、インスペクタの値を入れてから起こす

@@ -16,7 +16,7 @@ public class SoundDebugManager : Garrimex.BaseScene
 	[SerializeField] SoundDebug.EffectDebug	EffectPlayer;
 	STATE state_;
 	// Use this for initialization
-	void Start()
+	void Init()
 	{
 		BgmPlayer.Init();
 		SePlayer.Init();
@@ -39,6 +39,9 @@ public class SoundDebugManager : Garrimex.BaseScene
 	{
 		switch (state_)
 		{
+		case STATE.NONE:
+			Init();
+			break;
 		case STATE.INIT:
 			if (!Garrimex.Fade.Check())
 			{
