@@ -63,6 +63,7 @@ public sealed class GameRun : IDisposable
     // Title の Start から Main へ。新しいアカウントはオープニングの会話を送り、2 つのチュートリアルを閉じる
     public void Login()
     {
+        if (Engine.SceneName != "Title") ToTitle();
         bool fresh = UnityEngine.PlayerPrefs.GetString("UserId", "") == "";
         TapText("Start");
         if (!Until(() => Engine.SceneName == "Main")) throw new InvalidOperationException("no Main\n" + Screen());
