@@ -926,6 +926,7 @@ public partial class ApiServer
         int success;
         object item = JsonParts.Obj();
         object weapons = null;
+        object heroes = null;
         if (m == null || m.Type != 2) success = 4;          // FAILED
         else if (m.State == 3) success = 1;                 // COMPLETED
         else if (MailDaysLeft(m) < 0) success = 3;          // EXPIRED
@@ -945,6 +946,9 @@ public partial class ApiServer
                 case 5:
                     weapons = Enumerable.Range(0, m.RewardNum).Select(i => WeaponOf(AddWeapon(u, m.Reward, 0))).ToArray();
                     break;
+                case 6:
+                    heroes = Enumerable.Range(0, m.RewardNum).Select(i => Unit(u, AddHero(u, m.Reward))).ToArray();
+                    break;
             }
             m.State = 3;
         }
@@ -956,7 +960,8 @@ public partial class ApiServer
             ("money", u.Money),
             ("popular", u.Popular),
             ("weapon", weapons),
-            ("item", item)).Text;
+            ("item", item),
+            ("hero", heroes)).Text;
     }
 
     // ---------------------------------------------------------------- ads

@@ -76,7 +76,7 @@ public class UserMail
     public int Type;                    // 2 = 報酬あり
     public int State;                   // 0 未受信 1 未開封 2 開封済 3 報酬受取済
     public string TitleJa, TitleEn, TextJa, TextEn;
-    public int RewardType;              // 0 無料コイン 1 有料コイン 2 お金 3 人気度 4 アイテム 5 武器
+    public int RewardType;              // 0 無料コイン 1 有料コイン 2 お金 3 人気度 4 アイテム 5 武器 6 勇者
     public string Reward = "";          // ラベル
     public int RewardNum;
     public string RewardIcon = "";      // OriginIcon のラベル

@@ -260,7 +260,7 @@ public class MailTab : BaseTab
 					{
 						HeroData.AddData(unit);
 					}
-					txt = OriginItem.GetData(fetch_data_.Reward.Label).Name + " × " + fetch_data_.Reward.Param;
+					txt = OriginHero.GetData(fetch_data_.Reward.Label).Name + " × " + fetch_data_.Reward.Param;
 				}
 				break;
 			case 1:
