@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: starts the first scene (or the one named on the command line), runs frames
 // at a fixed 30 per second of game time and feeds the commands read from standard input:
-//   frames N | tap X Y | back | type TEXT | key NAME | screen | quit
+//   frames N | wait SECONDS | tap X Y | back | type TEXT | key NAME | screen | quit
+// (wait runs frames at 30 a second of real time: the game's and the server's clocks are real, e.g. a quest's time)
 // Options: --data DIR (PlayerPrefs and the app's files), --resources DIR, --host NAME=127.0.0.1:PORT (repeatable),
 //          --lang English|Japanese, --seed N
 using System;
@@ -47,6 +48,9 @@ public static class Program
                 case "frames":
                     Run(int.Parse(arg));
                     break;
+                case "wait":
+                    Wait(double.Parse(arg, CultureInfo.InvariantCulture));
+                    break;
                 case "tap":
                     var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                     float x = float.Parse(xy[0], CultureInfo.InvariantCulture), y = float.Parse(xy[1], CultureInfo.InvariantCulture);
@@ -84,6 +88,18 @@ public static class Program
     static void Run(int frames)
     {
         for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Frame();
+    }
+
+    // 実時間で seconds 秒、1 秒 30 フレームで進める
+    static void Wait(double seconds)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 1; clock.Elapsed.TotalSeconds < seconds && !Engine.QuitRequested; i++)
+        {
+            Engine.Frame();
+            long ahead = (long)(i * 1000.0 / 30) - clock.ElapsedMilliseconds;
+            if (ahead > 0) System.Threading.Thread.Sleep((int)ahead);
+        }
     }
 
     // 最後のフレームに描かれた文字列と四角形 (画面座標、左上原点)
