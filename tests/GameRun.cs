@@ -51,6 +51,23 @@ public sealed class GameRun : IDisposable
         Engine.Frame();
     }
 
+    // 端末を入れて Main まで進める: ダウンロード、Title の Start、新しいアカウントなら始まりのイベントとフッターの説明
+    public void Login()
+    {
+        Start();
+        Until(() => Engine.SceneName == "Title" || OnScreen("Download the game data?"));
+        if (Engine.SceneName != "Title") TapText("Download");
+        Until(() => Engine.SceneName == "Title" && OnScreen("Start"));
+        TapText("Start");
+        Until(() => Engine.SceneName == "Main" && (InGame.Playing || Event.Manager.Active));
+        // 説明と説明の間 (1 秒) も待つ
+        while (Until(() => Event.Manager.Active || Popup.System.Active, 60))
+        {
+            if (OnScreen("Yes")) TapText("Yes"); else Tap(540, 400);
+            Frames(30);
+        }
+    }
+
     public void Frames(int n)
     {
         for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();
