@@ -51,27 +51,25 @@ public sealed class GameRun : IDisposable
         Engine.Frame();
     }
 
-    // 新しい端末: データを入れて Title を開く
+    // 起動して Title を開く (新しい端末ならデータを入れる)
     public void ToTitle()
     {
         Start();
-        Until(() => OnScreen("Download the game data?"));
-        TapText("Download");
-        Until(() => OnScreen("Start"));
+        Until(() => Engine.SceneName == "Title" || OnScreen("Download the game data?"));
+        if (Engine.SceneName != "Title") TapText("Download");
+        Until(() => Engine.SceneName == "Title" && OnScreen("Start"));
     }
 
-    // Title の Start から Main へ。新しいアカウントはオープニングの会話を送り、2 つのチュートリアルを閉じる
+    // Title の Start から Main へ。新しいアカウントは始まりのイベントの会話を送り、説明を閉じる (説明の間の 1 秒も待つ)
     public void Login()
     {
         if (Engine.SceneName != "Title") ToTitle();
-        bool fresh = UnityEngine.PlayerPrefs.GetString("UserId", "") == "";
         TapText("Start");
-        if (!Until(() => Engine.SceneName == "Main")) throw new InvalidOperationException("no Main\n" + Screen());
-        for (int yes = 0, i = 0; fresh && yes < 2 && i < 300; i++)
+        if (!Until(() => Engine.SceneName == "Main" && (InGame.Playing || Script.Player.Active))) throw new InvalidOperationException("no Main\n" + Screen());
+        while (Until(() => Script.Player.Active || Popup.System.Active, 60))
         {
-            Frames(10);
-            if (OnScreen("Yes")) { TapText("Yes"); yes++; }
-            else if (Script.Player.Active) Tap(540, 400);
+            if (OnScreen("Yes")) TapText("Yes"); else Tap(540, 400);
+            Frames(30);
         }
     }
 

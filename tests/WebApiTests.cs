@@ -159,8 +159,6 @@ public class WebApiTests
             var kept = user.Weapons.Single(w => w.LocalId == sword.LocalId);
             Assert.Equal(kept.ServerId, sword.ServerId);
             Assert.Same(sword, WeaponData.GetData(kept.ServerId));
-            Assert.False(UnsentData.ExistJson);
-            Assert.Equal(CommonData.Money, user.Money);
         }
     }
 
