@@ -51,6 +51,25 @@ public sealed class GameRun : IDisposable
         Engine.Frame();
     }
 
+    // 端末を入れて Main まで進める: ダウンロード、Title の Start、新しいアカウントなら始まりのイベントとフッターの説明
+    public void Login()
+    {
+        Start();
+        Until(() => Engine.SceneName == "Title" || OnScreen("Download the game data?"));
+        if (Engine.SceneName != "Title") TapText("Download");
+        Until(() => Engine.SceneName == "Title" && OnScreen("Start"));
+        TapText("Start");
+        Until(() => Engine.SceneName == "Main" && (InGame.Playing || Script.Player.Active));
+        for (int quiet = 0; quiet < 3; quiet++)
+        {
+            Frames(30);
+            if (OnScreen("Yes")) TapText("Yes");
+            else if (Script.Player.Active) Tap(540, 400);
+            else continue;
+            quiet = -1;
+        }
+    }
+
     public void Frames(int n)
     {
         for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();

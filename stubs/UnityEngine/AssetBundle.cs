@@ -98,7 +98,7 @@ namespace UnityEngine.StandIn
         }
         static System.Type FindType(string name)
         {
-            foreach (var asm in System.AppDomain.CurrentDomain.GetAssemblies())
+            foreach (var asm in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(AssetBundle).Assembly).Assemblies)
             {
                 var t = asm.GetType(name) ?? asm.GetType("UnityEngine." + name);
                 if (t != null) return t;

@@ -187,7 +187,7 @@ public class ListTab : BaseTab
 					
 						BravePage.Instance_.HaveHeroProv = frames_[i].DispData;
 
-						FooterMenu.Instance_.ChangePage(BaggagePage.Instance_, 3);
+						FooterMenu.Instance_.ChangePage(BaggagePage.Instance_, 2);
 					}
 					break;
 				}
