@@ -236,6 +236,131 @@ public class HeroTests
             Assert.Equal(-1, server.Heroes.Single(h => h.Id == king.Id).WeaponId);
         }
     }
+
+    // 召喚: お金の行はそのまま、コインの行は確認の窓を先に。どちらもイベントと能力の窓のあとに勇者が加わる
+    [Fact]
+    public void SummonPaysMoneyOrCoinsPlaysTheEventAndAddsTheHero()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.Login();
+            Account.Page(run, 450);
+            run.Tap(540, 933);
+            run.Frames(10);
+            var gold = SummonListData.GetList()[0];
+            var coin = SummonListData.GetList().Single(d => d.UseSmileCoin);
+            run.Tap(875, Row(0) - 2);
+            Through(run);
+            Assert.True(run.Until(() => HeroData.GetList().Count == 4));
+            Assert.Equal(gold.Label, HeroData.GetData(U(run).Heroes.Last().Id).Label);
+            Assert.Equal(10000 - gold.Origin.Cost, CommonData.Money);
+            run.Tap(875, Row(SummonListData.GetList().IndexOf(coin)) - 2);
+            Assert.True(run.Until(() => run.OnScreen("Use Smile Coins?")));
+            run.Tap(770, 1352);
+            Through(run);
+            Assert.True(run.Until(() => HeroData.GetList().Count == 5));
+            Assert.Equal(100u - (uint)coin.Origin.Charge, CommonData.SmileCoin);
+            Assert.Equal(10000 - gold.Origin.Cost, CommonData.Money);
+            Assert.Equal(5, U(run).Heroes.Count);
+            Assert.Equal(2, SummonListData.GetList().Count);
+        }
+    }
+
+    // 持てる勇者の数 (HeroMax) に届くと、払えても雇えない
+    [Fact]
+    public void SummonStopsAtTheHeroCap()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = Account.Edited((r, u) => u.HeroMax = 4))
+        {
+            Account.Page(run, 450);
+            run.Tap(540, 933);
+            run.Frames(10);
+            run.Tap(875, Row(0) - 2);
+            Through(run);
+            Assert.True(run.Until(() => HeroData.GetList().Count == 4));
+            run.Tap(875, Row(0) - 2);
+            run.Frames(30);
+            Assert.False(Script.Player.Active || Popup.System.Active);
+            Assert.Equal(4, U(run).Heroes.Count);
+        }
+    }
+
+    [Fact]
+    public void CandidateDetailOpensTheAbilityWindowAndRecruitsNobody()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.Login();
+            Account.Page(run, 450);
+            run.Tap(540, 933);
+            run.Frames(10);
+            run.Tap(91, Row(0));
+            Assert.True(run.Until(() => run.OnScreen("Hero Details") && Popup.System.Active));
+            Assert.True(run.OnScreen(SummonListData.GetList()[0].Origin.OriginSkill.Name));
+            run.Frames(20);
+            run.Tap(540, 1725);
+            Assert.True(run.Until(() => !Popup.System.Active));
+            Assert.Equal(3, HeroData.GetList().Count);
+            Assert.Equal(4, SummonListData.GetList().Count);
+        }
+    }
+
+    // 召喚リストの更新: 時間切れなら無料、時間が残っていればコインで (確認の窓のあと)
+    [Fact]
+    public void SummonListRefreshesFreeWhenTimeIsUpAndForCoinsBefore()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = Account.Edited((r, u) => u.SummonUpdateAt = 0))
+        {
+            Account.Page(run, 450);
+            Assert.Equal(0, SummonListData.UpdateTime);
+            int first = U(run).Summons[0].Id;
+            run.Tap(600, 1008);
+            Assert.True(run.Until(() => SummonListData.UpdateTime > 3500));
+            Assert.NotEqual(first, U(run).Summons[0].Id);
+            Assert.Equal(100u, CommonData.SmileCoin);
+            int second = U(run).Summons[0].Id;
+            run.Tap(600, 1008);
+            Assert.True(run.Until(() => run.OnScreen("Use Smile Coins?")));
+            run.Tap(770, 1352);
+            Assert.True(run.Until(() => CommonData.SmileCoin == 95u));
+            Assert.NotEqual(second, U(run).Summons[0].Id);
+            Assert.Equal(SummonListData.GetList().Select(d => d.Id), U(run).Summons.Select(d => d.Id));
+        }
+    }
+
+    // 返還: パーティーの勇者は返せない。救援で抜けた勇者は返せて、人気度が増える
+    [Fact]
+    public void DismissRefusesAPartyHeroAndReturnsOneOutsideForPopularity()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.Login();
+            Account.Page(run, 450);
+            var allen = Hero("Allen the Squire");
+            run.Tap(795, Row(1) - 43);
+            Assert.True(run.Until(() => allen.PartyIndex == -1));
+            run.Tap(895, 933);
+            run.Frames(10);
+            run.Tap(875, Row(0) - 2);
+            run.Frames(20);
+            Assert.False(Popup.System.Active);
+            long popular = CommonData.Popular + allen.Popular;
+            run.Tap(875, Row(1) - 2);
+            Assert.True(run.Until(() => Popup.System.Active));
+            run.Frames(20);
+            run.Tap(770, 1355);
+            Assert.True(run.Until(() => HeroData.GetList().Count == 2));
+            Assert.Equal(2, U(run).Heroes.Count);
+            Assert.Equal(popular, CommonData.Popular);
+            Assert.Equal(popular, U(run).Popular);
+            Assert.Equal(-1, U(run).Weapons.Single(w => w.Label == "WPN_SW_01" && w.HeroId != 1).HeroId);
+        }
+    }
 }
 
 // テスト用のアカウント: 入って作り、サーバーの状態を書き換えてからゲームを再起動する
@@ -246,14 +371,22 @@ static class Account
     public static GameRun Edited(Action<GameRun, User> edit)
     {
         var run = new GameRun();
-        run.Login();
-        edit(run, run.Server.Api.State.Users.Values.Single());
-        // ゲームの再起動 (通信エラーのあとと同じ) で読み直す
-        GameManager.LoadScene("Restart");
-        Assert.True(run.Until(() => Engine.SceneName == "Title" && run.OnScreen("Start")));
-        run.TapText("Start");
-        Assert.True(run.Until(() => Engine.SceneName == "Main" && InGame.Playing));
-        return run;
+        try
+        {
+            run.Login();
+            edit(run, run.Server.Api.State.Users.Values.Single());
+            // ゲームの再起動 (通信エラーのあとと同じ) で読み直す
+            GameManager.LoadScene("Restart");
+            Assert.True(run.Until(() => Engine.SceneName == "Title" && run.OnScreen("Start")));
+            run.TapText("Start");
+            Assert.True(run.Until(() => Engine.SceneName == "Main" && InGame.Playing));
+            return run;
+        }
+        catch
+        {
+            run.Dispose();
+            throw;
+        }
     }
 
     // サーバーの作り方で勇者・武器を足す
