@@ -158,7 +158,7 @@ public class HeroTests
             run.Frames(20);
             run.Tap(860, 1210);
             run.Frames(20);
-            Assert.False(run.OnScreen("Raise the level"));
+            Assert.False(run.OnScreen("Gold left"));
             run.Tap(540, 1210);
             Assert.True(run.Until(() => run.OnScreen("Raise the level by 10?")));
             run.Tap(770, 1255);
@@ -166,7 +166,7 @@ public class HeroTests
             Assert.Equal(0, CommonData.Money);
             run.Tap(220, 1210);
             run.Frames(20);
-            Assert.False(run.OnScreen("Raise the level"));
+            Assert.False(run.OnScreen("Gold left"));
             run.Tap(540, 1725);
             Assert.True(run.Until(() => U(run).Heroes[1].Lv == 11));
             Assert.Equal(0, U(run).Money);

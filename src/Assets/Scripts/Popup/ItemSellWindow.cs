@@ -161,7 +161,7 @@ namespace Popup
 				else if ( ae_[36].Tap && ( data_.Num > 0 ) )
 				{
 					sell_cost_ = data_.Origin.SellPrice * data_.Num;
-					TotalUp = data_.Num;
+					TotalUp += data_.Num;
 					data_.Num = 0;
 					state_ = State.DISP_UPDATE;
 				}
