@@ -135,7 +135,7 @@ public partial class ApiServer
             Lang = State.Issued.TryGetValue(smile, out var lang) && lang != "" ? lang : "English",
         };
         u.Hash = serial.ToString("x8") + Fnv(smile + "/" + req.duid + "/" + serial).ToString("x16");
-        u.Rand = Fnv(u.Hash) | 1;
+        u.Rand = Fnv(smile + "/" + serial) | 1;
         State.Issued.Remove(smile);
 
         foreach (var label in new[] { "HRO_K001", "HRO_W001", "HRO_M001" })

@@ -30,7 +30,7 @@ public class GameServer : IDisposable
     public const string Bucket = "example-bucket";
 
     readonly Settings settings_;
-    readonly HttpListener listener_ = new HttpListener();
+    HttpListener listener_;
     readonly object lock_ = new object();
     Thread thread_;
 
@@ -51,7 +51,8 @@ public class GameServer : IDisposable
         {
             try
             {
-                listener_.Prefixes.Clear();
+                // 使えなかったリスナーは閉じられているので、ポートごとに作り直す
+                listener_ = new HttpListener();
                 listener_.Prefixes.Add("http://127.0.0.1:" + port + "/");
                 listener_.Start();
                 Port = port;

@@ -87,10 +87,11 @@ namespace UnityEngine
             float x = r.x + (style != null ? style.padding.left : 0);
             float y = r.y + (style != null ? style.padding.top : 0);
             var color = style != null ? style.normal.textColor : Color.white;
+            int id = Font.NextSerial() * 4096;
             foreach (char ch in text)
             {
                 int w = TextWidth(ch.ToString(), size);
-                GL.Target.AddQuad(Corners(new Rect(x, y, w, size)), new List<Vector2> { new Vector2(ch, 0) }, glyphs_, color);
+                GL.Target.AddQuad(Corners(new Rect(x, y, w, size)), new List<Vector2> { new Vector2(ch, id++) }, glyphs_, color);
                 x += w;
             }
         }

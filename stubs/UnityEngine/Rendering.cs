@@ -157,10 +157,23 @@ namespace UnityEngine
         public Material material { get; set; }
         public int fontSize { get { return 64; } }
         public int ascent { get { return 52; } }
-        public void RequestCharactersInTexture(string characters, int size) { }
+        // 文字列ごとの番号 (フレームごとに数え直す) と文字列の中の位置を UV の y に入れる
+        static int frame_, serial_, index_;
+
+        public void RequestCharactersInTexture(string characters, int size)
+        {
+            NextSerial();
+            index_ = 0;
+        }
+        internal static int NextSerial()
+        {
+            if (frame_ != Engine.FrameCount) { frame_ = Engine.FrameCount; serial_ = 0; }
+            return ++serial_;
+        }
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size)
         {
             int w = ch < 0x80 ? size / 2 : size;
+            float id = serial_ * 4096 + index_++;
             info = new CharacterInfo
             {
                 advance = w,
@@ -168,10 +181,10 @@ namespace UnityEngine
                 glyphHeight = size,
                 minX = 0,
                 minY = -size / 8,
-                uvBottomLeft = new Vector2(ch, 0),
-                uvBottomRight = new Vector2(ch, 0),
-                uvTopLeft = new Vector2(ch, 1),
-                uvTopRight = new Vector2(ch, 1),
+                uvBottomLeft = new Vector2(ch, id),
+                uvBottomRight = new Vector2(ch, id),
+                uvTopLeft = new Vector2(ch, id),
+                uvTopRight = new Vector2(ch, id),
             };
             return true;
         }
@@ -248,6 +261,7 @@ namespace UnityEngine.StandIn
             public string Texture;
             public Color Color;
             public char Glyph;
+            public int Text;                 // 文字: どの文字列の何文字目か (文字列の番号 * 4096 + 位置)
         }
         public class Text
         {
@@ -276,7 +290,11 @@ namespace UnityEngine.StandIn
                 q.X0 = Math.Min(q.X0, p.x); q.Y0 = Math.Min(q.Y0, p.y);
                 q.X1 = Math.Max(q.X1, p.x); q.Y1 = Math.Max(q.Y1, p.y);
             }
-            if (tex != null && tex.font_ && uv != null) q.Glyph = (char)(int)Math.Round(uv[0].x);
+            if (tex != null && tex.font_ && uv != null)
+            {
+                q.Glyph = (char)(int)Math.Round(uv[0].x);
+                q.Text = (int)uv[0].y;
+            }
             q.Texture = tex == null ? null : string.IsNullOrEmpty(tex.name) ? tex.width + "x" + tex.height : tex.name;
             Quads.Add(q);
         }
@@ -286,43 +304,48 @@ namespace UnityEngine.StandIn
             Objects.Add(go.name + " at (" + (p.x + 540).ToString("0") + ", " + (960 - p.y).ToString("0") + ")");
         }
 
-        // グリフを文字列にまとめる。縁取りの重ね描きは最初の 1 つだけ残す
+        // グリフを文字列ごとにまとめる。縁取りの重ね描きは最初の 1 つだけ残す
         public List<Text> Texts
         {
             get
             {
-                var glyphs = new List<Quad>();
+                var seen = new HashSet<int>();
+                var groups = new Dictionary<int, List<Quad>>();
+                var order = new List<int>();
                 foreach (var q in Quads)
                 {
-                    if (q.Glyph == 0 || q.Color.a <= 0) continue;
-                    float w = (q.X1 - q.X0) * 0.5f, h = (q.Y1 - q.Y0) * 0.5f;
-                    bool dup = glyphs.Exists(g => g.Camera == q.Camera && g.Glyph == q.Glyph
-                        && Math.Abs(g.X0 - q.X0) < w && Math.Abs(g.Y0 - q.Y0) < h);
-                    if (!dup) glyphs.Add(q);
+                    if (q.Glyph == 0 || q.Color.a <= 0 || !seen.Add(q.Text)) continue;
+                    int key = q.Camera * 100000 + q.Text / 4096;
+                    if (!groups.TryGetValue(key, out var list)) { groups[key] = list = new List<Quad>(); order.Add(key); }
+                    list.Add(q);
                 }
                 var texts = new List<Text>();
-                Quad last = null;
-                var sb = new System.Text.StringBuilder();
-                float x0 = 0, x1 = 0;
-                foreach (var g in glyphs)
+                foreach (var key in order)
                 {
-                    float h = g.Y1 - g.Y0;
-                    bool join = last != null && last.Camera == g.Camera && Math.Abs(last.Y0 - g.Y0) <= 2
-                        && g.X0 >= last.X1 - 2 && g.X0 <= last.X1 + h * 0.6f;
-                    if (!join && last != null) Flush(texts, sb, last, x0, x1);
-                    if (!join) { sb.Clear(); x0 = g.X0; }
-                    sb.Append(g.Glyph);
-                    x1 = g.X1;
-                    last = g;
+                    var list = groups[key];
+                    list.Sort((a, b) => a.Text.CompareTo(b.Text));
+                    // 改行ごとに分ける
+                    var sb = new System.Text.StringBuilder();
+                    Quad first = list[0], last = list[0];
+                    foreach (var g in list)
+                    {
+                        if (g != first && Math.Abs(g.Y0 - last.Y0) > 2)
+                        {
+                            Flush(texts, sb, first, last);
+                            sb.Clear();
+                            first = g;
+                        }
+                        sb.Append(g.Glyph);
+                        last = g;
+                    }
+                    Flush(texts, sb, first, last);
                 }
-                if (last != null) Flush(texts, sb, last, x0, x1);
                 return texts;
             }
         }
-        static void Flush(List<Text> texts, System.Text.StringBuilder sb, Quad last, float x0, float x1)
+        static void Flush(List<Text> texts, System.Text.StringBuilder sb, Quad first, Quad last)
         {
-            float h = last.Y1 - last.Y0;
-            texts.Add(new Text { Camera = last.Camera, String = sb.ToString(), X = (x0 + x1) * 0.5f + 540, Y = 960 - (last.Y0 + last.Y1) * 0.5f, Size = h });
+            texts.Add(new Text { Camera = last.Camera, String = sb.ToString(), X = (first.X0 + last.X1) * 0.5f + 540, Y = 960 - (last.Y0 + last.Y1) * 0.5f, Size = last.Y1 - last.Y0 });
         }
         public bool Contains(string text)
         {
