@@ -14,7 +14,15 @@ public static class Scenes
         Add("Restart", "Restart");
         Add("Main", "Main", root =>
         {
-            Set(root, "InGameRender", new Texture2D(1080, 768, TextureFormat.ARGB32, false) { name = "InGameRender" });
+            var render = new RenderTexture(1080, 768, 24) { name = "InGameRender" };
+            Set(root, "InGameRender", render);
+            // バトルのスパイン (Default レイヤー) をテクスチャへ写すカメラ: 1080x768 の中心が原点
+            var cam = new GameObject("InGameCamera").AddComponent<Camera>();
+            cam.orthographic = true;
+            cam.orthographicSize = 384;
+            cam.cullingMask = 1;
+            cam.depth = -1;
+            cam.targetTexture = render;
             // 3D 背景: 奥・中・手前のメッシュ
             var bg = new GameObject("InGameBG");
             bg.SetActive(false);

@@ -154,10 +154,11 @@ namespace Spine.Unity
 
     public class SkeletonAnimation : MonoBehaviour, ISkeletonAnimation
     {
-        // プレハブの代わりが与える: アニメーション名と長さ (秒)、スロット名
+        // プレハブの代わりが与える: アニメーション名と長さ (秒)、スロット名、骨格の外枠 (x, y, 幅, 高さ。足元が原点)
         public string[] animationNames;
         public float[] animationLengths;
         public string[] slotNames;
+        public float[] bounds;
 
         SkeletonAnimation built_for_;
         Spine.AnimationState state_;
@@ -176,6 +177,11 @@ namespace Spine.Unity
             built_for_ = this;
             skeleton_ = new Skeleton(slotNames);
             state_ = new Spine.AnimationState(Length);
+            // 描画メッシュは外枠の四角形
+            if (bounds == null) return;
+            var filter = GetComponent<MeshFilter>() ?? gameObject.AddComponent<MeshFilter>();
+            float x = bounds[0], y = bounds[1], w = bounds[2], h = bounds[3];
+            filter.mesh = new Mesh { vertices = new[] { new Vector3(x, y, 0), new Vector3(x + w, y, 0), new Vector3(x, y + h, 0), new Vector3(x + w, y + h, 0) } };
         }
         float Length(string animationName)
         {

@@ -98,7 +98,8 @@ namespace UnityEngine.StandIn
         }
         static System.Type FindType(string name)
         {
-            foreach (var asm in System.AppDomain.CurrentDomain.GetAssemblies())
+            // 同じロードコンテキストの中から探す
+            foreach (var asm in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(PrefabPlaceholder).Assembly).Assemblies)
             {
                 var t = asm.GetType(name) ?? asm.GetType("UnityEngine." + name);
                 if (t != null) return t;

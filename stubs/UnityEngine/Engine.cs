@@ -292,7 +292,7 @@ namespace UnityEngine.StandIn
                     if (go.activeInHierarchy && (cam.cullingMask & (1 << go.layer)) != 0)
                     {
                         var r = go.GetComponent<Renderer>();
-                        if (r != null) record.AddObject(go);
+                        if (r != null) record.AddObject(go, cam);
                     }
                 }
             }
@@ -302,6 +302,7 @@ namespace UnityEngine.StandIn
                 if (mb.isActiveAndEnabled && !mb.destroyed_) Send(mb, "OnGUI");
             }
             GL.Target = null;
+            record.PlaceObjects();
             LastFrame = record;
         }
 

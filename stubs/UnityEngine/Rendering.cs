@@ -74,6 +74,15 @@ namespace UnityEngine
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
     }
 
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
     public class Mesh : Object
     {
         public Vector3[] vertices { get; set; }
@@ -126,6 +135,7 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; }
         public bool useOcclusionCulling { get; set; }
+        public RenderTexture targetTexture { get; set; }
     }
 
     public struct CharacterInfo
@@ -248,6 +258,7 @@ namespace UnityEngine.StandIn
             public string Texture;
             public Color Color;
             public char Glyph;
+            internal Texture Source;
         }
         public class Text
         {
@@ -278,12 +289,52 @@ namespace UnityEngine.StandIn
             }
             if (tex != null && tex.font_ && uv != null) q.Glyph = (char)(int)Math.Round(uv[0].x);
             q.Texture = tex == null ? null : string.IsNullOrEmpty(tex.name) ? tex.width + "x" + tex.height : tex.name;
+            q.Source = tex;
             Quads.Add(q);
         }
-        internal void AddObject(GameObject go)
+        // オブジェクトの位置はメッシュの中心 (メッシュがなければ原点)
+        internal void AddObject(GameObject go, Camera cam)
         {
+            // 大きさ 0 に縮んだもの、止まった粒子は何も描かない
+            var s = go.transform.localScale;
+            if (s.x == 0 || s.y == 0) return;
+            var ps = go.GetComponent<ParticleSystem>();
+            if (ps != null && !ps.isPlaying) return;
             var p = go.transform.position;
-            Objects.Add(go.name + " at (" + (p.x + 540).ToString("0") + ", " + (960 - p.y).ToString("0") + ")");
+            var v = go.GetComponent<MeshFilter>()?.mesh?.vertices;
+            if (v != null && v.Length > 0)
+            {
+                float x0 = float.MaxValue, y0 = float.MaxValue, x1 = float.MinValue, y1 = float.MinValue;
+                foreach (var a in v)
+                {
+                    x0 = Math.Min(x0, a.x); y0 = Math.Min(y0, a.y);
+                    x1 = Math.Max(x1, a.x); y1 = Math.Max(y1, a.y);
+                }
+                p += new Vector3((x0 + x1) * 0.5f * s.x, (y0 + y1) * 0.5f * s.y, 0);
+            }
+            if (cam.targetTexture == null) AddObject(go.name, p.x, p.y);
+            else to_texture_.Add((go.name, p, cam));
+        }
+        void AddObject(string name, float x, float y)
+        {
+            Objects.Add(name + " at (" + (x + 540).ToString("0") + ", " + (960 - y).ToString("0") + ")");
+        }
+        readonly List<(string name, Vector3 pos, Camera cam)> to_texture_ = new List<(string, Vector3, Camera)>();
+
+        // テクスチャに描くカメラが写したものは、そのテクスチャを貼った四角形の上の位置にする (写っていなければ出さない)
+        internal void PlaceObjects()
+        {
+            foreach (var (name, p, cam) in to_texture_)
+            {
+                var tex = cam.targetTexture;
+                var q = Quads.Find(x => x.Source == tex);
+                if (q == null) continue;
+                var c = cam.transform.position;
+                float h = cam.orthographicSize, w = h * tex.width / tex.height;
+                float u = (p.x - c.x + w) / (2 * w), t = (p.y - c.y + h) / (2 * h);
+                if (u < 0 || u > 1 || t < 0 || t > 1) continue;
+                AddObject(name, q.X0 + u * (q.X1 - q.X0), q.Y0 + t * (q.Y1 - q.Y0));
+            }
         }
 
         // グリフを文字列にまとめる。縁取りの重ね描きは最初の 1 つだけ残す
