@@ -38,7 +38,14 @@ public sealed class GameRun : IDisposable
             {
                 // 同じプロセスのテストは同じデータを使う
                 string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-build-" + Environment.ProcessId);
-                if (!Directory.Exists(dir)) DataSet.Build(DataSet.FindDataDir(), dir);
+                if (!Directory.Exists(dir))
+                {
+                    // 並んで走るテストと競わないように、別の場所に作ってから移す
+                    string tmp = dir + "-" + Guid.NewGuid().ToString("N");
+                    DataSet.Build(DataSet.FindDataDir(), tmp);
+                    try { Directory.Move(tmp, dir); }
+                    catch (IOException) { Directory.Delete(tmp, true); }
+                }
                 build_ = dir;
             }
             return build_;
@@ -49,6 +56,28 @@ public sealed class GameRun : IDisposable
     {
         Engine.LoadScene(scene);
         Engine.Frame();
+    }
+
+    // 新しい端末から Main まで: ダウンロード、Title の Start
+    public void Login()
+    {
+        Start();
+        Until(() => OnScreen("Download the game data?"));
+        TapText("Download");
+        Until(() => Engine.SceneName == "Title" && OnScreen("Start"));
+        TapText("Start");
+        Until(() => Engine.SceneName == "Main");
+    }
+
+    // Login の後、新しい利用者の開始イベントのチュートリアル 2 つを閉じて戦いが始まるまで
+    public void Play()
+    {
+        Login();
+        Until(() => OnScreen("Welcome!") && OnScreen("Yes"));
+        TapText("Yes");
+        Until(() => OnScreen("Pay gold to take on a quest") && OnScreen("Yes"));
+        TapText("Yes");
+        Until(() => InGame.Playing);
     }
 
     public void Frames(int n)
@@ -81,6 +110,16 @@ public sealed class GameRun : IDisposable
         var t = Engine.LastFrame.Texts.Find(x => x.String.Contains(text));
         if (t == null) throw new InvalidOperationException("not on screen: " + text + "\n" + Screen());
         Tap(t.X, t.Y);
+    }
+
+    // screen が出すオブジェクト (名前の前方一致) の位置をタップする。写っていなければ false
+    public bool TapObject(string name)
+    {
+        var o = Engine.LastFrame.Objects.Find(x => x.StartsWith(name));
+        if (o == null) return false;
+        var p = o.Substring(o.LastIndexOf('(') + 1).TrimEnd(')').Split(", ");
+        Tap(float.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture));
+        return true;
     }
 
     public bool OnScreen(string text)
