@@ -38,7 +38,14 @@ public sealed class GameRun : IDisposable
             {
                 // 同じプロセスのテストは同じデータを使う
                 string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-build-" + Environment.ProcessId);
-                if (!Directory.Exists(dir)) DataSet.Build(DataSet.FindDataDir(), dir);
+                if (!Directory.Exists(dir))
+                {
+                    // 並んで走るテストと競わないように、別の場所に作ってから移す
+                    string tmp = dir + "-" + Guid.NewGuid().ToString("N");
+                    DataSet.Build(DataSet.FindDataDir(), tmp);
+                    try { Directory.Move(tmp, dir); }
+                    catch (IOException) { Directory.Delete(tmp, true); }
+                }
                 build_ = dir;
             }
             return build_;
@@ -60,17 +67,30 @@ public sealed class GameRun : IDisposable
         Until(() => Engine.SceneName == "Title" && OnScreen("Start"));
     }
 
-    // Title の Start から Main へ。新しいアカウントは始まりのイベントの会話を送り、説明を閉じる (説明の間の 1 秒も待つ)
-    public void Login()
+    // Title の Start から Main へ
+    public void ToMain()
     {
         if (Engine.SceneName != "Title") ToTitle();
         TapText("Start");
         if (!Until(() => Engine.SceneName == "Main" && (InGame.Playing || Script.Player.Active))) throw new InvalidOperationException("no Main\n" + Screen());
+    }
+
+    // Main へ入り、新しいアカウントなら始まりのイベントの会話を送って説明を閉じる (説明の間の 1 秒も待つ)
+    public void Login()
+    {
+        ToMain();
         while (Until(() => Script.Player.Active || Popup.System.Active, 60))
         {
             if (OnScreen("Yes")) TapText("Yes"); else Tap(540, 400);
             Frames(30);
         }
+    }
+
+    // Login の後、戦いが始まるまで
+    public void Play()
+    {
+        Login();
+        Until(() => InGame.Playing);
     }
 
     public void Frames(int n)
@@ -103,6 +123,16 @@ public sealed class GameRun : IDisposable
         var t = Engine.LastFrame.Texts.Find(x => x.String.Contains(text));
         if (t == null) throw new InvalidOperationException("not on screen: " + text + "\n" + Screen());
         Tap(t.X, t.Y);
+    }
+
+    // screen が出すオブジェクト (名前の前方一致) の位置をタップする。写っていなければ false
+    public bool TapObject(string name)
+    {
+        var o = Engine.LastFrame.Objects.Find(x => x.StartsWith(name));
+        if (o == null) return false;
+        var p = o.Substring(o.LastIndexOf('(') + 1).TrimEnd(')').Split(", ");
+        Tap(float.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture));
+        return true;
     }
 
     public bool OnScreen(string text)

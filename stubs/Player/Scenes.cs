@@ -24,16 +24,23 @@ public static class Scenes
             var hero = (Component)root.GetType().GetField("HeroPlayer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(root);
             Set(hero, "InGameRender", InGameRender());
             Set(hero, "InGameBG", InGameBG());
-            new GameObject("Main Camera").AddComponent<Camera>().depth = -1;
         });
         // スパインの確認: シーンのカメラ (Default レイヤーのスパインを写す) だけ
         Add("TestSpine", "TestSpine", root => new GameObject("Main Camera").AddComponent<Camera>().depth = -1);
         foreach (var name in new[] { "TestWeb", "CheckAe" }) Add(name, name);
     }
 
+    // バトルのスパイン (Default レイヤー) を写すテクスチャと、それへ写すカメラ: 1080x768 の中心が原点
     static Texture InGameRender()
     {
-        return new Texture2D(1080, 768, TextureFormat.ARGB32, false) { name = "InGameRender" };
+        var render = new RenderTexture(1080, 768, 24) { name = "InGameRender" };
+        var cam = new GameObject("InGameCamera").AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 384;
+        cam.cullingMask = 1;
+        cam.depth = -1;
+        cam.targetTexture = render;
+        return render;
     }
 
     // 3D 背景: 奥・中・手前のメッシュ

@@ -98,6 +98,7 @@ namespace UnityEngine.StandIn
         }
         static System.Type FindType(string name)
         {
+            // 同じロードコンテキストの中から探す
             foreach (var asm in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(PrefabPlaceholder).Assembly).Assemblies)
             {
                 var t = asm.GetType(name) ?? asm.GetType("UnityEngine." + name);
