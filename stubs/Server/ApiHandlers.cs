@@ -1,4 +1,4 @@
-// Part of the stand-in for the game's API server: the answer of every API (docs: PROTOCOL.md 1.5-1.8),
+// Part of the stand-in for the game's API server: the answer of every API,
 // computed from the request, the user's state and the game's tables (data/tables).
 // Where the tables say nothing, these simple rules hold:
 // - A new account: King Leon (HRO_K001) and the rank-0 base heroes HRO_W001, HRO_M001 at lv 1, each holding the

@@ -1,4 +1,4 @@
-// Stand-in for the game's API server: POST /Api/abs_api with the form field "post" (docs: PROTOCOL.md 1.1-1.7).
+// Stand-in for the game's API server: POST /Api/abs_api with the form field "post".
 // It decrypts with the game's AESManager, dispatches on model/method, and answers from each user's state.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the game's web-view pages: each page answers with the JSON message that the page would
-// send back to the game through Unity.call, computed from the query and the user's state (docs: PROTOCOL.md 5.3).
+// send back to the game through Unity.call, computed from the query and the user's state.
 // A page has no input here: what the player would enter comes as query parameters, which the game's own URL
 // lacks, so they are added from Defaults (the server's command line) and Next (set by a test, used once):
 //   Login/signup_index   cancel=1 → cancel; state=N → that state;  otherwise a new Smile ID (state 3)
