@@ -3,43 +3,29 @@ using Garrimex;
 namespace Event {
 	//幕（Id.Ae.CURTAN、マーカーは AeCurtan）
 	public static class Curtain {
-		private static Garrimex.AePlayer ae_;
-		private static Task task_;
+		private static Overlay overlay_;
 
 		//再生中の区間が終わったか
-		public static bool Done { get { return ae_.EndFrame; } }
+		public static bool Done { get { return overlay_.Ae.EndFrame; } }
 
 		//読み込み、読み込み済みならそのまま
 		public static void Init() {
-			if (ae_ != null) return;
-			Garrimex.Atlas atlas = Loader.Atlas.Load(Id.Atlas.CURTAIN);
-			ae_ = Loader.AePlayer.Load(Id.Ae.CURTAN, atlas, true);
-			//区間の最後で止める
-			ae_.Loop = false;
-			//イベントの一番手前、フェードと同じ順に描く
-			task_ = new Task(Disp, Priority.USER_INGAME_FADE);
+			if (overlay_ != null) return;
+			//区間の最後で止める。イベントの一番手前、フェードと同じ順に描く
+			overlay_ = new Overlay(Id.Atlas.CURTAIN, Id.Ae.CURTAN, Priority.USER_INGAME_FADE, false);
 		}
 
 		//解放
 		public static void Destroy() {
-			if (ae_ == null) return;
-			task_.Clear();
-			task_ = null;
-			ae_.Delete();
-			ae_ = null;
+			if (overlay_ == null) return;
+			overlay_.Delete();
+			overlay_ = null;
 		}
 
-		public static void PlayStart() { ae_.Play(AeCurtan.START); }
-		public static void PlayLoop() { ae_.Play(AeCurtan.LOOP); }
-		public static void PlayOpen() { ae_.Play(AeCurtan.OPEN); }
-		public static void PlayClose() { ae_.Play(AeCurtan.CLOSE); }
-		public static void PlayEnd() { ae_.Play(AeCurtan.END); }
-
-		//描画
-		private static void Disp() {
-			Graphic.SetLayer(Layer.EVENT);
-			ae_.Disp();
-			Graphic.SetLayer(Layer.MAIN);
-		}
+		public static void PlayStart() { overlay_.Ae.Play(AeCurtan.START); }
+		public static void PlayLoop() { overlay_.Ae.Play(AeCurtan.LOOP); }
+		public static void PlayOpen() { overlay_.Ae.Play(AeCurtan.OPEN); }
+		public static void PlayClose() { overlay_.Ae.Play(AeCurtan.CLOSE); }
+		public static void PlayEnd() { overlay_.Ae.Play(AeCurtan.END); }
 	}
 }
