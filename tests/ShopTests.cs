@@ -115,7 +115,39 @@ public class ShopTests
         }
     }
 
-    // 回数制限、効果中、通貨 (お金・コイン)、勇者と武器の上限
+    // ページを開くたびに品の残り回数を取り直す: 1 回きりの勇者は開き直すと買えず、押しても何も送らない。
+    // 武器はコインで売り、窓に出る前後の枚数は取られた後のバーとサーバーの枚数に合う
+    [Fact]
+    public void ReopenedShopRefusesWhatIsSoldOutAndTheCoinWindowMatchesTheServer()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = Account.Edited((r, u) => u.CoinFree = 300))
+        {
+            OpenShop(run);
+            run.TapText("Bargains");
+            Buy(run, 885, 1414);
+            run.TapText("Yes");
+            Assert.True(run.Until(() => Event.Manager.Active, 100));
+            FinishEvent(run);
+            Account.Page(run, 90);
+            Account.Page(run, 810);
+            Assert.False(ShopData.GetData("SHP_HERO_B01").CheckBuy());
+            int heroes = User(run).Heroes.Count;
+            run.Tap(885, 1414);
+            run.Frames(30);
+            Assert.False(run.OnScreen("Use Smile Coins?"));
+            Assert.Equal(heroes, User(run).Heroes.Count);
+
+            Buy(run, 885, 1604);
+            var numbers = Engine.LastFrame.Texts.Where(t => (int)t.Y == 882).OrderBy(t => t.X).Select(t => t.String);
+            Assert.Equal(new[] { "200", "100" }, numbers);
+            run.TapText("Yes");
+            Assert.True(run.Until(() => CommonData.SmileCoin == 100u, 100));
+            Assert.Equal(100u, User(run).CoinFree);
+        }
+    }
+
+    // 回数制限、効果中、コイン、勇者と武器の上限
     [Fact]
     public void CheckBuyFollowsLimitBoostCurrencyAndRosterRules()
     {
@@ -129,19 +161,15 @@ public class ShopTests
             ShopData.AddData(new[]
             {
                 new Web.Api.ResultShopData { label = "SHP_HERO_B01", limit = 1 },     // 勇者 100 コイン、1 回
-                new Web.Api.ResultShopData { label = "SHP_WEAPON_B01", limit = 1 },   // 武器 50000 ゴールド
+                new Web.Api.ResultShopData { label = "SHP_WEAPON_B01", limit = 1 },   // 武器 100 コイン、1 回
                 new Web.Api.ResultShopData { label = "SHP_STAR01", limit = 0 },       // スター 10 コイン、制限なし
                 new Web.Api.ResultShopData { label = "SHP_MONEY01", limit = 0 },
             });
             ShopData hero = ShopData.GetData("SHP_HERO_B01"), weapon = ShopData.GetData("SHP_WEAPON_B01"), star = ShopData.GetData("SHP_STAR01");
             CommonData.SmileCoinFree = 99;
             CommonData.SmileCoinPay = 1;
-            CommonData.Money = 49999;
             CommonData.HeroMax = CommonData.WeaponMax = 1;
             Assert.True(hero.CheckBuy());
-            Assert.False(weapon.CheckBuy());
-            CommonData.Money = 50000;
-            Assert.True(weapon.CheckBuy());
             CommonData.SmileCoinPay = 0;
             Assert.False(hero.CheckBuy());
 

@@ -16,6 +16,7 @@
 //   for free 60 minutes after it was made (at once for OriginInitial UnitListUpdate coins).
 // - Random shop heroes come from the base heroes of GachaType 0 and 1, random shop weapons from every weapon.
 // - Daily quests cleared on an earlier day are accepted again (count 0) at login.
+// - A shop item is sold while its limit lasts and its price can be paid; else shop/buy grants nothing.
 // - Pay-shop products are the shop rows with cost type -1 (real money); their store id is "com.example.bravetobe." + label.
 // - Every purchase receipt is refused (ERROR_API): there is no billing service behind this server.
 using System;
@@ -787,11 +788,24 @@ public partial class ApiServer
 
     int LimitLeft(User u, TableRow row) => u.ShopLimits.TryGetValue(row.Label, out int n) ? n : row.I("Limit");
 
+    // 回数が残っていて代金が払えるときだけ売る
+    bool CanBuy(User u, TableRow row)
+    {
+        if (row.I("Limit") > 0 && LimitLeft(u, row) <= 0) return false;
+        switch (row.I("CostType"))
+        {
+            case COST_MONEY: return u.Money >= row.I("Cost");
+            case COST_SXCOIN: return (long)u.CoinFree + u.CoinAds + u.CoinPay >= row.I("Cost");
+            case COST_SXCOIN_PAY: return u.CoinPay >= row.I("Cost");
+        }
+        return true;
+    }
+
     string ShopBuy(User u, string body)
     {
         var row = tables_.Shop[Body<LabelReq>(body).label];
         var items = new List<object>();
-        if (row != null && row.I("CostType") != COST_REAL)
+        if (row != null && row.I("CostType") != COST_REAL && CanBuy(u, row))
         {
             switch (row.I("CostType"))
             {

@@ -13,7 +13,8 @@ public class ShopPage : BasePage
 
 	private enum Step {
 		NONE = -1,
-		TAB_INIT = 0
+		LIST_GET = 0	// 商品の残り回数の取得
+		,TAB_INIT
 		,MAIN
 		,PAYMENT		// 資金決済法の表示
 		,COIN_BUY		// コイン購入中
@@ -23,6 +24,7 @@ public class ShopPage : BasePage
 	private Garrimex.AePlayer top_ae_;
 	private AeLayer range_layer_;
 	private Payment payment_;
+	private Web.ApiGetShopList api_list_;
 	private Step step_ = Step.NONE;
 
 	public ShopPage() {
@@ -82,6 +84,15 @@ public class ShopPage : BasePage
 		IAP.InAppPurchase.Update();
 
 		switch( step_ ) {
+		case Step.LIST_GET:
+			if( api_list_.Done ) {
+				ShopData.Init();
+				ShopData.AddData( api_list_.Result.list );
+				api_list_ = null;
+				step_ = Step.TAB_INIT;
+			}
+			break;
+
 		case Step.TAB_INIT:	//ここでスワイプの初期設定
 			premium_tab_.Init( range_layer_ );
 			bargain_tab_.Init( range_layer_ );
@@ -144,8 +155,9 @@ public class ShopPage : BasePage
 
 	public override void Start() {
 		ae_bg_.Play();
-		// 戻ってきたときは商品数を更新
-		if( step_ == Step.MAIN ) { tab_.Start(); }
+		// 開くたびに商品の残り回数を取り直して、タブを作り直す
+		api_list_ = new Web.ApiGetShopList();
+		step_ = Step.LIST_GET;
 	}
 
 	public override void End() {
