@@ -8,7 +8,7 @@ using UnityEngine.StandIn;
 using Xunit;
 
 // 勇者のページ: 一覧と並べ替え、レベルアップと進化、救援、スキル、装備、召喚、召喚リストの更新、返還 (J24-J32)
-// 新しいアカウントは King Leon (王, レア5)、Allen the Squire、Mira the Apprentice の 3 人で、一覧もこの順
+// 新しいアカウントは King Leon (王, レア5)、Allen the Squire、Mira the Apprentice の 3 人で、一覧はログインから新しい順
 public class HeroTests
 {
     // 一覧の行 k の中心は y = 1127 + 174k、ボタンは アイコン x 91 / 救援 795 / 装備 955 (行の上寄り) / スキル 875 (下寄り)
@@ -186,10 +186,11 @@ public class HeroTests
         {
             Account.Page(run, 450);
             var reserve = HeroData.GetList().Single(h => h.PartyIndex == -1);
-            var king = Hero("King Leon");
-            run.Tap(795, Row(0) - 43);
-            Assert.True(run.Until(() => king.PartyIndex == -1 && reserve.PartyIndex >= 0));
-            Assert.True(king.EscapeFloor > 0);
+            int row = HeroData.GetList().FindIndex(h => h.PartyIndex >= 0);
+            var hero = HeroData.GetList()[row];
+            run.Tap(795, Row(row) - 43);
+            Assert.True(run.Until(() => hero.PartyIndex == -1 && reserve.PartyIndex >= 0));
+            Assert.True(hero.EscapeFloor > 0);
             Assert.Equal(6, Party.Count);
             Assert.Equal(1, CommonData.Escape);
         }
@@ -204,7 +205,7 @@ public class HeroTests
             Account.Page(run, 450);
             var king = Hero("King Leon");
             Assert.True(run.Until(() => InGame.Playing && InGame.HeroList[king.PartyIndex].TapEnable));
-            run.Tap(875, Row(0) + 37);
+            run.Tap(875, Row(HeroData.GetList().IndexOf(king)) + 37);
             Assert.True(run.Until(() => CommonData.UseSkill == 1));
             Assert.Equal(2, CommonData.SkillCrest);
         }
@@ -237,7 +238,8 @@ public class HeroTests
         }
     }
 
-    // 召喚: お金の行はそのまま、コインの行は確認の窓を先に。どちらもイベントと能力の窓のあとに勇者が加わる
+    // 召喚: お金の行はそのまま、コインの行は確認の窓 (前後の枚数) を先に。どちらもイベントと能力の窓のあとに勇者が
+    // 一覧の先頭に加わり、ログインからいた勇者の並びは変わらない
     [Fact]
     public void SummonPaysMoneyOrCoinsPlaysTheEventAndAddsTheHero()
     {
@@ -250,6 +252,7 @@ public class HeroTests
             run.Frames(10);
             var gold = SummonListData.GetList()[0];
             var coin = SummonListData.GetList().Single(d => d.UseSmileCoin);
+            var heroes = HeroData.GetList().ToList();
             run.Tap(875, Row(0) - 2);
             Through(run);
             Assert.True(run.Until(() => HeroData.GetList().Count == 4));
@@ -257,9 +260,12 @@ public class HeroTests
             Assert.Equal(10000 - gold.Origin.Cost, CommonData.Money);
             run.Tap(875, Row(SummonListData.GetList().IndexOf(coin)) - 2);
             Assert.True(run.Until(() => run.OnScreen("Use Smile Coins?")));
+            var numbers = Engine.LastFrame.Texts.Where(t => (int)t.Y == 882).OrderBy(t => t.X).Select(t => t.String);
+            Assert.Equal(new[] { "100", (100 - coin.Price).ToString() }, numbers);
             run.Tap(770, 1352);
             Through(run);
             Assert.True(run.Until(() => HeroData.GetList().Count == 5));
+            Assert.Equal(heroes, HeroData.GetList().Skip(2));
             Assert.Equal(100u - (uint)coin.Origin.Charge, CommonData.SmileCoin);
             Assert.Equal(10000 - gold.Origin.Cost, CommonData.Money);
             Assert.Equal(5, U(run).Heroes.Count);

@@ -128,6 +128,7 @@ public class Title : Garrimex.BaseScene
 		CommonData.UpdateSmileCoin(result.sx_coin);
 
 		foreach (var unit in result.unit) HeroData.AddData(unit);
+		HeroData.Sort();
 		foreach (var weapon in result.weapon) {
 			WeaponData.AddWeapon(weapon);
 			if (weapon.equip_hero_id >= 0) EquipData.UpdateEquip(weapon.equip_hero_id, weapon.server_id);
