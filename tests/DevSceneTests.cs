@@ -1,6 +1,4 @@
 using System.Reflection;
-using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 // 開発用のシーン: 名前で開き、起動 (データの準備) の後に動く (J45-J48)
@@ -35,49 +33,46 @@ public class DevSceneTests
         }
     }
 
+    // キーパッドの 0/1/2 で攻撃・歩き・待ちに替わり、screen の行に出る。知らないキーの名前には答える
     [Fact]
-    public void TestSpineKeysSwitchAttackWalkAndIdle()
+    public void TestSpineKeysSwitchTheAnimationShown()
     {
         if (Isolated.Run(this)) return;
         using (var run = new GameRun())
         {
-            var spine = Field<SpineController>(Open(run, "TestSpine"), "spine_");
-            Assert.True(spine.Ready && spine.Visible);
-            Assert.Contains(Engine.LastFrame.Objects, o => o.StartsWith("SPINE_EXPLORER_BW"));
-            foreach (var (key, motion) in new[] { (KeyCode.Keypad0, ID.MOTION.ATTACK_01), (KeyCode.Keypad1, ID.MOTION.WALK), (KeyCode.Keypad2, ID.MOTION.IDLE) })
+            Open(run, "TestSpine");
+            foreach (var (key, motion) in new[] { ("Keypad0", "ATTACK_01"), ("Keypad1", "WALK"), ("Keypad2", "IDLE") })
             {
-                UnityEngine.Input.QueueKey(key);
-                run.Frames(1);
-                Assert.Equal(motion, spine.MotionId);
+                Commands.Do("key " + key);
+                Commands.Do("screen");
+                Assert.Matches(@"^  object SPINE_EXPLORER_BW\(Clone\) at \(\d+, \d+\) playing " + motion + "$", run.Log[^1]);
             }
+            Assert.True(Commands.Do("key Keypad5"));
+            Assert.Equal("unknown key: Keypad5", run.Log[^1]);
         }
     }
 
-    // インスペクタで結ばれたボタンの処理: BGM の再生と停止、勇者を次へ送って読み込む
+    // シーンの uGUI をプレイヤーのコマンドで: BGM を次へ送って鳴らして止め、SE の音量を動かし、勇者を次へ送って読み込む
     [Fact]
-    public void SoundDebugPlaysBgmAndStepsToTheNextHero()
+    public void SoundDebugButtonsPlayBgmAndStepHeroes()
     {
         if (Isolated.Run(this)) return;
         using (var run = new GameRun())
         {
-            var scene = Open(run, "SoundDebugManager");
-            var bgm = Field<SoundDebug.BgmDebug>(scene, "BgmPlayer");
-            var player = typeof(Garrimex.Bgm).GetField("player_", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            var source = Field<AudioSource>(player, "source_");
-            bgm.OnClickPlay();
-            Assert.True(source.isPlaying);
-            Assert.Equal(SoundSystem.BgmClips[0], source.clip);
-            Assert.Equal("STOP", Field<UnityEngine.UI.Text>(bgm, "PlayButton").text);
-            bgm.OnClickPlay();
-            Assert.False(source.isPlaying);
-
-            var hero = Field<SoundDebug.HeroDebug>(scene, "HeroPlayer");
-            Assert.Contains(Engine.LastFrame.Objects, o => o.StartsWith(OriginHero.GetData(0).Prefab1 + "(Clone)"));
-            hero.OnClickNext();
-            Assert.StartsWith("HERO [" + OriginHero.GetData(1).Name + "]", Field<UnityEngine.UI.Text>(hero, "Title").text);
-            hero.OnClickPlay();
+            Open(run, "SoundDebugManager");
+            Commands.Do("press BgmPlayer OnClickNext");
+            Commands.Do("press BgmPlayer OnClickPlay");
+            Assert.Contains("Audio: play " + SoundSystem.BgmClips[1], run.Log);
+            Commands.Do("press BgmPlayer OnClickPlay");
+            Assert.Equal("Audio: stop " + SoundSystem.BgmClips[1], run.Log[^1]);
+            Commands.Do("slide SePlayer 0.25");
+            Commands.Do("press HeroPlayer OnClickNext");
+            Commands.Do("press HeroPlayer OnClickPlay");
             run.Frames(30);
-            Assert.Contains(Engine.LastFrame.Objects, o => o.StartsWith(OriginHero.GetData(1).Prefab1 + "(Clone)"));
+            Commands.Do("screen");
+            Assert.Contains("  text \"SE  Volume [0.25]\" on SoundDebugManager/SePlayer/VolumeTitle", run.Log);
+            Assert.Contains(run.Log, l => l.StartsWith("  text \"HERO [" + OriginHero.GetData(1).Name + "]"));
+            Assert.Contains(run.Log, l => l.StartsWith("  object " + OriginHero.GetData(1).Prefab1 + "(Clone)"));
         }
     }
 }

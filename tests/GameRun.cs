@@ -130,7 +130,8 @@ public sealed class GameRun : IDisposable
     {
         var o = Engine.LastFrame.Objects.Find(x => x.StartsWith(name));
         if (o == null) return false;
-        var p = o.Substring(o.LastIndexOf('(') + 1).TrimEnd(')').Split(", ");
+        int at = o.IndexOf(" at (") + 5;
+        var p = o.Substring(at, o.IndexOf(')', at) - at).Split(", ");
         Tap(float.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture));
         return true;
     }

@@ -1,12 +1,16 @@
 // Stand-in for the Unity player: the scene list. Each scene name the game loads maps to the class that is its root;
-// inspector fields that are scene content get blank placeholders.
+// inspector fields that are scene content get blank placeholders. The scene's uGUI buttons and sliders are worked
+// by name.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 
 public static class Scenes
 {
+    static Component root_;     // 開いているシーンの根
+
     public static void Register()
     {
         Add("_Start_", "GameStart");
@@ -17,7 +21,7 @@ public static class Scenes
             Set(root, "InGameRender", InGameRender());
             Set(root, "InGameBG", InGameBG());
         });
-        // 音・勇者・エフェクトの確認: 4 つの部品はそれぞれ自分のオブジェクトに置き、その Text と Slider も同じく
+        // 音・勇者・エフェクトの確認: 4 つの部品はそれぞれ根の下の自分のオブジェクトに置き、その Text と Slider はその下に
         Add("SoundDebugManager", "SoundDebugManager", root =>
         {
             Parts(root);
@@ -68,6 +72,7 @@ public static class Scenes
         {
             if (!typeof(Component).IsAssignableFrom(f.FieldType) || f.GetValue(target) != null) continue;
             var part = new GameObject(f.Name).AddComponent(f.FieldType);
+            part.transform.SetParent(target.transform);
             Parts(part);
             f.SetValue(target, part);
         }
@@ -82,10 +87,46 @@ public static class Scenes
         {
             var go = new GameObject(scene);
             go.SetActive(false);
-            var root = go.AddComponent(t);
+            var root = root_ = go.AddComponent(t);
             setup?.Invoke(root);
             go.SetActive(true);
         });
+    }
+
+    // シーンの部品: 根 (シーンの名前) か根のインスペクタの欄 (欄の名前)
+    static Component Part(string name)
+    {
+        if (name == root_.gameObject.name) return root_;
+        return root_.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(root_) as Component;
+    }
+
+    // ボタン: 部品の公開メソッドを呼ぶ (引数は部品の名前で渡す)。なければ false
+    public static bool Press(string part, string method, string[] args)
+    {
+        var target = Part(part);
+        var values = args.Select(Part).ToArray();
+        var m = target?.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == values.Length
+            && x.GetParameters().Zip(values).All(p => p.First.ParameterType.IsInstanceOfType(p.Second)));
+        if (m == null) return false;
+        try
+        {
+            m.Invoke(target, values);
+        }
+        catch (TargetInvocationException e)
+        {
+            Engine.Log("Exception: " + e.InnerException);
+        }
+        return true;
+    }
+
+    // スライダー: 部品の Slider を value にし、結ばれた OnChange<欄の名前> を呼ぶ。なければ false
+    public static bool Slide(string part, float value)
+    {
+        var target = Part(part);
+        var f = target?.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).FirstOrDefault(x => x.FieldType == typeof(UnityEngine.UI.Slider));
+        if (f == null) return false;
+        ((UnityEngine.UI.Slider)f.GetValue(target)).value = value;
+        return Press(part, "OnChange" + f.Name, new string[0]);
     }
 
     static Type FindType(string name)

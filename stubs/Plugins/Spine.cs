@@ -1,8 +1,10 @@
 // Stand-in for the Spine runtime (spine-csharp / spine-unity): a skeleton is a list of named slots and an animation is
-// a name with a length, both from the prefab placeholder. Track time advances each frame; nothing is drawn.
+// a name with a length, both from the prefab placeholder. Track time advances each frame; nothing is drawn, but the
+// screen's line for the object names the animation playing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.StandIn;
 
 namespace Spine
 {
@@ -83,6 +85,9 @@ namespace Spine
 
         public float TimeScale { get; set; } = 1.0f;
 
+        // トラック 0 で再生中のアニメーション
+        internal string Current { get { return tracks_.Count > 0 ? tracks_[0]?.name_ : null; } }
+
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             var entry = NewEntry(animationName, loop);
@@ -152,7 +157,7 @@ namespace Spine.Unity
 
     public interface ISkeletonAnimation { }
 
-    public class SkeletonAnimation : MonoBehaviour, ISkeletonAnimation
+    public class SkeletonAnimation : MonoBehaviour, ISkeletonAnimation, IShown
     {
         // プレハブの代わりが与える: アニメーション名と長さ (秒)、スロット名、骨格の外枠 (x, y, 幅, 高さ。足元が原点)
         public string[] animationNames;
@@ -169,6 +174,8 @@ namespace Spine.Unity
         public Skeleton skeleton { get { Build(); return skeleton_; } }
 
         public event UpdateBonesDelegate UpdateComplete;
+
+        string IShown.Shown { get { return state.Current; } }
 
         // 複製されたコンポーネントは自分用に作り直す
         void Build()

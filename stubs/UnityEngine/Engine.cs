@@ -302,6 +302,12 @@ namespace UnityEngine.StandIn
                 if (mb.isActiveAndEnabled && !mb.destroyed_) Send(mb, "OnGUI");
             }
             GL.Target = null;
+            // uGUI の Text (シーンのキャンバスは画面に重なる)
+            foreach (var go in objects_)
+            {
+                var t = go.GetComponent<UI.Text>();
+                if (t != null && t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)) record.AddUiText(t);
+            }
             record.PlaceObjects();
             LastFrame = record;
         }

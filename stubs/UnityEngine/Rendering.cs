@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: rendering draws no pixels. GL, Graphics and Font record what a frame drew
-// (each quad's rectangle and each string's glyphs) into a FrameRecord, which is the screen a user reads.
+// (each quad's rectangle and each string's glyphs, and the uGUI Texts) into a FrameRecord, which is the screen a user reads.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -261,7 +261,13 @@ namespace UnityEngine
 
 namespace UnityEngine.StandIn
 {
-    // 1 フレームに描かれたもの: カメラ (レイヤ) ごとの四角形、文字列、レンダラを持つオブジェクト
+    // オブジェクトの部品が screen の行に足す状態 (スパインなら再生中のアニメーション)
+    public interface IShown
+    {
+        string Shown { get; }
+    }
+
+    // 1 フレームに描かれたもの: カメラ (レイヤ) ごとの四角形、文字列、レンダラを持つオブジェクト、uGUI の Text
     public class FrameRecord
     {
         public class Quad
@@ -285,6 +291,7 @@ namespace UnityEngine.StandIn
         public readonly List<string> Cameras = new List<string>();
         public readonly List<Quad> Quads = new List<Quad>();
         public readonly List<string> Objects = new List<string>();
+        public readonly List<string> UiTexts = new List<string>();
         int camera_ = -1;
 
         internal void BeginCamera(Camera cam)
@@ -330,19 +337,28 @@ namespace UnityEngine.StandIn
                 }
                 p += new Vector3((x0 + x1) * 0.5f * s.x, (y0 + y1) * 0.5f * s.y, 0);
             }
-            if (cam.targetTexture == null) AddObject(go.name, p.x, p.y);
-            else to_texture_.Add((go.name, p, cam));
+            string shown = go.GetComponent<IShown>()?.Shown;
+            if (cam.targetTexture == null) AddObject(go.name, shown, p.x, p.y);
+            else to_texture_.Add((go.name, shown, p, cam));
         }
-        void AddObject(string name, float x, float y)
+        void AddObject(string name, string shown, float x, float y)
         {
-            Objects.Add(name + " at (" + (x + 540).ToString("0") + ", " + (960 - y).ToString("0") + ")");
+            Objects.Add(name + " at (" + (x + 540).ToString("0") + ", " + (960 - y).ToString("0") + ")" + (shown != null ? " playing " + shown : ""));
         }
-        readonly List<(string name, Vector3 pos, Camera cam)> to_texture_ = new List<(string, Vector3, Camera)>();
+        readonly List<(string name, string shown, Vector3 pos, Camera cam)> to_texture_ = new List<(string, string, Vector3, Camera)>();
+
+        // uGUI の Text: 書かれた文字列と、それを持つオブジェクトの階層の名前
+        internal void AddUiText(UI.Text t)
+        {
+            string path = t.gameObject.name;
+            for (var p = t.transform.parent; p != null; p = p.parent) path = p.gameObject.name + "/" + path;
+            UiTexts.Add("\"" + t.text.Replace("\n", "\\n") + "\" on " + path);
+        }
 
         // テクスチャに描くカメラが写したものは、そのテクスチャを貼った四角形の上の位置にする (写っていなければ出さない)
         internal void PlaceObjects()
         {
-            foreach (var (name, p, cam) in to_texture_)
+            foreach (var (name, shown, p, cam) in to_texture_)
             {
                 var tex = cam.targetTexture;
                 var q = Quads.Find(x => x.Source == tex);
@@ -351,7 +367,7 @@ namespace UnityEngine.StandIn
                 float h = cam.orthographicSize, w = h * tex.width / tex.height;
                 float u = (p.x - c.x + w) / (2 * w), t = (p.y - c.y + h) / (2 * h);
                 if (u < 0 || u > 1 || t < 0 || t > 1) continue;
-                AddObject(name, q.X0 + u * (q.X1 - q.X0), q.Y0 + t * (q.Y1 - q.Y0));
+                AddObject(name, shown, q.X0 + u * (q.X1 - q.X0), q.Y0 + t * (q.Y1 - q.Y0));
             }
         }
 

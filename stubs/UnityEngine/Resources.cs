@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources load from data/Resources/ (a path setting), text assets, audio clips.
+// Stand-in for the Unity engine: Resources load from data/Resources/ (a path setting), text assets, audio clips, and an audio source that prints what it plays and stops.
 using System;
 using System.IO;
 using UnityEngine.StandIn;
@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour { }
 
-    // 音は鳴らさない。再生中かどうかと長さだけを持つ
+    // 音は鳴らさない。再生中かどうかと長さだけを持ち、再生と停止を音源の名前で出す
     public class AudioSource : Behaviour
     {
         float start_;
@@ -33,8 +33,13 @@ namespace UnityEngine
         {
             playing_ = true;
             start_ = Engine.GameTime;
+            Engine.Log("Audio: play " + clip);
         }
-        public void Stop() { playing_ = false; }
+        public void Stop()
+        {
+            if (isPlaying) Engine.Log("Audio: stop " + clip);
+            playing_ = false;
+        }
     }
 
     public class AsyncOperation
