@@ -24,7 +24,9 @@ public class BattleTests
                 return (normal, skill: GameCalc.DamageCalc(hero, enemy, true));
             }).ToList();
             Assert.InRange(damage.Max(d => d.normal), damage.Min(d => d.normal) * 1.05f - 1, damage.Min(d => d.normal) * 1.1f + 1);
-            Assert.All(damage, d => Assert.InRange(d.skill, d.normal * hero.Skill.Power / 100f - 1, d.normal * hero.Skill.Power / 100f + 1));
+            // どちらも丸めるので、ずれは (威力 + 1) / 2 まで
+            float power = hero.Skill.Power / 100f, error = (power + 1) / 2;
+            Assert.All(damage, d => Assert.InRange(d.skill, d.normal * power - error, d.normal * power + error));
 
             long money = CommonData.Money;
             Assert.True(run.Until(() => CommonData.Floor == 2));

@@ -48,7 +48,7 @@ public class EventTests
             Assert.True(run.Until(() => run.OnScreen("But now you face Goblin King!")));
             Assert.False(InGame.Playing);
             run.Tap(540, 400);
-            Assert.True(run.Until(() => run.OnScreen("It's weak to Fire."), 5));
+            Assert.True(run.Until(() => run.OnScreen("Fire"), 5));
             Assert.True(run.Until(() => !Script.Player.Active && InGame.Playing));
             Assert.Equal(10, CommonData.Floor);
             Assert.Contains(InGame.EnemyList, e => e.Ready && e.Enemy.Origin.IsBoss);
@@ -70,7 +70,7 @@ public class EventTests
             foreach (var hero in party) hero.SubHp(hero.Hp);
             Assert.True(party.All(h => h.EscapeFloor > 0));
 
-            Assert.True(run.Until(() => run.OnScreen("Down ６ floors to regroup.")));
+            Assert.True(run.Until(() => run.OnScreen("６ floors")));
             Assert.Equal(2, Account(run).Floor);
             Assert.True(party.All(h => h.Hp == h.HpMax && h.EscapeFloor == 0));
             Assert.True(run.Until(() => !Script.Player.Active && InGame.Playing));

@@ -201,7 +201,7 @@ public class TitleTests
             Assert.True(run.Until(() => Terms.Finish, 30));
             Assert.False(Terms.Open);
             run.Frames(10);
-            var log = run.Log.Skip(before).Where(l => !l.StartsWith("HTTP")).ToList();
+            var log = run.Log.Skip(before).Where(l => !l.StartsWith("HTTP") && !l.StartsWith("Audio")).ToList();
             Assert.Equal("WebView: https://web-game.example/Term/shikin", log[0]);
             Assert.StartsWith("Purchase: ", log[1]);
         }
