@@ -118,6 +118,30 @@ public class StartUpTests
         }
     }
 
+    // 壊れて届いた資産: ハッシュが合わず再接続のダイアログ、最初の Retry でもう一度取りに行く
+    [Fact]
+    public void DamagedDownloadIsFetchedAgainOnTheFirstRetry()
+    {
+        if (Isolated.Run(this)) return;
+        string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-" + System.Guid.NewGuid().ToString("N"));
+        string build = Path.Combine(dir, "build");
+        CopyTree(GameRun.Build, build);
+        string asset = Path.Combine(build, "cdn", "Android", "Bytes", "DATNGWORDLIST.unity3d");
+        byte[] bytes = File.ReadAllBytes(asset);
+        File.WriteAllBytes(asset, System.Array.ConvertAll(bytes, b => (byte)~b));
+        using (var run = new GameRun(dir, s => s.BuildDir = build))
+        {
+            run.Start();
+            Assert.True(run.Until(() => run.OnScreen(UPDATE_CHECK)));
+            run.TapText("Download");
+            Assert.True(run.Until(() => run.OnScreen("The connection failed.")));
+            File.WriteAllBytes(asset, bytes);
+            run.TapText("Retry");
+            Assert.True(run.Until(() => Engine.SceneName == "Title"));
+            Assert.Equal(2, run.Log.FindAll(l => l.EndsWith("DATNGWORDLIST.unity3d -> 200")).Count);
+        }
+    }
+
     [Fact]
     public void NewAppVersionOpensTheStore()
     {

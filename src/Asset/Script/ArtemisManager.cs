@@ -220,7 +220,7 @@ public class AssetManager {
 					state_ = State.THREAD_WAIT;
 					break;
 				case State.THREAD_WAIT:
-					if (!thread_.IsAlive) {
+					if (!thread_.IsAlive && (out_ != null || !AssetManager.Install.Active)) {
 						thread_ = null;
 						if (out_ == null) {
 							AssetManager.inst_data_.Reset(AssetManager.item_[grp_][no_].tno);
