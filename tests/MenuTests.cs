@@ -140,6 +140,26 @@ public class MenuTests
         }
     }
 
+    // 端末のタイマーで時間が来てすぐの「終える」: 秒の途中でもサーバーは終える
+    [Fact]
+    public void QuestEndsOnTheFirstFinishWhenTheTimerRunsOut()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.Login();
+            var quest = QuestData.GetData("QST_0001");
+            System.Threading.SpinWait.SpinUntil(() => DateTime.UtcNow.Millisecond < 100);
+            TapQuest(run, quest);
+            Assert.True(run.Until(() => quest.IsWaiting, 60));
+            // 59 秒たったところ: 端末でもサーバーでも残り 1 秒
+            quest.UpdateTime(1);
+            foreach (var u in run.Server.Api.State.Users.Values) u.Quests.Find(q => q.Label == quest.Label).EndAt -= 59;
+            TapQuest(run, quest);
+            Assert.True(run.Until(() => run.OnScreen("110(+10)"), 60));
+        }
+    }
+
     // コインで短縮: まずコインの窓。いいえでは何もせず、はいで quest/skip、完了の窓
     [Fact]
     public void CoinsFinishAQuestAfterTheCoinWindowSaysYes()

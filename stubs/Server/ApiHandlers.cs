@@ -85,6 +85,9 @@ public partial class ApiServer
 
     static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
+    // クエストの時間は端末のタイマーと同じく秒より細かく数える
+    static double Clock => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
+
     static string Today => DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
     static T Body<T>(string body) where T : new() => JsonUtility.FromJson<T>(body) ?? new T();
@@ -209,7 +212,7 @@ public partial class ApiServer
             {
                 id = tables_.Quest.IndexOf(q.Label) + 1,
                 label = q.Label,
-                time = q.State == QUEST_WAITING && q.EndAt > Now ? (int)(q.EndAt - Now) : 0,
+                time = q.State == QUEST_WAITING && q.EndAt > Clock ? (int)Math.Ceiling(q.EndAt - Clock) : 0,
                 state = q.State,
                 count = q.Count,
             }).ToArray(),
@@ -413,11 +416,11 @@ public partial class ApiServer
         {
             u.Money -= row.I("Cost");
             q.State = QUEST_WAITING;
-            q.EndAt = Now + time;
+            q.EndAt = Clock + time;
         }
         else if (q != null && q.State == QUEST_WAITING)
         {
-            time = (int)Math.Max(0, q.EndAt - Now);
+            time = (int)Math.Ceiling(Math.Max(0, q.EndAt - Clock));
         }
         return ToJson(new Web.ApiQuestStart.ResultData { time = time });
     }
@@ -436,9 +439,9 @@ public partial class ApiServer
             else
             {
                 // クライアントは残り秒を切り捨てて、クエスト完了率の分を引いて見せる
-                float left = q.EndAt - Now - CompleteRate(u) * tables_.Quest[q.Label].I("Time") * 60;
+                float left = (float)(q.EndAt - Clock) - CompleteRate(u) * tables_.Quest[q.Label].I("Time") * 60;
                 end = left < 1f;
-                result.time = (int)Math.Max(0, q.EndAt - Now);
+                result.time = (int)Math.Ceiling(Math.Max(0, q.EndAt - Clock));
             }
             if (end)
             {

@@ -65,7 +65,7 @@ public class UserQuest
 {
     public string Label;
     public int State;                   // 0 無効 1 有効 2 受注中 3 クリア済
-    public long EndAt;                  // 受注中の通常クエストが終わる時刻
+    public double EndAt;                // 受注中の通常クエストが終わる時刻
     public int Count;                   // デイリー・チャレンジの進み
     public string ClearedDay = "";      // クリアした日 (yyyy-MM-dd)
 }
