@@ -10,7 +10,7 @@ mkdir -p "$RUN_DIR"
 dotnet build -nologo -v q tests/Tests.csproj > "$RUN_DIR/build.log" || { cat "$RUN_DIR/build.log"; exit 1; }
 dotnet data/Builder/bin/Debug/net10.0/Builder.dll data data/build > /dev/null
 coproc SERVER { exec dotnet stubs/Server/bin/Debug/net10.0/Server.dll --build data/build --state "$RUN_DIR/server.json" ${SERVER_ARGS:-}; }
-trap 'kill $SERVER_PID 2>/dev/null || true' EXIT
+trap 'kill ${SERVER_PID:-} 2>/dev/null || true' EXIT
 read -r ready <&"${SERVER[0]}"
 port=${ready##*:}
 hosts=()
