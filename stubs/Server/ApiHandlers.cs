@@ -89,6 +89,9 @@ public partial class ApiServer
     // クエストの時間は端末のタイマーと同じく秒より細かく数える
     static double Clock => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
 
+    // 受注中のクエストの残り秒 (切り上げ: 端末が先に終わりを見せないように)
+    static int SecondsLeft(UserQuest q) => (int)Math.Ceiling(Math.Max(0, q.EndAt - Clock));
+
     static string Today => DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
     static T Body<T>(string body) where T : new() => JsonUtility.FromJson<T>(body) ?? new T();
@@ -213,7 +216,7 @@ public partial class ApiServer
             {
                 id = tables_.Quest.IndexOf(q.Label) + 1,
                 label = q.Label,
-                time = q.State == QUEST_WAITING && q.EndAt > Clock ? (int)Math.Ceiling(q.EndAt - Clock) : 0,
+                time = q.State == QUEST_WAITING ? SecondsLeft(q) : 0,
                 state = q.State,
                 count = q.Count,
             }).ToArray(),
@@ -421,7 +424,7 @@ public partial class ApiServer
         }
         else if (q != null && q.State == QUEST_WAITING)
         {
-            time = (int)Math.Ceiling(Math.Max(0, q.EndAt - Clock));
+            time = SecondsLeft(q);
         }
         return ToJson(new Web.ApiQuestStart.ResultData { time = time });
     }
@@ -442,7 +445,7 @@ public partial class ApiServer
                 // クライアントは残り秒を切り捨てて、クエスト完了率の分を引いて見せる
                 float left = (float)(q.EndAt - Clock) - CompleteRate(u) * tables_.Quest[q.Label].I("Time") * 60;
                 end = left < 1f;
-                result.time = (int)Math.Ceiling(Math.Max(0, q.EndAt - Clock));
+                result.time = SecondsLeft(q);
             }
             if (end)
             {
