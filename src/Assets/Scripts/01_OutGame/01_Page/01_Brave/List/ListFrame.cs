@@ -150,6 +150,13 @@ namespace OutFrame
 					ae_[48].Visible = true;
 					ae_[49].String = OriginSysText.GetData("OG_HERO_EQUIP").Text;
 				}
+				else
+				{
+					ae_[43].Visible = false;
+					ae_[46].String = string.Empty;
+					ae_[48].Visible = false;
+					ae_[49].String = string.Empty;
+				}
 
 				bool skillEnable = false;
 				if (InGame.Playing && data_.PartyIndex >=0 &&
@@ -202,7 +209,7 @@ namespace OutFrame
 			{
 				if (ae_ != null && data_ != null)
 				{
-					if (ae_[48].Tap)
+					if (ae_[48].Visible && ae_[48].Tap)
 					{
 						return true;
 					}
