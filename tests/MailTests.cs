@@ -74,6 +74,26 @@ public class MailTests
         });
     }
 
+    // 知らない種類の報酬: 受け取りの失敗を出し、閉じれば一覧に戻る
+    [Fact]
+    public void RewardOfAnUnknownKindShowsTheFailureAndTheListGoesOn()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = Account.Edited((r, u) => AddMail(u, "Odd", 7, "", 1, "IC_SHOP_COIN")))
+        {
+            run.Tap(90, 1842);
+            run.Frames(10);
+            TapMail(run, "Odd");
+            Answer(run, true);
+            Assert.True(run.Until(() => run.OnScreen("Could not receive the present."), 60));
+            run.TapText("Close");
+            run.Frames(10);
+            Assert.False(Main.Pause);
+            TapMail(run, "News");
+            Assert.Contains("OpenURL: https://news.example/?page_id=62", run.Log);
+        }
+    }
+
     // 報酬の種類ごとに、その持ち物へ
     [Fact]
     public void EachRewardKindGoesToItsStore()

@@ -173,6 +173,10 @@ public class MailTab : BaseTab
 					}
 					else
 					{
+						if (err_win_ == null)
+						{
+							err_win_ = new Popup.OneWindow(OriginSysText.GetData("MAIL_MESSAGE_FAILED").Text, UserText.QUIT_CLOSE);
+						}
 						mode_ = Mode.ERR_POPUP;
 					}
 					fetch_data_ = null;
