@@ -147,6 +147,30 @@ public class ShopTests
         }
     }
 
+    // 2 つ目の品がコイン A (広告) の行: その設定は数でなくても、ほかの行と同じく読める
+    [Fact]
+    public void RowWhoseSecondItemIsAnAdLoads()
+    {
+        if (Isolated.Run(this)) return;
+        string dir = Account.NewDir(), data = System.IO.Path.Combine(dir, "data"), build = System.IO.Path.Combine(dir, "build");
+        StartUpTests.CopyTree(DataSet.FindDataDir(), data);
+        string table = System.IO.Path.Combine(data, "tables", "DATSHOPLIST.tsv");
+        var rows = System.IO.File.ReadAllLines(table);
+        int row = System.Array.FindIndex(rows, r => r.StartsWith("SHP_MONEY01\t"));
+        var cols = rows[row].Split('\t');
+        cols[12] = "3";
+        cols[13] = "ADS";
+        rows[row] = string.Join("\t", cols);
+        System.IO.File.WriteAllLines(table, rows);
+        DataSet.Build(data, build);
+        using (var run = new GameRun(dir, s => s.BuildDir = build))
+        {
+            run.ToTitle();
+            Assert.Equal(ID.SHOP_MODE.SPM_COIN_A, OriginShop.GetData("SHP_MONEY01").ItemMode2);
+            Assert.Equal("ADS", OriginShop.GetData("SHP_MONEY01").Opt2AStr);
+        }
+    }
+
     // 回数制限、効果中、コイン、勇者と武器の上限
     [Fact]
     public void CheckBuyFollowsLimitBoostCurrencyAndRosterRules()

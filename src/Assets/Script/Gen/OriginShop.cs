@@ -173,7 +173,7 @@ public class OriginShop
 			if (work.ItemMode2 != ID.SHOP_MODE.SPM_HERO_B
 				&& work.ItemMode2 != ID.SHOP_MODE.SPM_WEAPON_B
 				&& work.ItemMode2 != ID.SHOP_MODE.SPM_COIN_B
-				&& work.ItemMode1 != ID.SHOP_MODE.SPM_COIN_A)
+				&& work.ItemMode2 != ID.SHOP_MODE.SPM_COIN_A)
 				work.Opt2AInt = Int32.Parse(work.Opt2AStr);
 			work.Opt2BStr = reader.GetString();
 			work.Opt2BInt = Int32.Parse(work.Opt2BStr);
