@@ -163,6 +163,25 @@ public class BaggageTests
         }
     }
 
+    // 売却の窓はアイテムのアイコンを読み終えるのを待って貼る (タブを開いてすぐ押しても)
+    [Fact]
+    public void ItemSellWindowShowsTheIconLoadedAfterItOpens()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.Login();
+            Account.Page(run, 630);
+            run.Tap(540, 933);
+            var item = ItemData.GetData("ITM_MAT003");
+            run.Tap(955, Y(item.Name) + 57);
+            Window(run);
+            var win = typeof(Popup.System).GetField("entry_", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var ae = (Garrimex.AePlayer)typeof(Popup.OutGameWindow).GetField("ae_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(win);
+            Assert.Same(Loader.Atlas.LoadAsync(item.Icon)[0], ae[54].Texture);
+        }
+    }
+
     // アイテムの売却: 1 個、10 個、全部。売った数の合計を item/sell で送る
     [Fact]
     public void ItemsSellByOneTenOrAllAndTheServerGetsTheTotal()

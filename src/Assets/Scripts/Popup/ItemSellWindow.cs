@@ -147,6 +147,11 @@ namespace Popup
 				break;
 
 			case State.WAIT:
+				if ( !icon_.Ready )
+				{
+					break;
+				}
+				ae_[54].Texture = icon_[0];
 				ae_.Loop = false;
 				ae_.Play();
 				state_ = State.MAIN;
