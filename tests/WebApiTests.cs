@@ -185,4 +185,36 @@ public class WebApiTests
             Assert.Equal(CommonData.Money, user.Money);
         }
     }
+
+    // サーバーの障害 (500 とエラーページ): 届かなかった答えと同じく「通信に失敗しました」の後、送り直して続く
+    [Fact]
+    public void ErrorPageIsAFailedConnectionAndIsResent()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.ToTitle();
+            run.Server.Api.FailNextCall = true;
+            run.TapText("Start");
+            Assert.True(run.Until(() => run.OnScreen("The connection failed.")));
+            Assert.Contains(run.Log, l => l.Contains("abs_api -> 500"));
+            run.TapText("Retry");
+            Assert.True(run.Until(() => Engine.SceneName == "Main"));
+            Assert.Equal(run.Server.Api.State.Users.Values.Single().Hash, PlayerPrefs.GetString("UserId"));
+        }
+    }
+
+    // 改造の報告 (user/signal_hack): 呼び手の種類がそのまま届く
+    [Fact]
+    public void SignalHackSendsItsType()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.ToMain();
+            var api = new Web.ApiSignalHack(2);
+            Assert.True(run.Until(() => api.Done));
+            Assert.Equal(2, run.Server.Api.State.Users.Values.Single().Hacks.Single().Type);
+        }
+    }
 }

@@ -58,9 +58,11 @@ public partial class ApiServer
     // テスト用 (ゲームからは使わない): 次の 1 回の呼び出しへの答えを変える
     //   NextResult      NORMAL 以外のこの結果コードで答える (NextError がその error)
     //   LoseNextAnswer  処理して答えを覚えた後、答えを返さずに切る (届かなかった答え)
+    //   FailNextCall    処理せずに 500 とエラーページで答える (サーバーの障害)
     public int NextResult;
     public string NextError = "";
     public bool LoseNextAnswer;
+    public bool FailNextCall;
 
     partial void Register();
 

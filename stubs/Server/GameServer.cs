@@ -84,7 +84,13 @@ public class GameServer : IDisposable
         string path = ctx.Request.Url.AbsolutePath;
         try
         {
-            if (path == "/Api/abs_api" && ctx.Request.HttpMethod == "POST")
+            if (path == "/Api/abs_api" && ctx.Request.HttpMethod == "POST" && Api.FailNextCall)
+            {
+                Api.FailNextCall = false;
+                status = 500;
+                body = Encoding.UTF8.GetBytes("<html><body><h1>500 Internal Server Error</h1></body></html>");
+            }
+            else if (path == "/Api/abs_api" && ctx.Request.HttpMethod == "POST")
             {
                 string form = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
                 string answer = Api.Handle(Form(form, "post"));

@@ -6,7 +6,8 @@
 //   --signup-cancel      the sign-up page (Login/signup_index) answers "cancel"
 //   --option ...         the settings page (Option/index) answers these values (and stores them in the account)
 // A test in the same process sets WebPages.Next["<page>"] = "key=value&..." for the next opening of a page.
-// It may also make the next API call answer with a result code (ApiServer.NextResult) or lose its answer (LoseNextAnswer).
+// It may also make the next API call answer with a result code (ApiServer.NextResult), lose its answer (LoseNextAnswer)
+// or fail with a 500 error page (FailNextCall).
 // It prints "listening on 127.0.0.1:PORT" once it is ready, and serves until standard input closes.
 using System;
 using System.IO;

@@ -79,13 +79,15 @@ namespace UnityEngine.Networking
 
         public bool isError { get; private set; }
         public bool isDone { get; private set; }
+        public long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; private set; } = new DownloadHandler();
 
-        // HTTP のエラー (4xx/5xx) は isError にならない。通信できなかったときだけ
+        // HTTP のエラー (4xx/5xx) は isError にならない (responseCode で分かる)。通信できなかったときだけ
         public AsyncOperation Send()
         {
             var res = Http.Request(method_, url_, body_, "application/x-www-form-urlencoded");
             isError = res.Error != null;
+            responseCode = res.Status;
             downloadHandler.data_ = res.Body;
             isDone = true;
             return new AsyncOperation { isDone = true };

@@ -245,7 +245,7 @@ namespace Web
 				}
 				break;
 			case State.WAIT:
-				if( uwr_.isError )
+				if( uwr_.isError || uwr_.responseCode >= 400 )
 				{
 					uwr_ = null;
 					Icon.Active = false;
