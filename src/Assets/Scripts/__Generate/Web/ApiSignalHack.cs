@@ -8,7 +8,7 @@ namespace Web
 
 		public ApiSignalHack(int type = 0) : base(false)
 		{
-			var data = new SendData(){type = 0};
+			var data = new SendData(){type = type};
 			string body_str = UnityEngine.JsonUtility.ToJson(data);
 			
 			Model = model;
