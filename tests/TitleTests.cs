@@ -206,4 +206,23 @@ public class TitleTests
             Assert.StartsWith("Purchase: ", log[1]);
         }
     }
+
+    // 入力欄 (Title が持つ InputText): 画面のキーボードを閉じたら、打ちかけの文字は入らずキャンセルで終わる
+    [Fact]
+    public void ClosingTheKeyboardCancelsTheInput()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.ToTitle();
+            var input = new GameObject("InputText").AddComponent<InputText>();
+            input.Text = "Jack";
+            input.Open();
+            TouchScreenKeyboard.Current.text = "Ja";
+            TouchScreenKeyboard.Cancel();
+            Assert.True(run.Until(() => input.IsDone, 10));
+            Assert.True(input.IsCancel);
+            Assert.Equal("Jack", input.Text);
+        }
+    }
 }

@@ -58,6 +58,7 @@ namespace UnityEngine
 
         public string text { get; set; }
         public bool done { get; set; }
+        public bool wasCanceled { get; set; }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
         {
@@ -70,6 +71,14 @@ namespace UnityEngine
         {
             if (Current == null) return;
             Current.text = value;
+            Current.done = true;
+            Current = null;
+        }
+        // ホスト用: 入力を確定せずにキーボードを閉じる (打ちかけの文字は text に残る)
+        public static void Cancel()
+        {
+            if (Current == null) return;
+            Current.wasCanceled = true;
             Current.done = true;
             Current = null;
         }

@@ -207,7 +207,13 @@ public class InputText : MonoBehaviour {
 				
 				if( keyboad_.done )
 				{
-					if( SurrogateCheck( keyboad_.text ) )
+					if( keyboad_.wasCanceled )
+					{
+						is_open_ = false;
+						IsCancel = true;
+						IsDone = true;
+					}
+					else if( SurrogateCheck( keyboad_.text ) )
 					{
 						keyboad_.text = string.Empty;
 						is_input_error_ = true;
