@@ -74,4 +74,28 @@ public class AdsTests
             Assert.False(Main.Pause);
         }
     }
+
+    // 広告の用意ができた知らせ (PrepareSuccess) が広告を待つ間に来ても、広告は流れて終わる
+    [Fact]
+    public void APrepareReportWhileWaitingDoesNotStopTheAd()
+    {
+        if (Isolated.Run(this)) return;
+        using (var run = new GameRun())
+        {
+            run.Play();
+            Ads.Play("SHP_ADS01");
+            Assert.True(run.Until(() =>
+            {
+                Ads.Update();
+                return AdsManager.IsReady();
+            }));
+            AdfurikunMovieRewardUtility.Prepared();
+            Assert.True(run.Until(() =>
+            {
+                Ads.Update();
+                return Ads.Finish;
+            }));
+            Assert.Contains(run.Log, l => l.StartsWith("Ad: movie reward"));
+        }
+    }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Adfurikun movie-reward ad SDK (Glossom): an ad is always ready, and playing one prints a line and then
-// reports start, finish and close through RewardCallback, one a frame.
+// reports start, finish and close through RewardCallback, one a frame. A host may make it report PrepareSuccess (Prepared),
+// which the SDK sends whenever it has loaded an ad.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,6 +28,18 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
     public Action<ADF_MovieStatus, string, string> RewardCallback;
 
     readonly Queue<ADF_MovieStatus> reports_ = new Queue<ADF_MovieStatus>();
+    static AdfurikunMovieRewardUtility last_;
+
+    void Awake()
+    {
+        last_ = this;
+    }
+
+    // ホスト用: 広告の用意ができたと知らせる (次のフレームに PrepareSuccess)
+    public static void Prepared()
+    {
+        last_?.reports_.Enqueue(ADF_MovieStatus.PrepareSuccess);
+    }
 
     public bool isPreparedMovieReward()
     {

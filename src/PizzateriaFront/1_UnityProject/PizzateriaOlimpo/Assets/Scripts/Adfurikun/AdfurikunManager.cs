@@ -113,7 +113,10 @@ public class AdfurikunManager : AdsManager
 			case AdfurikunMovieRewardUtility.ADF_MovieStatus.NotPrepared:
 				break;
 			case AdfurikunMovieRewardUtility.ADF_MovieStatus.PrepareSuccess:
-				PlayState = PLAY_STATE.SLEEP;
+				if (PlayState == PLAY_STATE.INIT)
+				{
+					PlayState = PLAY_STATE.SLEEP;
+				}
 				if (onPrepared != null)
 				{
 					onPrepared();
