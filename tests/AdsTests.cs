@@ -52,7 +52,8 @@ public class AdsTests
         }
     }
 
-    // J41: 広告で買う品 (SHP_ADS01 = ゴールド) は end_ad_movie の答えの品が入る。残り回数も減る
+    // J41: 広告で買う品 (SHP_ADS01 = ゴールド) は end_ad_movie の答えの品が入る。残り回数も減る。
+    // SHP_ADS02 (Smile コイン) は、有償コインが 0 でも答えの残高が入る
     [Fact]
     public void AnAdPaidShopItemGrantsWhatEndAdMovieAnswers()
     {
@@ -72,6 +73,15 @@ public class AdsTests
             Assert.Equal(account.Money, CommonData.Money);
             Assert.Equal(OriginShop.GetData("SHP_ADS01").Limit - 1, account.ShopLimits["SHP_ADS01"]);
             Assert.False(Main.Pause);
+
+            Ads.Play("SHP_ADS02");
+            Assert.True(run.Until(() =>
+            {
+                Ads.Update();
+                return Ads.Finish;
+            }));
+            Assert.True(account.CoinAds > 0 && account.CoinPay == 0);
+            Assert.Equal((account.CoinFree, account.CoinAds), (CommonData.SmileCoinFree, CommonData.SmileCoinAds));
         }
     }
 

@@ -828,12 +828,15 @@ public partial class ApiServer
 
     // ショップの品を渡して ResultBuyItemData の形で返す。
     // shop/buy はお金以外の品に "money":"" を入れる (PremiumTab は money != "" をお金とみる)。
-    // 広告 (ResultAdsItemData) は無い項目を書かない (Ads は label != null, money != null で判定する)。
+    // 広告 (ResultAdsItemData) は無い項目を書かない (Ads は label != null, money != null で判定する)。Smile コインは sx_coin に残高を書く。
     JsonParts.Raw Grant(User u, TableRow row, bool ads)
     {
         string not_money = ads ? null : "";
         switch (row.I("ItemMode1"))
         {
+            case SPM_SXCOIN when ads:
+                u.CoinAds += (uint)row.I("Opt1A");
+                return JsonParts.Obj(("sx_coin", Coins(u)));
             case SPM_HERO_A:
             case SPM_HERO_B:
                 {

@@ -148,7 +148,7 @@ public static class Ads
 									WeaponData.AddWeapon(data.weapon);
 								}
 
-								if(data.sx_coin != null && data.sx_coin.ads != 0 && data.sx_coin.pay != 0 && data.sx_coin.free != 0)
+								if(data.sx_coin != null && (data.sx_coin.ads != 0 || data.sx_coin.pay != 0 || data.sx_coin.free != 0))
 								{
 									CommonData.UpdateSmileCoin(data.sx_coin);
 								}
