@@ -89,7 +89,7 @@ public class Swipe {
 					Pos		+= min_speed_;
 					var	n	= System.Math.Floor( Pos * rdistance_ );
 					
-					if ( r != n ) {
+					if ( r != n || Pos > max_pos_ ) {
 						Pos		= (float)n * distance_;
 						slide_	= false;
 					}
@@ -98,7 +98,7 @@ public class Swipe {
 					Pos		-= min_speed_;
 					var	n	= System.Math.Ceiling( Pos * rdistance_ );
 
-					if ( r != n ) {
+					if ( r != n || Pos < min_pos_ ) {
 						Pos		= (float)n * distance_;
 						slide_	= false;
 					}
