@@ -77,6 +77,7 @@ public class StreamList {
 
 				if (www.Done) {
 					data = www.Bytes;
+					www.Close();
 					break;
 				}
 				
