@@ -25,7 +25,7 @@ public class AdsManager : MonoBehaviour
 	{
 		if (instance_)
 		{
-			DestroyObject(instance_);
+			DestroyObject(instance_.gameObject);
 			instance_ = null;
 		}
 	}
