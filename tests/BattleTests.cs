@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine.StandIn;
 using Xunit;
@@ -118,6 +119,27 @@ public class BattleTests
             Assert.Equal(0, data.EscapeFloor);
             Assert.Equal(data.HpMax, data.Hp);
             Assert.False(hero.IsDead);
+        }
+    }
+
+    // 背景が 1 つしかない表でも、次のエリア (11 階) の背景が決まる
+    [Fact]
+    public void AOneRowBackgroundTableServesTheNextArea()
+    {
+        if (Isolated.Run(this)) return;
+        string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-" + System.Guid.NewGuid().ToString("N"));
+        string data = Path.Combine(dir, "data"), build = Path.Combine(dir, "build");
+        StartUpTests.CopyTree(DataSet.FindDataDir(), data);
+        string table = Path.Combine(data, "tables", "RESBGBATTLELIST.tsv");
+        File.WriteAllLines(table, File.ReadAllLines(table).Take(3));
+        DataSet.Build(data, build);
+        using (var run = new GameRun(dir, s => s.BuildDir = build))
+        {
+            run.Play();
+            Id.Atlas atlas = Id.Atlas.STATUS;
+            var area = System.Threading.Tasks.Task.Run(() => atlas = BgData.GetAtlasId(11));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => area.IsCompleted, 5000));
+            Assert.Equal((Id.Atlas)OriginBgBattle.GetData(0).AtlasID, atlas);
         }
     }
 

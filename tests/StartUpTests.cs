@@ -223,7 +223,7 @@ public class StartUpTests
         }
     }
 
-    static void CopyTree(string src, string dst)
+    internal static void CopyTree(string src, string dst)
     {
         foreach (var f in Directory.GetFiles(src, "*", SearchOption.AllDirectories))
         {

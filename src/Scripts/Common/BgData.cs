@@ -13,7 +13,7 @@ public static class BgData
 		int area = FloorData.GetArea (floor);
 		while (area >= bg_list_.Count) {
 			byte data = (byte)bg_rand_.Next (bgs.Length);
-			if (bg_list_[bg_list_.Count-1] != data) {
+			if (bgs.Length == 1 || bg_list_[bg_list_.Count-1] != data) {
 				bg_list_.Add (data);
 			}
 		}
