@@ -143,6 +143,19 @@ public class BattleTests
         }
     }
 
+    // 同じ所に重なった味方どうしは、位置が壊れずに離れる
+    [Fact]
+    public void HeroesOnTheSameSpotMoveApart()
+    {
+        if (Isolated.Run(this)) return;
+        var a = new CharacterHero();
+        var b = new CharacterHero();
+        a.WorldPos = b.WorldPos = new UnityEngine.Vector3(300, 100, 0);
+        a.Ai.CheckAiPos(b);
+        Assert.Equal(300, a.WorldPos.x);
+        Assert.NotEqual(100, a.WorldPos.y);
+    }
+
     // GameCalc: 落とすお金 (階の 2 乗 / 10 + 9 の切り上げ × 倍率)、フクロウは 100 回に 18 回 (0-17)
     [Fact]
     public void GameCalcRules()

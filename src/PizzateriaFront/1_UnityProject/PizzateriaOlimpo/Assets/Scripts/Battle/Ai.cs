@@ -233,7 +233,7 @@ public class Ai
         if (ssq < s2) // 重なっていたら
         {
             float len = Garrimex.Math.Sqrt(ssq);
-            float mul = ((len + size) * 0.5f) / len;
+            float mul = len > 0.0f ? ((len + size) * 0.5f) / len : 1.0f;
             v.y += owner_.WorldPos.y > obj.WorldPos.y ? Time.deltaTime * speed_ : -Time.deltaTime * speed_; // 半分だけyに設定
             owner_.WorldPos = obj.WorldPos + v * mul;
         }
