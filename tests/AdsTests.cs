@@ -8,7 +8,7 @@ public class AdsTests
     static User Account(GameRun run) => run.Server.Api.State.Users.Values.Single();
 
     // J17: フクロウ (InGame が階ごとに抽選して作るもの) をタップすると止まって広告が流れ、
-    // play_ad_movie と end_ad_movie の後に Smile コインが増えて続きから
+    // play_ad_movie と end_ad_movie の後に Smile コインが増えて続きから、フクロウは消えて片付く
     [Fact]
     public void TappingTheOwlPlaysAnAdForSmileCoins()
     {
@@ -17,8 +17,13 @@ public class AdsTests
         {
             run.Play();
             uint coins = CommonData.SmileCoin;
-            OwlObject.Create();
+            // 読み込み中に階が替わって消えるフクロウは、読み込みもやめる
+            var gone = OwlObject.Create();
+            Assert.True(gone.Loading);
+            gone.ChangeFloor();
+            var owl = OwlObject.Create();
             Assert.True(run.Until(() => run.TapObject("SPINE_OWL")));
+            Assert.False(gone.Loading);
             Assert.True(Main.Pause);
             Assert.True(run.Until(() => Account(run).AdPlaying == "owl"));
             Assert.True(run.Until(() => !Main.Pause));
@@ -27,6 +32,8 @@ public class AdsTests
             Assert.True(CommonData.SmileCoin > coins);
             Assert.Equal(Account(run).CoinAds, CommonData.SmileCoinAds);
             Assert.False(run.TapObject("SPINE_OWL") && Main.Pause);
+            // 消える動きが終わると片付く
+            Assert.True(run.Until(() => !owl.Ready, 60));
         }
     }
 

@@ -9,6 +9,7 @@ public class OwlObject : TapDestroyObject {
 		return new OwlObject();
 	}
 	protected override void Update() {
+		base.Update();
 		if(!Ready || InGame.Pause) return;
 		WorldPos += UnityEngine.Vector3.left * 80.0f * UnityEngine.Time.deltaTime;
 	}

@@ -132,7 +132,11 @@ public class SpineObject {
 	}
 
 	void LoadSpine() {
-		if(spine_.Ready) {
+		if(spine_ == null) {
+			Loading = false;
+			Task.ClearSelf();
+		}
+		else if(spine_.Ready) {
 			Loading = false;
 			Ready = true;
 			ReadySpine();
