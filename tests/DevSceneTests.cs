@@ -1,4 +1,7 @@
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using UnityEngine.StandIn;
 using Xunit;
 
 // 開発用のシーン: 名前で開き、起動 (データの準備) の後に動く (J45-J48)
@@ -73,6 +76,42 @@ public class DevSceneTests
             Assert.Contains("  text \"SE  Volume [0.25]\" on SoundDebugManager/SePlayer/VolumeTitle", run.Log);
             Assert.Contains(run.Log, l => l.StartsWith("  text \"HERO [" + OriginHero.GetData(1).Name + "]"));
             Assert.Contains(run.Log, l => l.StartsWith("  object " + OriginHero.GetData(1).Prefab1 + "(Clone)"));
+        }
+    }
+
+    // 原点に置く型 (4) のスキルエフェクトは、始まりと終わり (thunder_wide)、表と裏 (dark_circle) のどちらの層も原点に出る
+    [Fact]
+    public void OriginPlacedSkillEffectsShowEveryLayerAtTheOrigin()
+    {
+        if (Isolated.Run(this)) return;
+        string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-" + System.Guid.NewGuid().ToString("N"));
+        string data = Path.Combine(dir, "data"), build = Path.Combine(dir, "build");
+        StartUpTests.CopyTree(DataSet.FindDataDir(), data);
+        string table = Path.Combine(data, "tables", "EFFSKILLLIST.tsv");
+        File.WriteAllLines(table, File.ReadAllLines(table).Select(l => l.StartsWith("SEF_THUNDER") || l.StartsWith("SEF_DARK") ?
+            string.Join("\t", l.Split('\t').Select((c, i) => i == 2 ? "4" : c)) : l));
+        DataSet.Build(data, build);
+        using (var run = new GameRun(dir, s => s.BuildDir = build))
+        {
+            Open(run, "SoundDebugManager");
+            string At(string name) => Engine.LastFrame.Objects.Find(o => o.StartsWith(name + " at "));
+            Commands.Do("press HeroPlayer OnClickPlay");
+            run.Frames(30);
+            for (int i = 0; i < 4; i++) Commands.Do("press EffectPlayer OnClickNext");
+            Commands.Do("press EffectPlayer OnClickPlay HeroPlayer");
+            Assert.True(run.Until(() => At("bolt") != null, 30));
+            string origin = At("bolt").Substring(4);
+            Assert.DoesNotContain(origin, At(OriginHero.GetData(0).Prefab1 + "(Clone)"));
+            Assert.True(run.Until(() => At("hit") != null, 90));
+            Assert.Equal("hit" + origin, At("hit"));
+            Assert.True(run.Until(() => At("hit") == null, 90));
+
+            Commands.Do("press EffectPlayer OnClickNext");
+            Commands.Do("press EffectPlayer OnClickNext");
+            Commands.Do("press EffectPlayer OnClickPlay HeroPlayer");
+            Assert.True(run.Until(() => At("shadow") != null && At("slash") != null, 30));
+            Assert.Equal("slash" + origin, At("slash"));
+            Assert.Equal("shadow" + origin, At("shadow"));
         }
     }
 }

@@ -191,7 +191,7 @@ namespace Skill {
             base.Play();
 
             // 2つ目のエフェクトは重ねありの場合のみ
-            effect_back_.Play(chara_.Spine.GameObject);
+            PlayEffect(effect_back_);
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace Skill {
 
                     // 再生状態でなくなっていたら終わりのエフェクト開始
                     if (effect_.Playing == false) {
-                        effect_end_.Play(chara_.Spine.GameObject);
+                        PlayEffect(effect_end_);
                         start_ = false;
                     }
                 } else {
