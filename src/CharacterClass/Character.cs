@@ -427,7 +427,7 @@ public class Character : SpineObject
     // ファンモーション
     protected virtual void MotionFan(bool roop)
     {
-        spine_.SetMotion(ID.MOTION.FAN, false, 0);
+        spine_.SetMotion(ID.MOTION.FAN, roop, 0);
     }
 
     // 武器の切り替えモーション

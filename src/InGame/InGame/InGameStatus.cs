@@ -58,7 +58,9 @@ public class InGameStatus
     /// <summary>言語変更通知用 </summary>
     public void ChangeLanguage()
     {
+        ae_status_[17].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
         ae_status_[18].String = OriginSysText.GetData("INGAME_STAGE").Text;
+        ae_status_[19].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
     }
 
     /// <summary> コンストラクタ</summary>

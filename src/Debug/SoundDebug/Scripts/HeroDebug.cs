@@ -263,6 +263,10 @@ namespace SoundDebug
 		public void OnClickAttack() {
 			if (State < STATE.IDLE) return;
 
+			if (SkillPlayer != null) {
+				SkillPlayer.Delete();
+				SkillPlayer = null;
+			}
 			PlayButton.text = "WAIT";
 			Hero.Spine.SetMotion(ID.MOTION.ATTACK_01, false, 0);
 			State = STATE.ATTACK;
@@ -278,6 +282,7 @@ namespace SoundDebug
 			if (Hero != null) {
 				PlayButton.text = "WAIT";
 				Hero.Spine.SetMotion(ID.MOTION.ATTACK_02, false, 0);
+				if (SkillPlayer != null) SkillPlayer.Delete();
 				SkillPlayer = Skill.Player.Create(Hero, effect);
 				SkillPlayer.Play();
 				CollSkill.Set(effect);

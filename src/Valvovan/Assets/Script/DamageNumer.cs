@@ -105,7 +105,7 @@ public class DamageNumber
         pos.y += chara_center;
 
         // 数字表示位置
-        x_ = pos.x + (digit_ * 0.5f);
+        x_ = pos.x + (digit_ * W * 0.5f);
         y_ = pos.y - (H * 0.5f) + 576;
 
         effect_.SetActive(true);
