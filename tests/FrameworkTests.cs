@@ -97,6 +97,19 @@ public class FrameworkTests
     }
 
     [Fact]
+    public void StringMakerPadsHexAndFormatsInfinity()
+    {
+        var s = new StringMaker();
+        s.Format("%04x %02x %4x", 0x1a, 0x1b, 0x1c);
+        Assert.Equal("0x001a 0x1b   0x1c", (string)s);
+        // 無限大で止まらなくならない
+        var format = new System.Threading.Thread(() => s.Format("%f", float.PositiveInfinity)) { IsBackground = true };
+        format.Start();
+        Assert.True(format.Join(10000));
+        Assert.Equal(" INF      ", (string)s);
+    }
+
+    [Fact]
     public void AePlayerPlaysAMarkerToItsEndAndGoesOnToTheNext()
     {
         Engine.Reset();

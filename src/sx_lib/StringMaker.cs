@@ -214,7 +214,7 @@ namespace Garrimex {
 			}
 			int length = 0;
 			do {
-				StringMaker.num_[length] = StringMaker.numtbl[da % 10];
+				StringMaker.num_[length] = StringMaker.numtbl[System.Math.Abs(da % 10)];
 				da /= 10;
 				length++;
 			} while (da != 0);
@@ -235,7 +235,7 @@ namespace Garrimex {
 			}
 			digit--;
 			while (true) {
-				this.str_[digit] = StringMaker.numtbl[da % 10];
+				this.str_[digit] = StringMaker.numtbl[System.Math.Abs(da % 10)];
 				da /= 10;
 				digit--;
 				if (da == 0) {
@@ -292,7 +292,7 @@ namespace Garrimex {
 					break;
 				}
 			}
-			if (digit < 1) {
+			if (zero || digit < 1) {
 				digit = 1;
 			}
 			this.str_[digit] = 'x';
@@ -303,6 +303,10 @@ namespace Garrimex {
 			this.str_.Length = 0;
 			if (float.IsNaN(_f)) {
 				this.str_.Append(" NAN      ");
+				return;
+			}
+			if (float.IsInfinity(_f)) {
+				this.str_.Append(_f < 0 ? "-INF      " : " INF      ");
 				return;
 			}
 			double val = (double)_f;
