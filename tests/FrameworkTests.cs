@@ -94,6 +94,12 @@ public class FrameworkTests
         Assert.False(atlas.CheckTextureName("missing"));
         Assert.Same(atlas[2], atlas["icon"]);
         Assert.Equal(1f, atlas["icon"].X1);
+
+        // 読み込み済みのアトラスに別のデータを読み直す
+        atlas.SetData(AtlasSource.Build(Spec("tex icon\ntex frame\n")));
+        Assert.Equal(2, atlas.Length);
+        Assert.Equal(0, atlas.GetTextureNo("icon"));
+        Assert.False(atlas.CheckTextureName("frameOn"));
     }
 
     [Fact]

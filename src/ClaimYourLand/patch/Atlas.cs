@@ -77,6 +77,8 @@ namespace Garrimex
                     a.TexA = null;
                 }
             }
+            Object.Destroy(tex_);
+            Object.Destroy(tex_a_);
             tex_ = null;
             tex_a_ = null;
         }
@@ -117,6 +119,7 @@ namespace Garrimex
             data.Pos += 8;
             int w = data.GetShort();
             int h = data.GetShort();
+            tex_a_ = null;
             if (format == 1)
             {
                 tex_ = new Texture2D(w, h, TextureFormat.ARGB32, false);
@@ -187,6 +190,7 @@ namespace Garrimex
         {
             int tex_len = data.GetInt();
             list_ = new Texture[tex_len];
+            list_dic_.Clear();
             for (int i = 0; i < tex_len; i++)
             {
                 Texture t = new Texture();
@@ -226,6 +230,7 @@ namespace Garrimex
             data.Pos += 8;
             int w = data.GetShort();
             int h = data.GetShort();
+            tex_a_ = null;
             if (format == 1)
             {
                 tex_ = new Texture2D(w, h, TextureFormat.ARGB32, false);
