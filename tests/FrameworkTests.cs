@@ -103,6 +103,30 @@ public class FrameworkTests
     }
 
     [Fact]
+    public void VectorExChangesTheCallersVector()
+    {
+        var v = new UnityEngine.Vector3(9, 9, 9);
+        var p = new UnityEngine.Vector3(1, 2, 3);
+        v.Spline(p, p, p, p, 0.5f);
+        Assert.Equal(2f, v.y, 4);
+
+        var m = UnityEngine.Matrix4x4.identity;
+        m[3, 0] = 5;                                            // x へ 5 移動
+        var w = new UnityEngine.Vector4(1, 2, 3, 1);
+        w.Apply(ref m);
+        Assert.Equal(6f, w.x);
+        v = new UnityEngine.Vector3(1, 2, 3);
+        v.Apply(ref m);
+        Assert.Equal(6f, v.x);
+
+        m = UnityEngine.Matrix4x4.identity;
+        m[0, 0] = m[1, 1] = 0; m[0, 1] = 1; m[1, 0] = -1;       // z 軸で 90 度
+        v = new UnityEngine.Vector3(1, 0, 0);
+        v.Apply0(ref m);
+        Assert.Equal(1f, v.y);
+    }
+
+    [Fact]
     public void StringMakerPadsHexAndFormatsInfinity()
     {
         var s = new StringMaker();

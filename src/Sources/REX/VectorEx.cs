@@ -11,7 +11,7 @@ public static class VectorEx {
 /**
  * スプライン曲線計算
  */
-	public static void Spline(this Vector3 v, Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float r)
+	public static void Spline(this ref Vector3 v, Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float r)
 	{
 		float rr  = r*r;
 		float rrr = rr*r;
@@ -26,7 +26,7 @@ public static class VectorEx {
 	}
 
 // ベクトル変換
-	public static void	Apply(this Vector4 a, ref Matrix4x4 m) {		
+	public static void	Apply(this ref Vector4 a, ref Matrix4x4 m) {		
 		var b = a;
 		a.x = m[0,0]*b.x + m[1,0]*b.y + m[2,0]*b.z + m[3,0]*b.w;
 		a.y = m[0,1]*b.x + m[1,1]*b.y + m[2,1]*b.z + m[3,1]*b.w;
@@ -34,14 +34,14 @@ public static class VectorEx {
 		a.w = m[0,3]*b.x + m[1,3]*b.y + m[2,3]*b.z + m[3,3]*b.w;
 	}
 
-	public static void	Apply(this Vector3 a, ref Matrix4x4 m) {		// 行列(0)
+	public static void	Apply(this ref Vector3 a, ref Matrix4x4 m) {		// 行列(0)
 		var b = a;
 		a.x = m[0,0]*b.x + m[1,0]*b.y + m[2,0]*b.z + m[3,0];
 		a.y = m[0,1]*b.x + m[1,1]*b.y + m[2,1]*b.z + m[3,1];
 		a.z = m[0,2]*b.x + m[1,2]*b.y + m[2,2]*b.z + m[3,2];
 	}
 
-	public static void	Apply0(this Vector3 a, ref Matrix4x4 m) {		// 行列(0)(回転行列)
+	public static void	Apply0(this ref Vector3 a, ref Matrix4x4 m) {		// 行列(0)(回転行列)
 		var b = a;
 		a.x = m[0,0]*b.x + m[1,0]*b.y + m[2,0]*b.z;
 		a.y = m[0,1]*b.x + m[1,1]*b.y + m[2,1]*b.z;
