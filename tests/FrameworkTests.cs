@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Garrimex;
 using UnityEngine.StandIn;
 using Xunit;
@@ -100,6 +101,24 @@ public class FrameworkTests
         Assert.Equal(2, atlas.Length);
         Assert.Equal(0, atlas.GetTextureNo("icon"));
         Assert.False(atlas.CheckTextureName("frameOn"));
+    }
+
+    [Fact]
+    public void RightAlignedNumberKeepsItsDigitOrder()
+    {
+        Engine.Reset();
+        Graphic.Init();
+        var atlas = Atlas.Create(AtlasSource.Build(null));     // num0..num9 が 0..9
+        atlas[1].Tex = new UnityEngine.Texture2D(4, 4, UnityEngine.TextureFormat.ARGB32, false) { name = "1" };
+        atlas[2].Tex = new UnityEngine.Texture2D(4, 4, UnityEngine.TextureFormat.ARGB32, false) { name = "2" };
+        var number = new AeLayerNumber(atlas, 0, true) { Number = 12 };
+        var dat = new AePlayer.FrameData { Color = (ColorEx)0xffffffffu, XX = 40, YY = 40 };
+
+        number.Disp(AePlayer.Create(), ref dat);
+        Engine.Frame();
+
+        Assert.Equal(new[] { "1", "2" }, Engine.LastFrame.Quads.OrderBy(q => q.X0).Select(q => q.Texture));
+        Engine.Reset();
     }
 
     [Fact]

@@ -185,7 +185,7 @@ public class AeLayerNumber : AeLayerAtlas {
 		float wy = dat.XY;
 		var col = new ColorEx(dat.Color.r, dat.Color.g, dat.Color.b, (byte)(dat.Color.a * ae.Alpha));
 		for (int i = count_ - 1; i >= 0; --i) {
-			Tex = atlas_[id0_ + img_[i]];
+			Tex = atlas_[id0_ + img_[right_ ? count_ - 1 - i : i]];
 			
 			SetPosAtlas(ae, ref dat);
 			pos_.X0 += px;
