@@ -80,7 +80,7 @@ namespace Garrimex {
 								list_[i].color.a = alpha * list_[i].alpha;
 							}
 							else {
-								list_[i].color.a = alpha;
+								list_[i].color.a = 0;
 							}
 						}
 						else {

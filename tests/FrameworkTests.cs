@@ -122,6 +122,31 @@ public class FrameworkTests
     }
 
     [Fact]
+    public void Particle3dStaysFadedOutToTheEndOfItsLife()
+    {
+        Engine.Reset();
+        Graphic.Init();
+        // 寿命 8 フレーム、フェード 4 フレーム: 後半 4 フレームで消えていく
+        var layer = new AeLayerParticle3d(16, Atlas.Create(AtlasSource.Build(null)), 12, 1, 1, new UnityEngine.Vector3(), 0.25f);
+        var dat = new AePlayer.FrameData { Color = (ColorEx)0xffffffffu, XY = 0.125f };
+        var ae = AePlayer.Create();
+        typeof(Sys).GetProperty("UnscaledDeltaFrame").SetValue(null, 1);
+        var alpha = new List<float>();
+        for (int f = 0; f < 12; f++)
+        {
+            dat.XX = f < 2 ? 1 : 0;     // 2 フレーム目に 1 つだけ出す
+            Graphic.Update();
+            layer.Disp(ae, ref dat);
+            Engine.Frame();
+            alpha.AddRange(Engine.LastFrame.Quads.Select(q => q.Color.a));
+        }
+        typeof(Sys).GetProperty("UnscaledDeltaFrame").SetValue(null, 0);
+
+        Assert.Equal(new[] { 0f, 0.25f, 0.5f, 0.75f, 0.5f, 0.25f, 0f, 0f, 0f }, alpha);
+        Engine.Reset();
+    }
+
+    [Fact]
     public void VectorExChangesTheCallersVector()
     {
         var v = new UnityEngine.Vector3(9, 9, 9);
