@@ -18,7 +18,7 @@ namespace Garrimex {
 			return SinTbl[(ushort)r];
 		}
 		public static float Sin(float r) {
-			return SinTbl[(ushort)r];
+			return SinTbl[(ushort)(int)r];
 		}
 		public static float Cos(int r) {
 			return SinTbl[(ushort)(r+0x4000)];
