@@ -179,11 +179,13 @@ namespace Garrimex
                     }
 
                     Font f = null;
+                    int size = 0;
                     for (var i = draw_top_; i != draw_use_; i = i.Link)
                     {
-                        if (i.font_ != f)
+                        if (i.font_ != f || i.environment_.FontSize != size)
                         {
                             f = i.font_;
+                            size = i.environment_.FontSize;
                             i.font_.RequestCharactersInTexture(t, i.environment_.FontSize);
                         }
                         i.SetUv();
@@ -265,7 +267,7 @@ namespace Garrimex
                 //色コード追加用数値
                 int color_flag = 0;
 
-                foreach (char i in str)
+                foreach (char i in str.Replace("\r\n", "\n"))
                 {
                     //改行コードチェック
                     if ((i == '\n') || (i == '\r'))
@@ -276,6 +278,7 @@ namespace Garrimex
                         //改行
                         draw_x = 0;
                         draw_y -= line_feed_size;
+                        if (line + 1 == line_data_.Length) System.Array.Resize(ref line_data_, line_data_.Length * 2);
                         line_data_[++line] = 0;
                         continue;
                     }
