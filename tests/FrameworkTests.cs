@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Garrimex;
 using UnityEngine.StandIn;
 using Xunit;
@@ -94,6 +95,92 @@ public class FrameworkTests
         Assert.False(atlas.CheckTextureName("missing"));
         Assert.Same(atlas[2], atlas["icon"]);
         Assert.Equal(1f, atlas["icon"].X1);
+
+        // 読み込み済みのアトラスに別のデータを読み直す
+        atlas.SetData(AtlasSource.Build(Spec("tex icon\ntex frame\n")));
+        Assert.Equal(2, atlas.Length);
+        Assert.Equal(0, atlas.GetTextureNo("icon"));
+        Assert.False(atlas.CheckTextureName("frameOn"));
+    }
+
+    [Fact]
+    public void RightAlignedNumberKeepsItsDigitOrder()
+    {
+        Engine.Reset();
+        Graphic.Init();
+        var atlas = Atlas.Create(AtlasSource.Build(null));     // num0..num9 が 0..9
+        atlas[1].Tex = new UnityEngine.Texture2D(4, 4, UnityEngine.TextureFormat.ARGB32, false) { name = "1" };
+        atlas[2].Tex = new UnityEngine.Texture2D(4, 4, UnityEngine.TextureFormat.ARGB32, false) { name = "2" };
+        var number = new AeLayerNumber(atlas, 0, true) { Number = 12 };
+        var dat = new AePlayer.FrameData { Color = (ColorEx)0xffffffffu, XX = 40, YY = 40 };
+
+        number.Disp(AePlayer.Create(), ref dat);
+        Engine.Frame();
+
+        Assert.Equal(new[] { "1", "2" }, Engine.LastFrame.Quads.OrderBy(q => q.X0).Select(q => q.Texture));
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void Particle3dStaysFadedOutToTheEndOfItsLife()
+    {
+        Engine.Reset();
+        Graphic.Init();
+        // 寿命 8 フレーム、フェード 4 フレーム: 後半 4 フレームで消えていく
+        var layer = new AeLayerParticle3d(16, Atlas.Create(AtlasSource.Build(null)), 12, 1, 1, new UnityEngine.Vector3(), 0.25f);
+        var dat = new AePlayer.FrameData { Color = (ColorEx)0xffffffffu, XY = 0.125f };
+        var ae = AePlayer.Create();
+        typeof(Sys).GetProperty("UnscaledDeltaFrame").SetValue(null, 1);
+        var alpha = new List<float>();
+        for (int f = 0; f < 12; f++)
+        {
+            dat.XX = f < 2 ? 1 : 0;     // 2 フレーム目に 1 つだけ出す
+            Graphic.Update();
+            layer.Disp(ae, ref dat);
+            Engine.Frame();
+            alpha.AddRange(Engine.LastFrame.Quads.Select(q => q.Color.a));
+        }
+        typeof(Sys).GetProperty("UnscaledDeltaFrame").SetValue(null, 0);
+
+        Assert.Equal(new[] { 0f, 0.25f, 0.5f, 0.75f, 0.5f, 0.25f, 0f, 0f, 0f }, alpha);
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void VectorExChangesTheCallersVector()
+    {
+        var v = new UnityEngine.Vector3(9, 9, 9);
+        var p = new UnityEngine.Vector3(1, 2, 3);
+        v.Spline(p, p, p, p, 0.5f);
+        Assert.Equal(2f, v.y, 4);
+
+        var m = UnityEngine.Matrix4x4.identity;
+        m[3, 0] = 5;                                            // x へ 5 移動
+        var w = new UnityEngine.Vector4(1, 2, 3, 1);
+        w.Apply(ref m);
+        Assert.Equal(6f, w.x);
+        v = new UnityEngine.Vector3(1, 2, 3);
+        v.Apply(ref m);
+        Assert.Equal(6f, v.x);
+
+        m = UnityEngine.Matrix4x4.identity;
+        m[0, 0] = m[1, 1] = 0; m[0, 1] = 1; m[1, 0] = -1;       // z 軸で 90 度
+        v = new UnityEngine.Vector3(1, 0, 0);
+        v.Apply0(ref m);
+        Assert.Equal(1f, v.y);
+    }
+
+    [Fact]
+    public void StringMakerPadsHexAndFormatsInfinity()
+    {
+        var s = new StringMaker();
+        s.Format("%04x %02x %4x", 0x1a, 0x1b, 0x1c);
+        Assert.Equal("0x001a 0x1b   0x1c", (string)s);
+        // 無限大で止まらなくならない
+        var format = new System.Threading.Thread(() => s.Format("%f", float.PositiveInfinity)) { IsBackground = true };
+        format.Start();
+        Assert.True(format.Join(10000));
+        Assert.Equal(" INF      ", (string)s);
     }
 
     [Fact]
