@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine.StandIn;
 using Xunit;
@@ -127,13 +126,7 @@ public class BattleTests
     public void AOneRowBackgroundTableServesTheNextArea()
     {
         if (Isolated.Run(this)) return;
-        string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-" + System.Guid.NewGuid().ToString("N"));
-        string data = Path.Combine(dir, "data"), build = Path.Combine(dir, "build");
-        StartUpTests.CopyTree(DataSet.FindDataDir(), data);
-        string table = Path.Combine(data, "tables", "RESBGBATTLELIST.tsv");
-        File.WriteAllLines(table, File.ReadAllLines(table).Take(3));
-        DataSet.Build(data, build);
-        using (var run = new GameRun(dir, s => s.BuildDir = build))
+        using (var run = GameRun.EditedData("RESBGBATTLELIST", lines => lines.Take(3)))
         {
             run.Play();
             Id.Atlas atlas = Id.Atlas.STATUS;

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.StandIn;
@@ -84,14 +83,8 @@ public class DevSceneTests
     public void OriginPlacedSkillEffectsShowEveryLayerAtTheOrigin()
     {
         if (Isolated.Run(this)) return;
-        string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-" + System.Guid.NewGuid().ToString("N"));
-        string data = Path.Combine(dir, "data"), build = Path.Combine(dir, "build");
-        StartUpTests.CopyTree(DataSet.FindDataDir(), data);
-        string table = Path.Combine(data, "tables", "EFFSKILLLIST.tsv");
-        File.WriteAllLines(table, File.ReadAllLines(table).Select(l => l.StartsWith("SEF_THUNDER") || l.StartsWith("SEF_DARK") ?
-            string.Join("\t", l.Split('\t').Select((c, i) => i == 2 ? "4" : c)) : l));
-        DataSet.Build(data, build);
-        using (var run = new GameRun(dir, s => s.BuildDir = build))
+        using (var run = GameRun.EditedData("EFFSKILLLIST", lines => lines.Select(l => l.StartsWith("SEF_THUNDER") || l.StartsWith("SEF_DARK") ?
+            string.Join("\t", l.Split('\t').Select((c, i) => i == 2 ? "4" : c)) : l)))
         {
             Open(run, "SoundDebugManager");
             string At(string name) => Engine.LastFrame.Objects.Find(o => o.StartsWith(name + " at "));

@@ -52,6 +52,18 @@ public sealed class GameRun : IDisposable
         }
     }
 
+    // data/tables の表 1 つの行を書き換えたデータを dir に作り、そのデータで起動する
+    public static GameRun EditedData(string table, Func<string[], IEnumerable<string>> edit, string dir = null)
+    {
+        dir = dir ?? Path.Combine(Path.GetTempPath(), "bravetobe-test-" + Guid.NewGuid().ToString("N"));
+        string data = Path.Combine(dir, "data"), build = Path.Combine(dir, "build");
+        StartUpTests.CopyTree(DataSet.FindDataDir(), data);
+        string file = Path.Combine(data, "tables", table + ".tsv");
+        File.WriteAllLines(file, edit(File.ReadAllLines(file)));
+        DataSet.Build(data, build);
+        return new GameRun(dir, s => s.BuildDir = build);
+    }
+
     public void Start(string scene = "_Start_")
     {
         Engine.LoadScene(scene);

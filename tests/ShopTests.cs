@@ -152,18 +152,8 @@ public class ShopTests
     public void RowWhoseSecondItemIsAnAdLoads()
     {
         if (Isolated.Run(this)) return;
-        string dir = Account.NewDir(), data = System.IO.Path.Combine(dir, "data"), build = System.IO.Path.Combine(dir, "build");
-        StartUpTests.CopyTree(DataSet.FindDataDir(), data);
-        string table = System.IO.Path.Combine(data, "tables", "DATSHOPLIST.tsv");
-        var rows = System.IO.File.ReadAllLines(table);
-        int row = System.Array.FindIndex(rows, r => r.StartsWith("SHP_MONEY01\t"));
-        var cols = rows[row].Split('\t');
-        cols[12] = "3";
-        cols[13] = "ADS";
-        rows[row] = string.Join("\t", cols);
-        System.IO.File.WriteAllLines(table, rows);
-        DataSet.Build(data, build);
-        using (var run = new GameRun(dir, s => s.BuildDir = build))
+        using (var run = GameRun.EditedData("DATSHOPLIST", lines => lines.Select(l => l.StartsWith("SHP_MONEY01\t") ?
+            string.Join("\t", l.Split('\t').Select((c, i) => i == 12 ? "3" : i == 13 ? "ADS" : c)) : l)))
         {
             run.ToTitle();
             Assert.Equal(ID.SHOP_MODE.SPM_COIN_A, OriginShop.GetData("SHP_MONEY01").ItemMode2);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -74,14 +75,7 @@ public class StartUpTests
         string dir = Path.Combine(Path.GetTempPath(), "bravetobe-test-" + System.Guid.NewGuid().ToString("N"));
         using (var run = new GameRun(dir)) Install(run);
 
-        string data = Path.Combine(dir, "data");
-        CopyTree(DataSet.FindDataDir(), data);
-        string info = Path.Combine(data, "tables", "TXTINFOMATION.tsv");
-        File.WriteAllText(info, File.ReadAllText(info).Replace("Tap a hero", "Tab a hero"));
-        string build = Path.Combine(dir, "build");
-        DataSet.Build(data, build);
-
-        using (var run = new GameRun(dir, s => s.BuildDir = build))
+        using (var run = GameRun.EditedData("TXTINFOMATION", lines => lines.Select(l => l.Replace("Tap a hero", "Tab a hero")), dir))
         {
             run.Start();
             Assert.True(run.Until(() => run.OnScreen(UPDATE_CHECK)));
