@@ -196,27 +196,6 @@ public class HeroTests
         }
     }
 
-    // 救援で抜けた勇者の行は救援・装備のボタンを隠し、装備の場所を押しても持ち物のページへ行かない
-    [Fact]
-    public void RetreatedHerosRowHidesRetreatAndEquip()
-    {
-        if (Isolated.Run(this)) return;
-        using (var run = new GameRun())
-        {
-            run.Login();
-            Account.Page(run, 450);
-            var allen = Hero("Allen the Squire");
-            run.Tap(795, Row(1) - 43);
-            Assert.True(run.Until(() => allen.PartyIndex == -1));
-            run.Frames(2);
-            Assert.Equal(1, HeroData.GetList().IndexOf(allen));
-            Assert.Equal((2, 2), (Engine.LastFrame.Texts.Count(t => t.String == "Retreat"), Engine.LastFrame.Texts.Count(t => t.String == "Equip")));
-            run.Tap(955, Row(1) - 43);
-            run.Frames(20);
-            Assert.Equal(1, SaveData.OutGameTab);
-        }
-    }
-
     [Fact]
     public void SkillButtonInTheListFiresThatHerosSkill()
     {
@@ -371,6 +350,13 @@ public class HeroTests
             var allen = Hero("Allen the Squire");
             run.Tap(795, Row(1) - 43);
             Assert.True(run.Until(() => allen.PartyIndex == -1));
+            // 抜けた勇者の行は救援・装備のボタンを隠し、装備の場所を押しても持ち物のページへ行かない
+            run.Frames(2);
+            Assert.Equal(1, HeroData.GetList().IndexOf(allen));
+            Assert.Equal((2, 2), (Engine.LastFrame.Texts.Count(t => t.String == "Retreat"), Engine.LastFrame.Texts.Count(t => t.String == "Equip")));
+            run.Tap(955, Row(1) - 43);
+            run.Frames(20);
+            Assert.Equal(1, SaveData.OutGameTab);
             run.Tap(895, 933);
             run.Frames(10);
             run.Tap(875, Row(0) - 2);
