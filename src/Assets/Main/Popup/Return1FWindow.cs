@@ -49,10 +49,10 @@ namespace Popup
 						ae_[41].String = CommonData.Kill + OriginSysText.GetData("OG_COM_DOWN_COUNT").Text;
 						ae_[40].String = CommonData.Kill + OriginSysText.GetData( "OG_COM_PERCENT" ).Text;
 
-						Int32 sec = ( Int32 )SaveData.PlaySec/TIME;
-						Int32 min = ( Int32 )SaveData.PlaySec%TIME;
-						ae_[37].String = sec.ToString( "00" ) + ":" + min.ToString( "00" );
-						Int32 time = sec / 15 * 2; 
+						Int32 min = ( Int32 )SaveData.PlaySec/TIME;
+						Int32 sec = ( Int32 )SaveData.PlaySec%TIME;
+						ae_[37].String = min.ToString( "00" ) + ":" + sec.ToString( "00" );
+						Int32 time = min / 15 * 2; 
 						ae_[36].String = time + OriginSysText.GetData("OG_COM_PERCENT").Text;
 						ae_[33].String = CommonData.Escape + OriginSysText.GetData("OG_COM_DOWN_COUNT").Text;
 						ae_[32].String = GameCalc.GetEscapeBonus( CommonData.Escape ) + OriginSysText.GetData( "OG_COM_PERCENT" ).Text;

@@ -63,7 +63,7 @@ public class FooterMenu
 		public int		Time;
 	}
 	public List<InfoData>	info_normal_;
-	public List<InfoData>	info_mall_;
+	public List<InfoData>	info_mail_;
     #endregion
 
 	/// <summary>
@@ -158,7 +158,7 @@ public class FooterMenu
 	{
 		draw_str_no_	= 0;
 		info_normal_	= new List<InfoData>();
-		info_mall_		= new List<InfoData>();
+		info_mail_		= new List<InfoData>();
         
 
 		foreach (OriginInformation imformation in OriginInformation.List)
@@ -174,7 +174,7 @@ public class FooterMenu
 			}
             else
             {
-                info_mall_.Add(data);
+                info_mail_.Add(data);
             }
 		}
 
@@ -190,13 +190,13 @@ public class FooterMenu
 		}
 		else
 		{
-			if ((info_mall_ == null) || (info_mall_.Count == 0))
+			if ((info_mail_ == null) || (info_mail_.Count == 0))
 			{
 				return;
 			}
 
-			time_ = info_mall_[draw_str_no_].Time;
-			foot_ae_[1].String = "#FF0000" + info_mall_[draw_str_no_].Text;
+			time_ = info_mail_[draw_str_no_].Time;
+			foot_ae_[1].String = "#FF0000" + info_mail_[draw_str_no_].Text;
 		}
 	}
 
@@ -224,14 +224,14 @@ public class FooterMenu
 			}
 			else
 			{
-				if ((info_mall_ == null) || (0 == info_mall_.Count))
+				if ((info_mail_ == null) || (0 == info_mail_.Count))
 				{
 					return;
 				}
 
-				draw_str_no_ = UnityEngine.Random.Range(0, info_mall_.Count);
-				time_ = info_mall_[draw_str_no_].Time;
-				foot_ae_[1].String = "#FF0000" + info_mall_[draw_str_no_].Text;
+				draw_str_no_ = UnityEngine.Random.Range(0, info_mail_.Count);
+				time_ = info_mail_[draw_str_no_].Time;
+				foot_ae_[1].String = "#FF0000" + info_mail_[draw_str_no_].Text;
 			}
 		}
 	}
@@ -239,16 +239,16 @@ public class FooterMenu
 	//メールアイコンの表示非表示情報の更新
 	public void MailIconUpdate()
 	{	//読んでいないメール数の取得
-		int t = MailData.UnreadMail();
+		int unread = MailData.UnreadMail();
 		//フッターメニューが表示されていないならリターン
 		if(foot_ae_ == null)
 		{
 			return;
 		}
 		//数が１以上であれば表示
-		foot_ae_[17].Visible	= t > 0;
-		foot_ae_[18].Visible	= t > 0;
-		foot_ae_[18].String		= t.ToString();
+		foot_ae_[17].Visible	= unread > 0;
+		foot_ae_[18].Visible	= unread > 0;
+		foot_ae_[18].String		= unread.ToString();
 	}
 
 	/// <summary>
@@ -416,10 +416,10 @@ public class FooterMenu
 			info_normal_.Clear();
 			info_normal_ = null;
 		}
-		if (info_mall_ != null)
+		if (info_mail_ != null)
 		{
-			info_mall_.Clear();
-			info_mall_ = null;
+			info_mail_.Clear();
+			info_mail_ = null;
 		}
 	}
 

@@ -38,7 +38,7 @@ namespace Popup
 
 		State			state_ = State.NONE;	//	ウィンドウの状態
 		Type			type_;                  //  【0:キャラ強化】【1:アイテム強化】 
-		int				cost_;					//	レベルアップするレベル
+		int				levels_;					//	レベルアップするレベル
 		HeroData		hero_data_ = null;		//	キャラステータス
 		WeaponData		weapon_data_ = null;	//	武器ステータス
 		ItemData		item_data_ = null;		//  アイテムステータス
@@ -54,12 +54,12 @@ namespace Popup
 		//	キャラ用コンストラクタ
 		// -----------------------------------------------
 		/// <param name="data"> パラメータアップ対象のキャラデータ </param>
-		/// <param name="cost"> パラメータアップさせたいレベル </param>
-		public LevelUpWindow( HeroData data, int cost ) : base( Id.Atlas.UNIT, Id.Ae.LEVELUP_DIALOG )
+		/// <param name="levels"> パラメータアップさせたいレベル </param>
+		public LevelUpWindow( HeroData data, int levels ) : base( Id.Atlas.UNIT, Id.Ae.LEVELUP_DIALOG )
 		{
 			type_ = Type.HERO;
 			hero_data_ = data;
-			cost_ = cost;
+			levels_ = levels;
 			BuyCost = 0;
 			TotalUp = 0;
 			state_ = State.START;
@@ -71,13 +71,13 @@ namespace Popup
 		// -----------------------------------------------
 		/// <param name="data"> パラメータアップ対象の武器データ </param>
 		/// <param name="item"> パラメータアップ対象の武器素材データ </param>
-		/// <param name="cost"> パラメータアップさせたいレベル </param>
-		public LevelUpWindow( WeaponData data, ItemData item, int cost ) : base( Id.Atlas.UNIT, Id.Ae.LEVELUP_DIALOG )
+		/// <param name="levels"> パラメータアップさせたいレベル </param>
+		public LevelUpWindow( WeaponData data, ItemData item, int levels ) : base( Id.Atlas.UNIT, Id.Ae.LEVELUP_DIALOG )
 		{
 			type_ = Type.ITEM;
 			weapon_data_ = data;
 			item_data_ = item;
-			cost_ = cost;
+			levels_ = levels;
 			BuyCost = 0;
 			TotalUp = 0;
 			state_ = State.START;
@@ -121,9 +121,9 @@ namespace Popup
 				switch ( type_ )
 				{
 				case Type.HERO:
-					string text1 = string.Format( OriginSysText.GetData( "DIALOG_HERO_LVUP_TEXT1" ).Text, ( long )cost_ );
+					string text1 = string.Format( OriginSysText.GetData( "DIALOG_HERO_LVUP_TEXT1" ).Text, ( long )levels_ );
 					ae_[28].String = text1;
-					long money1 = GameCalc.HeroLvUpCost( hero_data_, cost_ );
+					long money1 = GameCalc.HeroLvUpCost( hero_data_, levels_ );
 					ae_[27].String = OriginSysText.GetData( "DIALOG_HERO_LVUP_TEXT2" ).Text;
 					ae_[26].String = money1.ToString();
 					ae_[23].String = OriginSysText.GetData( "DIALOG_HERO_LVUP_TEXT3" ).Text;
@@ -131,10 +131,10 @@ namespace Popup
 					break;
 
 				case Type.ITEM:
-					string text2 = string.Format( OriginSysText.GetData( "DIALOG_HERO_LVUP_TEXT1" ).Text, ( long )cost_ );
-					text2 += "\n\n" + item_data_.Name + " x " + item_data_.Num.ToString() + " / " + cost_.ToString();
+					string text2 = string.Format( OriginSysText.GetData( "DIALOG_HERO_LVUP_TEXT1" ).Text, ( long )levels_ );
+					text2 += "\n\n" + item_data_.Name + " x " + item_data_.Num.ToString() + " / " + levels_.ToString();
 					ae_[28].String = text2;
-					long money2 = GameCalc.WeaponLvUpCost( weapon_data_, cost_ );
+					long money2 = GameCalc.WeaponLvUpCost( weapon_data_, levels_ );
 					ae_[27].String = OriginSysText.GetData( "DIALOG_HERO_LVUP_TEXT2" ).Text;
 					ae_[26].String = money2.ToString();
 					ae_[23].String = OriginSysText.GetData( "DIALOG_HERO_LVUP_TEXT3" ).Text;
@@ -167,21 +167,21 @@ namespace Popup
 					{
 					case Type.HERO:
 						// 購入
-						BuyCost = GameCalc.HeroLvUpCost( hero_data_, cost_ );
+						BuyCost = GameCalc.HeroLvUpCost( hero_data_, levels_ );
 
 						// レベルアップ
-						hero_data_.LevelUp( cost_ );
-						TotalUp = cost_;
+						hero_data_.LevelUp( levels_ );
+						TotalUp = levels_;
 						break;
 
 					case Type.ITEM:
 						// 購入
-						BuyCost = GameCalc.WeaponLvUpCost( weapon_data_, cost_ );
+						BuyCost = GameCalc.WeaponLvUpCost( weapon_data_, levels_ );
 
 						// レベルアップ
-						item_data_.Num -= cost_;
-						weapon_data_.LevelUp( cost_ );
-						TotalUp = cost_;
+						item_data_.Num -= levels_;
+						weapon_data_.LevelUp( levels_ );
+						TotalUp = levels_;
 						break;
 					}
 				}

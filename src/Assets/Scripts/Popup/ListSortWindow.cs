@@ -12,46 +12,46 @@ namespace Popup
 		private int order_;
 		private int sortie_;
 
-		private readonly SellData[] select_data_ = new SellData[]
+		private readonly ButtonData[] select_data_ = new ButtonData[]
 		{
-			new SellData(false, 43, OriginSysText.GetData("INGAME_SORT_LV").Text),
-			new SellData(false, 40, OriginSysText.GetData("INGAME_SORT_RARE").Text),
-			new SellData(false, 37, OriginSysText.GetData("INGAME_SORT_ATK").Text),
-			new SellData(false, 34, OriginSysText.GetData("INGAME_SORT_HP").Text),
+			new ButtonData(false, 43, OriginSysText.GetData("INGAME_SORT_LV").Text),
+			new ButtonData(false, 40, OriginSysText.GetData("INGAME_SORT_RARE").Text),
+			new ButtonData(false, 37, OriginSysText.GetData("INGAME_SORT_ATK").Text),
+			new ButtonData(false, 34, OriginSysText.GetData("INGAME_SORT_HP").Text),
 
-			new SellData(true, 42, OriginSysText.GetData("INGAME_SORT_LV").Text),
-			new SellData(true, 39, OriginSysText.GetData("INGAME_SORT_RARE").Text),
-			new SellData(true, 36, OriginSysText.GetData("INGAME_SORT_ATK").Text),
-			new SellData(true, 33, OriginSysText.GetData("INGAME_SORT_HP").Text)
+			new ButtonData(true, 42, OriginSysText.GetData("INGAME_SORT_LV").Text),
+			new ButtonData(true, 39, OriginSysText.GetData("INGAME_SORT_RARE").Text),
+			new ButtonData(true, 36, OriginSysText.GetData("INGAME_SORT_ATK").Text),
+			new ButtonData(true, 33, OriginSysText.GetData("INGAME_SORT_HP").Text)
 		};
 
-		private readonly SellData[] highlow_data_ = new SellData[]
+		private readonly ButtonData[] highlow_data_ = new ButtonData[]
 		{
-			new SellData(false, 29, OriginSysText.GetData("INGAME_SORT_UP").Text),
-			new SellData(false, 27, OriginSysText.GetData("INGAME_SORT_DOWN").Text),
+			new ButtonData(false, 29, OriginSysText.GetData("INGAME_SORT_UP").Text),
+			new ButtonData(false, 27, OriginSysText.GetData("INGAME_SORT_DOWN").Text),
 
-			new SellData(true, 28, OriginSysText.GetData("INGAME_SORT_UP").Text),
-			new SellData(true, 26, OriginSysText.GetData("INGAME_SORT_DOWN").Text)
+			new ButtonData(true, 28, OriginSysText.GetData("INGAME_SORT_UP").Text),
+			new ButtonData(true, 26, OriginSysText.GetData("INGAME_SORT_DOWN").Text)
 		};
 
-		private readonly SellData[] sortie_data_ = new SellData[]
+		private readonly ButtonData[] sortie_data_ = new ButtonData[]
 		{
-			new SellData(false, 24, OriginSysText.GetData("INGAME_SORT_ALL").Text),
-			new SellData(false, 22, OriginSysText.GetData("INGAME_SORT_PARTY").Text),
+			new ButtonData(false, 24, OriginSysText.GetData("INGAME_SORT_ALL").Text),
+			new ButtonData(false, 22, OriginSysText.GetData("INGAME_SORT_PARTY").Text),
 
-			new SellData(true, 23, OriginSysText.GetData("INGAME_SORT_ALL").Text),
-			new SellData(true, 21, OriginSysText.GetData("INGAME_SORT_PARTY").Text)
+			new ButtonData(true, 23, OriginSysText.GetData("INGAME_SORT_ALL").Text),
+			new ButtonData(true, 21, OriginSysText.GetData("INGAME_SORT_PARTY").Text)
 		};
 
 		public Boolean Result { get; private set; }
 
-		private struct SellData
+		private struct ButtonData
 		{
 			public Boolean Disp;
 			public Int32 Id;
 			public String Text;
 
-			public SellData(Boolean disp, Int32 id, String text)
+			public ButtonData(Boolean disp, Int32 id, String text)
 			{
 				Disp = disp;
 				this.Id = id;

@@ -8,7 +8,7 @@ namespace OutFrame
 
 		private HeroData data_;
 
-		public ListFrame(Garrimex.Atlas atlas, int frame_length) : base(atlas, Id.Ae.UNIT_LIST)
+		public ListFrame(Garrimex.Atlas atlas, int index) : base(atlas, Id.Ae.UNIT_LIST)
 		{
 			icon_ae_ = Loader.AePlayer.Load(Id.Ae.UNIT_LIST_ICON, atlas_, false);
 

@@ -13,7 +13,7 @@ namespace OutFrame
 			DAILY,
 			CHALLENGE
 		}
-		private const int time_ = 60;
+		private const int TIME = 60;
 
 		private QuestData data_;
 		private Garrimex.Atlas icon_atlas_;
@@ -101,8 +101,8 @@ namespace OutFrame
 				for( int n = 0; n < reset_list.Length; n++ ) { ae_[reset_list[n]].Visible = false; }
 				ae_[4].String = String.Empty;
 
-					int minute = data_.LeftTime / time_;
-					int seconds = data_.LeftTime % time_;
+					int minute = data_.LeftTime / TIME;
+					int seconds = data_.LeftTime % TIME;
 					ae_[23].Visible= true;
 
 					if( data_.IsWaiting ) {

@@ -4,7 +4,7 @@ public class BravePage : BasePage
 {
 	public static BravePage	Instance_ = null;
 
-	private const int Time = 60;
+	private const int TIME = 60;
 
 	private enum Step
 	{
@@ -305,8 +305,8 @@ public class BravePage : BasePage
 	{
 		int num = SummonListData.UpdateTime;
 
-		int m = num / Time;
-		int s = num % Time;
+		int m = num / TIME;
+		int s = num % TIME;
 		
 		tab_menu_ae_[10].Number = m;
 		tab_menu_ae_[9].Number = s;

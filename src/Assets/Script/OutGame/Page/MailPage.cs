@@ -1,6 +1,6 @@
 public class MailPage : BasePage
 {
-	MailTab mall_tab_ = null;
+	MailTab mail_tab_ = null;
 	Garrimex.AeLayer range_layer_ = null;
 
 	enum Step
@@ -17,8 +17,8 @@ public class MailPage : BasePage
 		atlas_ = Loader.Atlas.Load(Id.Atlas.MAIL);
 		ae_bg_ = Loader.AePlayer.Load(Id.Ae.MAIL_BG, atlas_, false);
 
-		mall_tab_ = new MailTab(atlas_);
-		tab_ = mall_tab_;
+		mail_tab_ = new MailTab(atlas_);
+		tab_ = mail_tab_;
 
 		ae_bg_.Loop = false;
 		ae_bg_.Play();
@@ -27,8 +27,8 @@ public class MailPage : BasePage
 
 	public override void Destroy()
 	{
-		mall_tab_.Destroy();
-		mall_tab_ = null;
+		mail_tab_.Destroy();
+		mail_tab_ = null;
 
 		base.Destroy();
 	}
@@ -49,7 +49,7 @@ public class MailPage : BasePage
 		switch (step_)
 		{
 			case Step.TAB_INIT:
-				mall_tab_.Init(range_layer_);
+				mail_tab_.Init(range_layer_);
 				step_ = Step.MAIN;
 				break;
 

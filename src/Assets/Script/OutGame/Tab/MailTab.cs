@@ -29,14 +29,14 @@ public class MailTab : BaseTab
 	Web.ApiReadMail api_read_mail_ = null;
 	MailData fetch_data_ = null;
 
-	System.Collections.Generic.List<MailData> ref_malls_ = null;
+	System.Collections.Generic.List<MailData> ref_mails_ = null;
 	public MailTab(Garrimex.Atlas atlas)
 	{
 		for (int i = 0; i < frames_.Length; i++) { frames_[i] = new OutFrame.MailFrame(atlas); }
 
 		mode_ = Mode.FREE;
 		frame_height_ = 0.0f; // 他のTABから呼ばれた時の為
-		ref_malls_ = MailData.GetList();
+		ref_mails_ = MailData.GetList();
 		fetch_data_ = null;
 	}
 
@@ -57,14 +57,14 @@ public class MailTab : BaseTab
 	public override void Init(Garrimex.AeLayer range_layer)
 	{
 		SwipeInit(range_layer, 0.2f);
-		SetItemCount(ref_malls_.Count, MAIL_VIEW_MAX);
+		SetItemCount(ref_mails_.Count, MAIL_VIEW_MAX);
 
 		is_ready_ = true;
 	}
 
 	public override void Start()
 	{
-		SetItemCount(ref_malls_.Count, MAIL_VIEW_MAX - 1);
+		SetItemCount(ref_mails_.Count, MAIL_VIEW_MAX - 1);
 	}
 	public override void End() { }
 
@@ -208,7 +208,7 @@ public class MailTab : BaseTab
 		int i = 0;
 		float pos = SwipeY;
 
-		foreach (MailData data in ref_malls_)
+		foreach (MailData data in ref_mails_)
 		{
 			if (IsDispRange(pos))
 			{
