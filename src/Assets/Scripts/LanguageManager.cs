@@ -21,7 +21,7 @@ public static class LanguageManager {
 		{
 			MainText.ChangeLanguage ();
 			InGame.ChangeLangage();
-			OutGame.ChangeLangage();
+			OutGame.ChangeLanguage();
 		}
 	}
 }

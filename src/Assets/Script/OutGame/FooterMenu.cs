@@ -161,14 +161,14 @@ public class FooterMenu
 		info_mail_		= new List<InfoData>();
         
 
-		foreach (OriginInformation imformation in OriginInformation.List)
+		foreach (OriginInformation information in OriginInformation.List)
 		{
             InfoData data;
             data = new InfoData();
-            data.Time = imformation.Time;
-            data.Text = imformation.Text;
+            data.Time = information.Time;
+            data.Text = information.Text;
 
-            if (imformation.Use == 0)
+            if (information.Use == 0)
 			{
 				info_normal_.Add(data);
 			}
@@ -323,7 +323,7 @@ public class FooterMenu
 				{
 					baggage_page_.ListClear();
 					baggage_page_.ListAdd();
-					baggage_page_.WeaponSrot();
+					baggage_page_.WeaponSort();
 					ChangePage(baggage_page_, (int)FooterPage.ITEM);
 				}
 				else if(foot_ae_[6].Tap)

@@ -48,7 +48,7 @@ public class OutGame
 	/// <summary>
 	/// 言語を変更
 	/// </summary>
-	static public void ChangeLangage()
+	static public void ChangeLanguage()
 	{
 		if (footer_ != null) footer_.ChangeLanguage();
 	}

@@ -245,7 +245,7 @@ public class BaggagePage : BasePage
 	/// <summary>
 	/// 武器のソートを行う
 	/// </summary>
-	public void WeaponSrot()
+	public void WeaponSort()
 	{	//並び順を入れ替える関数
 		tab_weapon_.Sort();
 	}

@@ -39,10 +39,10 @@ public class BaseTab
 	//-------------------------------------------
 	protected bool IsDispRange(float pos)
 	{
-		var frame_y_harf = frame_height_ / 2.0f;
+		var frame_y_half = frame_height_ / 2.0f;
 
-		var y0 = range_layer_.Pos.Y3 + frame_y_harf;
-		var y1 = range_layer_.Pos.Y0 - frame_y_harf;
+		var y0 = range_layer_.Pos.Y3 + frame_y_half;
+		var y1 = range_layer_.Pos.Y0 - frame_y_half;
 
 		if (y0 > pos && pos > y1)
 		{
@@ -58,8 +58,8 @@ public class BaseTab
 	protected float SwipeY{
 		get
 		{
-			var frame_y_harf = frame_height_ / 2.0f;
-			return swipe_.Pos + range_layer_.Pos.Y3 - frame_y_harf;
+			var frame_y_half = frame_height_ / 2.0f;
+			return swipe_.Pos + range_layer_.Pos.Y3 - frame_y_half;
 		}
 	}
 
