@@ -82,9 +82,9 @@ namespace Popup
 		public static void Init()
 		{
 			atlas_ = Loader.PkgAtlas.Load ((Id.PkgAtlas)Id.PkgAtlas.SYSWINDOW);
-			TextAsset asset = Resources.Load<TextAsset> (Data.PkgAeList [4]);
+			TextAsset asset = Resources.Load<TextAsset> (Data.PkgAeList [(int)Id.PkgAe.SYSWINDOW_02]);
 			ae_one_ = asset.bytes;	// ダイアログ１ボタン
-			asset = Resources.Load<TextAsset> (Data.PkgAeList [3]);
+			asset = Resources.Load<TextAsset> (Data.PkgAeList [(int)Id.PkgAe.SYSWINDOW_01]);
 			ae_two_ = asset.bytes;	// ダイアログ２ボタン
 		}
 		public static void OnDestroy()

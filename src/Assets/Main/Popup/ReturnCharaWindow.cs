@@ -78,7 +78,7 @@ namespace Popup
 					{
 						icon_.Visible = true;
 						vec = new Vector3(ae_[28].X+70, ae_[28].Y+20);
-						icon_.SetInit(vec, 0.75f);
+						icon_.SetInit(vec, OutFrame.BaseFrame.SPINE_ICON_SIZE);
 						state_ = State.MAIN;
 					}
 					break;

@@ -119,7 +119,7 @@ namespace Popup
 				{
 					icon_.Visible = true;
 					Vector3 pos = new Vector3( ae_[AeDetail_Dialog.CHARA_POS].X + 70, ae_[AeDetail_Dialog.CHARA_POS].Y + 20 );
-					icon_.SetInit( pos, 0.75f );
+					icon_.SetInit( pos, OutFrame.BaseFrame.SPINE_ICON_SIZE );
 					state_ = State.MAIN;
 				}
 				break;

@@ -155,7 +155,7 @@ namespace Popup
 					icon_.Visible = true;
 					Vector3 pos = new Vector3(ae_[103].X + 70, ae_[103].Y + 20 );
 
-					icon_.SetInit( pos, 0.75f );
+					icon_.SetInit( pos, OutFrame.BaseFrame.SPINE_ICON_SIZE );
 
 					// 武器も表示できるようにしておく
 					if ( data_.Weapon != null )

@@ -53,14 +53,14 @@ public class SummonTab : BaseTab {
 	//初期化
 	public override void Init(AeLayer range_layer) {
 		SwipeInit(range_layer);
-		SetItemCount(SummonListData.GetList().Count, 4);
+		SetItemCount(SummonListData.GetList().Count, VIEW_COUNT);
 
 		is_ready_ = true;
 	}
 
 	//始動
 	public override void Start() {
-		if (SummonListData.GetList().Count != item_count_) SetItemCount(SummonListData.GetList().Count, 4);
+		if (SummonListData.GetList().Count != item_count_) SetItemCount(SummonListData.GetList().Count, VIEW_COUNT);
 	}
 	//終了
 	public override void End() {
@@ -77,7 +77,7 @@ public class SummonTab : BaseTab {
 			case Mode.FREE:
 				//召喚リスト更新
 				if (SummonListData.GetList().Count != item_count_)
-					SetItemCount(SummonListData.GetList().Count, 4);
+					SetItemCount(SummonListData.GetList().Count, VIEW_COUNT);
 
 				if (SwipeAreaTouchCheck()) {
 					for (int i = 0; i < frames_.Length; i++) {
@@ -152,7 +152,7 @@ public class SummonTab : BaseTab {
 					HeroData.Sort();
 					api_summon_ = null;
 					SummonListData.Remove(fetch_data_);
-					if (SummonListData.GetList().Count != item_count_) SetItemCount(SummonListData.GetList().Count, 4);
+					if (SummonListData.GetList().Count != item_count_) SetItemCount(SummonListData.GetList().Count, VIEW_COUNT);
 					fetch_data_ = null;
 
 					OutGame.Command = false;

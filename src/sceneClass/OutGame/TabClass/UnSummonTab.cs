@@ -49,7 +49,7 @@ public class UnSummonTab : BaseTab {
 	//初期化
 	public override void Init(AeLayer range_layer) {
 		SwipeInit(range_layer);
-		SetItemCount(HeroData.GetList().Count, 4);
+		SetItemCount(HeroData.GetList().Count, VIEW_COUNT);
 
 		is_ready_ = true;
 	}
@@ -57,7 +57,7 @@ public class UnSummonTab : BaseTab {
 	//始動
 	public override void Start() {
 		//召喚リスト更新
-		SetItemCount(HeroData.GetList().Count, 4);
+		SetItemCount(HeroData.GetList().Count, VIEW_COUNT);
 	}
 	//終了
 	public override void End() {
@@ -71,7 +71,7 @@ public class UnSummonTab : BaseTab {
 
 		//召喚リスト更新
 		if (HeroData.GetList().Count != item_count_)
-			SetItemCount(HeroData.GetList().Count, 4);
+			SetItemCount(HeroData.GetList().Count, VIEW_COUNT);
 		
 		switch (mode_) {
 			//自由に操作可能な状態
@@ -131,7 +131,7 @@ public class UnSummonTab : BaseTab {
 					HeroData.RemoveData(fetch_data_.Id);
 					fetch_data_ = null;
 					if (HeroData.GetList().Count != item_count_)
-						SetItemCount(HeroData.GetList().Count, 4);
+						SetItemCount(HeroData.GetList().Count, VIEW_COUNT);
 
 					api_hero_ret_ = null;
 

@@ -40,7 +40,7 @@ namespace OutFrame
 		 * @param x 方向 	1（右へ移動）or ー１（左へ移動）*/
 		public void In(float x)
 		{
-			add_	= 1080.0f * x;
+			add_	= Garrimex.Graphic.ScreenW * x;
 			X		= base_ = -add_;
 			time_	= 0.0f;
 			sin_	= true;
@@ -52,7 +52,7 @@ namespace OutFrame
 		 * @param x 方向 	1（右へ移動）or ー１（左へ移動）*/
 		public void Out(float x)
 		{
-			add_	= 1080.0f * x;
+			add_	= Garrimex.Graphic.ScreenW * x;
 			X		= base_ = 0.0f;
 			time_	= 0.0f;
 			sin_	= false;

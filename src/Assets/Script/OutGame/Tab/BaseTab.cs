@@ -27,7 +27,7 @@ public class BaseTab
 	//---------------------------------------------------
 	// アイテム数を変更
 	//---------------------------------------------------
-	public void SetItemCount(int obj_count, int view_count = 4)
+	public void SetItemCount(int obj_count, int view_count = VIEW_COUNT)
 	{
 		item_count_ = obj_count;
 		view_count_ = view_count;

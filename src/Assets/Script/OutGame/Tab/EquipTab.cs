@@ -11,7 +11,7 @@ public class EquipTab : BaseTab
 	}
 	private Mode					mode_;
 
-	private OutFrame.EquipFrame[]	frames_ 		= new OutFrame.EquipFrame[5];
+	private OutFrame.EquipFrame[]	frames_ 		= new OutFrame.EquipFrame[FRAME_MAX];
 
 	private HeroData				fetch_data_		= null;
 	private Web.ApiWeaponEquip		api_equip_		= null;
@@ -26,7 +26,7 @@ public class EquipTab : BaseTab
 	 */
 	public EquipTab(Garrimex.Atlas atlas)
 	{
-		for(int i = 0; i < 5; i++)
+		for(int i = 0; i < FRAME_MAX; i++)
 		{
 			frames_[i] = new OutFrame.EquipFrame(atlas);
 		}
@@ -53,7 +53,7 @@ public class EquipTab : BaseTab
 	{	//スワイプの初期化
 		SwipeInit(range_layer, 0.25f);
 		//表示数の初期化
-		SetItemCount(0, 4);
+		SetItemCount(0, VIEW_COUNT);
 		is_ready_ = true;
 	}
 
@@ -93,7 +93,7 @@ public class EquipTab : BaseTab
 			//武器を装備できるキャラを取得
 			ref_equip_heros_= HeroData.GetEquipList(weapon_, false);
 			//変更がある可能性も
-			SetItemCount(ref_equip_heros_.Count, 4);
+			SetItemCount(ref_equip_heros_.Count, VIEW_COUNT);
 			//ステップを更新
 			mode_			= Mode.FREE;
 			break;
@@ -180,7 +180,7 @@ public class EquipTab : BaseTab
 		foreach (HeroData data in ref_equip_heros_)
 		{	//表示できるフレームは5つまで
 			//範囲内かどうか
-			if((count < 5) &&
+			if((count < FRAME_MAX) &&
 			   IsDispRange(posY))
 			{	//SetDataでキャラ情報等を表示
 				frames_[count].SetData(data);

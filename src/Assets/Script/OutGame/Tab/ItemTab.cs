@@ -13,7 +13,7 @@ public class ItemTab : BaseTab
 	private Mode						mode_;
 
 	//アイテムフレーム、個別表示
-	private OutFrame.ItemFrame[]		frames_ = new OutFrame.ItemFrame[5];
+	private OutFrame.ItemFrame[]		frames_ = new OutFrame.ItemFrame[FRAME_MAX];
 
 
 	//アイテム売却処理の変数
@@ -30,7 +30,7 @@ public class ItemTab : BaseTab
 	//コンストラクタ
 	public ItemTab(Garrimex.Atlas atlas)
 	{	//一回のフレームの表示は５つ
-		for(int i = 0; i < 5; i++)
+		for(int i = 0; i < FRAME_MAX; i++)
 		{
 			frames_[i] = new OutFrame.ItemFrame(atlas);
 		}
@@ -59,7 +59,7 @@ public class ItemTab : BaseTab
 	{	//スワイプの初期化
 		SwipeInit(range_layer, 0.25f);
 		//表示数を所持アイテム数に
-		SetItemCount(ref_have_items_.Count, 4);
+		SetItemCount(ref_have_items_.Count, VIEW_COUNT);
 		is_ready_		= true;
 	}
 
@@ -67,7 +67,7 @@ public class ItemTab : BaseTab
 	{
 		if(ref_have_items_.Count != item_count_)
 		{
-			SetItemCount(ref_have_items_.Count, 4);
+			SetItemCount(ref_have_items_.Count, VIEW_COUNT);
 		}
 	}
 
@@ -93,7 +93,7 @@ public class ItemTab : BaseTab
 		case Mode.FREE:
 			if(ref_have_items_.Count != item_count_)
 			{
-				SetItemCount(ref_have_items_.Count, 4);
+				SetItemCount(ref_have_items_.Count, VIEW_COUNT);
 			}
 			
 			//フレームごとに売却ボタンを確認
@@ -141,7 +141,7 @@ public class ItemTab : BaseTab
 				ItemData.UpdateSell(fetch_data_);
 				
 				ref_have_items_ = ItemData.GetList();
-				SetItemCount(ref_have_items_.Count, 4);
+				SetItemCount(ref_have_items_.Count, VIEW_COUNT);
 				
 				item_sell_win_	= null;
 				api_sell_		= null;
@@ -179,7 +179,7 @@ public class ItemTab : BaseTab
 				//表示
 				frames_[count++].Disp(posY);
 				//フレーム数に達したら終了
-				if(count >= 5)
+				if(count >= FRAME_MAX)
 				{
 						break;
 				}

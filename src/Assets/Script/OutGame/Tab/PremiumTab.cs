@@ -59,14 +59,14 @@ public class PremiumTab : BaseTab
 	public override void Init( AeLayer range_layer ) {
 		ref_products_ = ShopData.GetList( (int)shop_mode_ );
 		SwipeInit( range_layer, 0.25f );
-		SetItemCount( ref_products_.Count, 4 );
+		SetItemCount( ref_products_.Count, VIEW_COUNT );
 		is_ready_ = true;
 	}
 
 	public override void Start() {
 		if( ref_products_.Count != item_count_ ) {
 			ref_products_ = ShopData.GetList( (int)shop_mode_ );
-			SetItemCount( ref_products_.Count, 4 );
+			SetItemCount( ref_products_.Count, VIEW_COUNT );
 		}
 	}
 

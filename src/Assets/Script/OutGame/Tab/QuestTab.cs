@@ -66,7 +66,7 @@ public class QuestTab : BaseTab
 	}
 
 	public override void Start() {
-		SetItemCount( ref_possible_quests_.Count, 4 );
+		SetItemCount( ref_possible_quests_.Count, VIEW_COUNT );
 	}
 	
 	public override void End() {
@@ -202,7 +202,7 @@ public class QuestTab : BaseTab
 				if( fetch_data_.Origin.Type == ID.QUEST_TYPE.QTYP_0100 ) {
 					CommonData.Popular += ( uint )fetch_data_.Effect.Value;
 				}
-				SetItemCount( ref_possible_quests_.Count, 4 );
+				SetItemCount( ref_possible_quests_.Count, VIEW_COUNT );
 				complete_win_ = null;
 
 				mode_ = Mode.FREE;

@@ -40,7 +40,7 @@ public class WeaponTab : BaseTab
 
 	private bool DispUpdateFlag = false;
 
-	private OutFrame.WeaponFrame[] frames_ = new OutFrame.WeaponFrame[5];
+	private OutFrame.WeaponFrame[] frames_ = new OutFrame.WeaponFrame[FRAME_MAX];
 	private WeaponData fetch_data_ = null;
 	private Popup.WeaponDetailWindow detail_win_ = null;
 	private Popup.TwoWindow win2_ = null;
@@ -53,7 +53,7 @@ public class WeaponTab : BaseTab
 
 	public WeaponTab(Garrimex.Atlas atlas)
 	{
-		for(int i = 0; i < 5; i++) frames_[i] = new OutFrame.WeaponFrame(atlas);
+		for(int i = 0; i < FRAME_MAX; i++) frames_[i] = new OutFrame.WeaponFrame(atlas);
 
 		Instance_ = this;
 		mode_ = Mode.FREE;
@@ -73,7 +73,7 @@ public class WeaponTab : BaseTab
 	public override void Init(Garrimex.AeLayer range_layer)
 	{
 		SwipeInit(range_layer, 0.25f);
-		SetItemCount(ref_disp_weapons_.Count, 4);
+		SetItemCount(ref_disp_weapons_.Count, VIEW_COUNT);
 
 		is_ready_ = true;
 	}
@@ -82,7 +82,7 @@ public class WeaponTab : BaseTab
 	{
 		if(ref_disp_weapons_.Count != item_count_ )
 		{
-			SetItemCount(ref_disp_weapons_.Count, 4);
+			SetItemCount(ref_disp_weapons_.Count, VIEW_COUNT);
 		}
 	}
 	public override void End()
@@ -108,7 +108,7 @@ public class WeaponTab : BaseTab
 				break;
 
 			case Mode.FREE:
-				if (ref_disp_weapons_.Count != item_count_) SetItemCount(ref_disp_weapons_.Count, 4);
+				if (ref_disp_weapons_.Count != item_count_) SetItemCount(ref_disp_weapons_.Count, VIEW_COUNT);
 
 				for (int i = 0; i < frames_.Length; i++)
 				{
@@ -217,7 +217,7 @@ public class WeaponTab : BaseTab
 				// 通貨を更新し、武具情報を初期化
 				CommonData.Money += fetch_data_.Origin.SellPrice;
 				WeaponData.Remove(fetch_data_);
-				SetItemCount(ref_disp_weapons_.Count, 4);
+				SetItemCount(ref_disp_weapons_.Count, VIEW_COUNT);
 				fetch_data_ = null;
 				OutGame.Command = false;
 				mode_ = Mode.WAIT;
@@ -295,7 +295,7 @@ public class WeaponTab : BaseTab
 		foreach (WeaponData data in ref_disp_weapons_)
 		{
 			HeroData hero = data.Hero;
-			if (i < 5 && IsDispRange(pos))
+			if (i < FRAME_MAX && IsDispRange(pos))
 			{
 				frames_[i].SetData(data);
 				if(hero != null) hero.IconSpine.Visible = true;
