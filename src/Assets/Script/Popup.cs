@@ -81,7 +81,7 @@ namespace Popup
 		}
 		public static void Init()
 		{
-			atlas_ = Loader.PkgAtlas.Load ((Id.PkgAtlas)Id.PkgAtlas.SYSWINDOW);
+			atlas_ = Loader.PkgAtlas.Load (Id.PkgAtlas.SYSWINDOW);
 			TextAsset asset = Resources.Load<TextAsset> (Data.PkgAeList [(int)Id.PkgAe.SYSWINDOW_02]);
 			ae_one_ = asset.bytes;	// ダイアログ１ボタン
 			asset = Resources.Load<TextAsset> (Data.PkgAeList [(int)Id.PkgAe.SYSWINDOW_01]);

@@ -127,7 +127,7 @@ namespace Popup
 					ae_[(int)AeIndex.TEXT_LVUP].String = OriginSysText.GetData("DIALOG_WEAPON_LEVEL_UP").Text;	//!< レベルアップ.
 					ae_[(int)AeIndex.TEXT_ITEM_NAME].String = item_.Name;										//!< アイテム名.
 					ae_[(int)AeIndex.NUM_ITEM].Number = item_.Num;												//!< アイテム所持数.
-					ae_[(int)AeIndex.NUM_USE_ITEM].Number = (long)1;											//!< 利用アイテム数.
+					ae_[(int)AeIndex.NUM_USE_ITEM].Number = 1;											//!< 利用アイテム数.
 					ae_[(int)AeIndex.USE_ITEM].Visible = false;													//!< 利用アイテム数.
 					ae_[(int)AeIndex.LV_UP_1].Visible = false;													//!< 説明表示.
 					ae_[(int)AeIndex.LV_UP_10].Visible = false;													//!< 説明表示.

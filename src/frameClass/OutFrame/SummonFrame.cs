@@ -134,9 +134,9 @@ namespace OutFrame {
 
 			//----
 			//顔
-			Vector3 tmp = new Vector3(ae_[13].X + 70.0f, ae_[13].Y + 20.0f);
+			Vector3 icon_pos = new Vector3(ae_[13].X + 70.0f, ae_[13].Y + 20.0f);
 			if (data_.IconSpine.Ready)
-				data_.IconSpine.SetInit(tmp, SPINE_ICON_SIZE);
+				data_.IconSpine.SetInit(icon_pos, SPINE_ICON_SIZE);
 			//ほかのHP系表示とデータチェックを合わせるため直値で最大HPを指定
 			int max_hp = data_.Origin.HpBase;
 			float hp_bar_x = ae_[13].X + 100.0f;

@@ -89,11 +89,11 @@ namespace OutFrame {
 
 			//装備武器情報を記入
 			if (data_.Weapon != null) {
-				WeaponData tmp = data_.Weapon;
-				ae_[25].Number = tmp.Origin.Rare;
+				WeaponData weapon = data_.Weapon;
+				ae_[25].Number = weapon.Origin.Rare;
 				ae_[24].Visible = true;
-				ae_[24].Number = (int)tmp.Origin.Type;
-				if (tmp.Name != null) ae_[23].String = tmp.Name;
+				ae_[24].Number = (int)weapon.Origin.Type;
+				if (weapon.Name != null) ae_[23].String = weapon.Name;
 			} else {
 				ae_[25].String = "";
 				ae_[24].Visible = false;

@@ -109,7 +109,7 @@ namespace Popup
 			case State.WAIT:
 				if ( ae_.EndFrame )
 				{
-					icon_ = SpineController.Create( ( CharaData )data_, Garrimex.Layer.DIALOG, ID.MOTION.IDLE );
+					icon_ = SpineController.Create( data_, Garrimex.Layer.DIALOG, ID.MOTION.IDLE );
 					state_ = State.LOAD_ICON;
 				}
 				break;
@@ -161,10 +161,10 @@ namespace Popup
 
 			int power = GameCalc.PowerRank( data_.Power );
 			ae_[102].String = OriginSysText.GetData( "OG_COM_ATK_POWER" ).Text;
-			ae_[101].Number = ( long )power;
+			ae_[101].Number = power;
 			int find = GameCalc.FindRank( data_.Find );
 			ae_[100].String = OriginSysText.GetData( "OG_COM_FIND_POWER" ).Text;
-			ae_[99].Number = ( long )find;
+			ae_[99].Number = find;
 
 			OriginSkill skill = data_.Origin.OriginSkill;
 
@@ -173,7 +173,7 @@ namespace Popup
 			ae_[85].String = OriginSysText.GetData( "OG_HERO_ELEMENT" ).Text;
 			ae_[84].String = skill.OriginElement.Name;
 			ae_[83].String = OriginSysText.GetData( "DIALOG_HERO_POWER" ).Text;
-			ae_[82].Number = ( long )skill.Power;
+			ae_[82].Number = skill.Power;
 			ae_[81].String = OriginSysText.GetData( "DIALOG_DESCRIPTION" ).Text;
 			ae_[80].String = skill.Text;
 			int range = data_.SkillEffect.RangeType;

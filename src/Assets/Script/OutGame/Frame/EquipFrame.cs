@@ -91,16 +91,13 @@ namespace OutFrame
 			
 			ae_[31].Number = data_.Origin.Element;
 			
-			int p = GameCalc.PowerRank(data_.Power);
-			int f = GameCalc.FindRank(data_.Find);
-			
 			// 「攻撃力」
 			ae_[12].String = OriginSysText.GetData("OG_COM_ATK_POWER").Text;
-			ae_[11].Number = p;
+			ae_[11].Number = GameCalc.PowerRank(data_.Power);
 			
 			// 「幸運値」
 			ae_[10].String = OriginSysText.GetData("OG_COM_FIND_POWER").Text;
-			ae_[ 9].Number = f;
+			ae_[ 9].Number = GameCalc.FindRank(data_.Find);
 			
 			ae_.Disp();
 			

@@ -75,7 +75,7 @@ namespace OutFrame
 			float t = sin_ ? Garrimex.Math.Sin(time_ * 16384) : 1 - Garrimex.Math.Cos(time_ * 16384);
 			
 
-			X = (float)(base_ + add_ * t);
+			X = base_ + add_ * t;
 		}
 	}
 }

@@ -56,8 +56,7 @@ namespace OutFrame
 
 			if(data_ != null)
 			{	//アイコンのアトラスのロード（非同期）
-				Id.Atlas atlas = data.Icon;
-				icon_atlas_= Loader.Atlas.LoadAsync(atlas);
+				icon_atlas_= Loader.Atlas.LoadAsync(data.Icon);
 
 				if(data.Num > 0)
 				{	

@@ -166,9 +166,7 @@ public class PremiumFrame : BaseFrame {
 	public void SetData( ShopData data, Swipe page_swipe ) {
 		data_ = data;
 		if( data_ != null ) { 
-			Id.Atlas iconID = OriginShop.GetData( data_.Label ).Icon;
-
-			icon_atlas_ = Loader.Atlas.LoadAsync( iconID );
+			icon_atlas_ = Loader.Atlas.LoadAsync( OriginShop.GetData( data_.Label ).Icon );
 			if( page_swipe.Slide ) {
 				swipe_slide_ = true;
 			} else {

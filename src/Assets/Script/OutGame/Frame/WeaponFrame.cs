@@ -27,8 +27,7 @@ namespace OutFrame
 
 			if (data != null)
 			{
-				Id.Atlas icon_id = data.Icon;
-				icon_atlas_ = Loader.Atlas.LoadAsync(icon_id);
+				icon_atlas_ = Loader.Atlas.LoadAsync(data.Icon);
 			}
 		}
 

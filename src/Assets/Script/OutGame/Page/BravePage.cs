@@ -169,7 +169,7 @@ public class BravePage : BasePage
 				else if (tab_menu_ae_[12].Tap)
 				{
 					// コインで早期更新する時
-					if ((long)CommonData.SmileCoin >= OriginInitial.GetData("UnitListUpdate").InitValueInt && SummonListData.UpdateTime > 0)
+					if (CommonData.SmileCoin >= OriginInitial.GetData("UnitListUpdate").InitValueInt && SummonListData.UpdateTime > 0)
 					{
 						sx_buy_win_ = new Popup.SxCoinWindow(Popup.SxCoinWindow.Mode.USE, ShopData.GetData("OTHER_SHP002"));
 

@@ -41,8 +41,7 @@ public class QuestPage : BasePage
 	/** 初期化処理 */
 	public override void Init() {
 		for( int n = 0; n < QuestData.GetList().Count; ++n ) {
-			Id.Atlas t = OriginQuest.GetData( QuestData.GetList()[ n ].Label ).Icon;
-			Loader.Atlas.LoadAsync( t );
+			Loader.Atlas.LoadAsync( OriginQuest.GetData( QuestData.GetList()[ n ].Label ).Icon );
 		}
 
 		step_ = Step.TAB_INIT;

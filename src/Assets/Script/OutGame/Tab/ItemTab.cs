@@ -159,8 +159,7 @@ public class ItemTab : BaseTab
 	{
 		for(int i = 0; i < ItemData.GetList().Count; i++)
 		{
-			Id.Atlas id= ItemData.GetList()[i].Icon;
-			Loader.Atlas.LoadAsync(id);
+			Loader.Atlas.LoadAsync(ItemData.GetList()[i].Icon);
 		}
 		
 		if(!is_ready_)

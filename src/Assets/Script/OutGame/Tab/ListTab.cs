@@ -180,10 +180,9 @@ public class ListTab : BaseTab
 				{
 					if (BaggagePage.Instance_ != null)
 					{
-						var fReferenceObject2 = frames_[i];
 						BaggagePage.Instance_.ListClear();
-						BaggagePage.Instance_.ListAdd(fReferenceObject2.DispData.Origin.Equip1);
-						BaggagePage.Instance_.ListAdd(fReferenceObject2.DispData.Origin.Equip2);
+						BaggagePage.Instance_.ListAdd(frames_[i].DispData.Origin.Equip1);
+						BaggagePage.Instance_.ListAdd(frames_[i].DispData.Origin.Equip2);
 					
 						BravePage.Instance_.HaveHeroProv = frames_[i].DispData;
 

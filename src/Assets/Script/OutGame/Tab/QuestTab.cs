@@ -58,8 +58,7 @@ public class QuestTab : BaseTab
 		SetItemCount( ref_possible_quests_.Count, QUEST_FRAME_MAX );
 
 		for( int n = 0; n < QuestData.GetList().Count; ++n ) {
-			Id.Atlas t = OriginQuest.GetData( QuestData.GetList()[ n ].Label ).Icon;
-			Loader.Atlas.LoadAsync( t );
+			Loader.Atlas.LoadAsync( OriginQuest.GetData( QuestData.GetList()[ n ].Label ).Icon );
 		}
 
 		is_ready_ = true;

@@ -284,8 +284,7 @@ public class WeaponTab : BaseTab
 	{
 		foreach (WeaponData weapon in WeaponData.GetList())
 		{
-			Id.Atlas ID = weapon.Icon;
-			Loader.Atlas.LoadAsync(ID);
+			Loader.Atlas.LoadAsync(weapon.Icon);
 		}
 
 		if (is_ready_ == false) return;
