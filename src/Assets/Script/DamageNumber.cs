@@ -72,7 +72,7 @@ public class DamageNumber
         digit_ = 0;
 
         // 表示用の値を取得()
-        int drive = 0;
+        int index = 0;
         for(; ; )
         {
             int number = damage % 10;
@@ -80,14 +80,14 @@ public class DamageNumber
 
            if ( heal )
            {
-               img_[drive] = 13 + number;
+               img_[index] = 13 + number;
            }
            else if (chara_type == "CharacterHero") {
-                img_[drive] = 23 + number;
+                img_[index] = 23 + number;
             }
             else
             {
-                img_[drive] = number;
+                img_[index] = number;
             }
 
             ++digit_;
@@ -96,7 +96,7 @@ public class DamageNumber
             {
                 break;
             }
-            ++drive;
+            ++index;
         }
 
         // エフェクトに関する設定

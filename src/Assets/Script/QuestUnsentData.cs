@@ -24,8 +24,8 @@ public static class QuestUnsentData
     /// <param name="type"></param>
     public static void UpdateQuestCount(string type)
     {
-        List<QuestData> queset_list = QuestData.GetList();
-        foreach( QuestData quest in queset_list )
+        List<QuestData> quest_list = QuestData.GetList();
+        foreach( QuestData quest in quest_list )
         {
             if ( quest.Origin.CountType != type )
             {

@@ -223,21 +223,21 @@ public static class UnsentData
         send_data.floor_datas = new string[floor_dic_.Count];
         var i = 0;
 
-        foreach (var on in floor_dic_) {
+        foreach (var pair in floor_dic_) {
             // 床データ
             var send_floor_data = new SendFloorDropData();
-            send_floor_data.floor = on.Value.floor;
-            send_floor_data.drops = on.Value.drops.ToArray();
-            send_floor_data.drop_local_ids = on.Value.drop_local_ids.ToArray();
-            send_floor_data.money = on.Value.money;
+            send_floor_data.floor = pair.Value.floor;
+            send_floor_data.drops = pair.Value.drops.ToArray();
+            send_floor_data.drop_local_ids = pair.Value.drop_local_ids.ToArray();
+            send_floor_data.money = pair.Value.money;
             send_data.floor_datas[i] = JsonUtility.ToJson(send_floor_data);
             i++;
         }
         // 戦士データ
         send_data.hero_datas = new string[hero_dic_.Count];
         i = 0;
-        foreach (var on in hero_dic_) {
-            send_data.hero_datas[i] = JsonUtility.ToJson(on.Value);
+        foreach (var pair in hero_dic_) {
+            send_data.hero_datas[i] = JsonUtility.ToJson(pair.Value);
             i++;
         }
         send_data.floor = CommonData.Floor;

@@ -128,9 +128,9 @@ public class CreateUser
 		case State.INPUT:
 			if(WebViewManager.call_back_ != null)
 			{
-				var callbackState = JsonUtility.FromJson<CallBackJson>(WebViewManager.call_back_);
-				smile_id_ = callbackState.smile_id;
-				callback_state_ = (CallBackState)callbackState.state;
+				var callbackJson = JsonUtility.FromJson<CallBackJson>(WebViewManager.call_back_);
+				smile_id_ = callbackJson.smile_id;
+				callback_state_ = (CallBackState)callbackJson.state;
 				if( callback_state_  == CallBackState.STATE_CANCEL ) { 
 					state_ = State.CANCEL;
 					break;

@@ -174,11 +174,11 @@ class StartUp
 				break;
 			case State.INSTALLER_START:
 			{
-				string operate = "/Android/";
+				string platform = "/Android/";
 #if UNITY_IOS && !UNITY_EDITOR
-				operate = "/iOS/";
+				platform = "/iOS/";
 #endif
-				string baseurl = "https://s3-ap-northeast-1.amazonaws.com/example-bucket/" + CommonData.ResVer + operate;
+				string baseurl = "https://s3-ap-northeast-1.amazonaws.com/example-bucket/" + CommonData.ResVer + platform;
 				string path = Garrimex.File.DataPath;
 				installer_ = new Installer(baseurl, path);
 

@@ -79,8 +79,8 @@ public class Terms
 			case State.WAIT:
 				if(WebViewManager.call_back_ != null)
 				{
-					var callbackState = JsonUtility.FromJson<CallBackJson>(WebViewManager.call_back_);
-					if(callbackState.state == (int)CallBackState.OK)
+					var callbackJson = JsonUtility.FromJson<CallBackJson>(WebViewManager.call_back_);
+					if(callbackJson.state == (int)CallBackState.OK)
 					{
 						state_ = State.END;
 					}

@@ -21,7 +21,7 @@ public class InputText : MonoBehaviour {
 	private bool 	is_open_;						//入力中
 	private bool 	is_supported_;					//OpenSoftKeyboardが使用可能かどうか
 	private bool 	is_input_error_;				//入力エラー状態
-	private TouchScreenKeyboard 	keyboad_;		//キーボード
+	private TouchScreenKeyboard 	keyboard_;		//キーボード
 	private Popup.OkWindow			dialog_;		//エラー時ダイアログ
 	
 	private State 					state_;
@@ -87,7 +87,7 @@ public class InputText : MonoBehaviour {
 	
 	public void Delete()
 	{
-		keyboad_ = null;
+		keyboard_ = null;
 		dialog_ = null;
 	}
 	
@@ -110,7 +110,7 @@ public class InputText : MonoBehaviour {
 		else
 		{
 			is_open_ = true;
-			keyboad_ = TouchScreenKeyboard.Open( Text, type, autocorrection, multiline, secure,
+			keyboard_ = TouchScreenKeyboard.Open( Text, type, autocorrection, multiline, secure,
 			                                       alert, text_placeholder);
 			state_ = State.SUPPORTED;
 		}
@@ -205,24 +205,24 @@ public class InputText : MonoBehaviour {
 					return;
 				}
 				
-				if( keyboad_.done )
+				if( keyboard_.done )
 				{
-					if( keyboad_.wasCanceled )
+					if( keyboard_.wasCanceled )
 					{
 						is_open_ = false;
 						IsCancel = true;
 						IsDone = true;
 					}
-					else if( SurrogateCheck( keyboad_.text ) )
+					else if( SurrogateCheck( keyboard_.text ) )
 					{
-						keyboad_.text = string.Empty;
+						keyboard_.text = string.Empty;
 						is_input_error_ = true;
 						dialog_ = new Popup.OkWindow( OriginSysText.GetData( "INPUT_TEXT_ERR" ).Text );
 						state_ = State.ERR_DIALOG;
 					}
 					else
 					{
-						Text = ReplaceSymbol( keyboad_.text );
+						Text = ReplaceSymbol( keyboard_.text );
 						
 						//文字数超過
 						if( Text.Length > max_length_ ){

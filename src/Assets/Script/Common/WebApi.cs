@@ -229,10 +229,10 @@ namespace Web
 					
 					WWWForm form = new WWWForm();
 					
-					string responseExtract = JsonHelper.ToJsonList<CommonBodysData> ( bodys_ );
+					string bodysJson = JsonHelper.ToJsonList<CommonBodysData> ( bodys_ );
 					
 					//暗号化
-					send_.bodys = AESManager.EncryptRJ256 ( send_.iv, responseExtract );
+					send_.bodys = AESManager.EncryptRJ256 ( send_.iv, bodysJson );
 		            
 		            string json = JsonUtility.ToJson( send_ );
 		            

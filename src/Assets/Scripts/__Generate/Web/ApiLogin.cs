@@ -8,14 +8,14 @@ namespace Web
 		
 		private ResultData result_;
 
-		public ApiLogin(string user_id, bool is_new_suer=false) : base(false)
+		public ApiLogin(string user_id, bool is_new_user=false) : base(false)
 		{
 			var data = new SendData();
 			data.resver = CommonData.ResVer;
 			data.pkgver = UnityEngine.Application.version;
 			data.os = WebUtility.GetOs();
 			data.idfa = WebUtility.GetIdfa();
-			if (is_new_suer) {
+			if (is_new_user) {
 				data.new_user = "1";
 			} else {
 				data.new_user = "0";

@@ -16,8 +16,8 @@ namespace Web
 
 		protected override void Finish(string bodys)
 		{
-			var result_ = UnityEngine.JsonUtility.FromJson<ResultData>(bodys);
-			UnsentData.Result(result_);
+			var result = UnityEngine.JsonUtility.FromJson<ResultData>(bodys);
+			UnsentData.Result(result);
 		}
 
 		[global::System.Serializable]

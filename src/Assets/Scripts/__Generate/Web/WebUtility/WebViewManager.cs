@@ -9,7 +9,7 @@ public static class WebViewManager
 	public static WebViewObject web_view_object_;
 	public static string call_back_;
 
-	public static bool visiblity_;
+	public static bool visibility_;
 
 	public static Vector2 position_ { get; private set; }
 	public static Vector2 scale_ { get; private set; }
@@ -18,7 +18,7 @@ public static class WebViewManager
 	public static void OpenWebView(string page) {
 		string url = "https://web-game.example/" + page;
 
-		visiblity_ = true;
+		visibility_ = true;
 		call_back_ = null;
 		web_view_object_.Init (
 			(string msg) => {
@@ -31,7 +31,7 @@ public static class WebViewManager
 			false
 		);
 
-		web_view_object_.SetVisibility (visiblity_);
+		web_view_object_.SetVisibility (visibility_);
 		web_view_object_.EvaluateJS (
 			"window.addEventListener('load', function() {" 
 			+ "  window.addEventListener('click', function() {"
@@ -45,9 +45,9 @@ public static class WebViewManager
 	}
 
 	public static void CloseWebView() {
-		visiblity_ = false;
+		visibility_ = false;
 		call_back_ = null;
-		web_view_object_.SetVisibility (visiblity_);
+		web_view_object_.SetVisibility (visibility_);
 	}
 
 	public static void Init() {
@@ -67,19 +67,19 @@ public static class WebViewManager
 		float	VIEW_ASPECT_X = 108.0f;
 		float	VIEW_ASPECT_Y = 192.0f;
 
-		float	view_aspect_ = VIEW_ASPECT_X / VIEW_ASPECT_Y;
-		float	screen_aspect_ = ( float )Screen.width / ( float )Screen.height;
+		float	view_aspect = VIEW_ASPECT_X / VIEW_ASPECT_Y;
+		float	screen_aspect = ( float )Screen.width / ( float )Screen.height;
 
 		float ofs_x = 0.0f;
 		float ofs_y = 0.0f;
 		float scale_x = 1.0f;
 		float scale_y = 1.0f;
 
-		if ( view_aspect_ < screen_aspect_ ) {
-			scale_x = view_aspect_ / screen_aspect_;
+		if ( view_aspect < screen_aspect ) {
+			scale_x = view_aspect / screen_aspect;
 			ofs_x = ( 1.0f - scale_x ) / 2.0f;
 		} else {
-			scale_y = screen_aspect_ / view_aspect_;
+			scale_y = screen_aspect / view_aspect;
 			ofs_y = ( 1.0f - scale_y ) / 2.0f;
 		}
 
