@@ -160,8 +160,7 @@ class StartUp
 				if(win_.Done)
 				{
 					win_ = null;
-					string url = UserText.SHARE_URL;
-					Application.OpenURL(url);
+					Application.OpenURL(UserText.SHARE_URL);
 					state_ = State.NONE;
 				}
 				break;

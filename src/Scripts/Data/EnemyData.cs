@@ -64,8 +64,6 @@ public class EnemyData : CharaData
 	/// <param name="floor">Floor.</param>
 	public static EnemyData[] GetList(int floor)
 	{
-		EnemyData[] base_data;
-		bool ack = dic_.TryGetValue (floor, out base_data);
 		return dic_ [floor];
 	}
 
@@ -78,7 +76,7 @@ public class EnemyData : CharaData
 	public static EnemyData GetData(int floor, int id)
 	{
 		EnemyData[] base_data;
-		bool ack = dic_.TryGetValue (floor, out base_data);
+		dic_.TryGetValue (floor, out base_data);
 		return base_data [id];
 	}
 

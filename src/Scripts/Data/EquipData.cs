@@ -8,10 +8,7 @@ public class EquipData
 	/// </summary>
 	public static void UpdateEquip(Web.ApiWeaponEquip.ResultData result_equip)
 	{
-		int heroID = result_equip.hero;
-		int wepID = result_equip.weapon;
-
-		UpdateEquip (heroID, wepID);
+		UpdateEquip (result_equip.hero, result_equip.weapon);
 	}
 
 	/// <summary>

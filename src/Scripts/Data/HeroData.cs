@@ -101,7 +101,7 @@ public class HeroData : CharaData
 	public static void UpdateData (Web.Api.ResultUnitData result_unit_data)
 	{
 		HeroData d;
-		bool is_bool = dic_.TryGetValue (result_unit_data.id, out d);
+		dic_.TryGetValue (result_unit_data.id, out d);
 		d.SetParam (result_unit_data);
 	}
 
@@ -111,7 +111,7 @@ public class HeroData : CharaData
 	public static bool RemoveData (int id)
 	{
 		HeroData d;
-		bool is_bool = dic_.TryGetValue (id, out d);
+		dic_.TryGetValue (id, out d);
         d.IconSpine.Destroy();
 		dic_.Remove (id);
 		list_.Remove (d);
@@ -135,9 +135,9 @@ public class HeroData : CharaData
 	public static void SwapSortId (int id_a, int id_b)
 	{
 		HeroData da;
-		bool is_bool = dic_.TryGetValue (id_a, out da);
+		dic_.TryGetValue (id_a, out da);
 		HeroData db;
-		is_bool = dic_.TryGetValue (id_b, out db);
+		dic_.TryGetValue (id_b, out db);
 
 		int da_sort_id = da.SortId;
 		da.SortId = db.SortId;
@@ -190,7 +190,7 @@ public class HeroData : CharaData
 	public static HeroData GetData(int id)
 	{
 		HeroData data;
-		bool is_bool = dic_.TryGetValue (id, out data);
+		dic_.TryGetValue (id, out data);
 		return data;
 	}
 

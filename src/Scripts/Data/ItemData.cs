@@ -27,7 +27,7 @@ public class ItemData
 	public static void AddData(string label, int num)
 	{
 		ItemData data;
-		bool is_bool = dic_.TryGetValue (label, out data);
+		dic_.TryGetValue (label, out data);
 		data.Num += num;
 		if (!data.enable_ && data.Num > 0) {
 			data.enable_ = true;
@@ -46,7 +46,7 @@ public class ItemData
 		int num = result_item_data.count;
 
 		ItemData data;
-		bool is_bool = dic_.TryGetValue (label, out data);
+		dic_.TryGetValue (label, out data);
 		data.Id = id;
 		data.Num = num;
 		if (!data.enable_) {
@@ -73,7 +73,7 @@ public class ItemData
 		int num = sell_data.Num;
 
 		ItemData data;
-		bool is_bool = dic_.TryGetValue (label, out data);
+		dic_.TryGetValue (label, out data);
 		data.Id = id;
 		data.Num = num;
 		if (data.Num <= 0) {

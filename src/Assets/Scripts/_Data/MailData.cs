@@ -78,7 +78,7 @@ public class MailData
     public static void UpdateData(int id, int state)
     {
         MailData data = null;
-        var b = dic_.TryGetValue(id.ToString(), out data);
+        dic_.TryGetValue(id.ToString(), out data);
 
         data.SetState(state);
     }

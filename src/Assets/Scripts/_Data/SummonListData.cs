@@ -58,7 +58,7 @@ public class SummonListData {
                 summon_data.Origin = OriginHero.GetData(data.label);
                 summon_data.Id = data.id;
                 summon_data.Label = data.label;
-                summon_data.UseSmileCoin = (data.sx_coin == 1u) ? true : false;
+                summon_data.UseSmileCoin = data.sx_coin == 1u;
                 summon_data.Summoned = summoned;
                 summon_data.IconSpine = SpineController.Create(summon_data.Origin, Layer.ICON, ID.MOTION.IDLE);
 

@@ -75,8 +75,7 @@ public class WeaponData {
 
     public static WeaponData AddWeapon(string label)
     {
-        WeaponData new_weapon_data = AddWeapon(0, GetTempId(), label, 1, true);
-        return new_weapon_data;
+        return AddWeapon(0, GetTempId(), label, 1, true);
     }
 
 
@@ -88,9 +87,7 @@ public class WeaponData {
         string label = result_weapon_data.label;
         int level = result_weapon_data.lv;
 
-        WeaponData new_weapon_data = AddWeapon(server_id, local_id, label, level);
-
-        return new_weapon_data;
+        return AddWeapon(server_id, local_id, label, level);
     }
 
     public static void UpdateDrop(Api.ResultWeaponData result_weapon_data)
@@ -116,7 +113,6 @@ public class WeaponData {
         data.ServerId = server_id;
 
         //各ディクショナリに適切な値を代入
-        bool b = server_dic_.ContainsKey(server_id);
         server_dic_.Add(server_id, data);
 
         local_dic_.Remove(local_id);
@@ -132,7 +128,7 @@ public class WeaponData {
 
         //データ取得
         WeaponData data;
-        bool b = server_dic_.TryGetValue(server_id, out data);
+        server_dic_.TryGetValue(server_id, out data);
 
         //上書き
         data.Label = label;
@@ -149,7 +145,7 @@ public class WeaponData {
         WeaponData data = null;
 
         //サーバーIDから持っている武器を検索
-        bool b = server_dic_.TryGetValue(id, out data);
+        server_dic_.TryGetValue(id, out data);
 
         return data;
     }
@@ -208,15 +204,12 @@ public class WeaponData {
     public static void Remove(WeaponData remove_weapon)
     {
         //サーバーから取得したデータから消去
-        bool a = false;
         if (remove_weapon.ServerId > 0)
         {
-            a = server_dic_.ContainsKey(remove_weapon.ServerId);
             server_dic_.Remove(remove_weapon.ServerId);
         }
         else
         {
-            a = local_dic_.ContainsKey(remove_weapon.LocalId);
             local_dic_.Remove(remove_weapon.LocalId);
         }
     }
