@@ -106,7 +106,7 @@ public class DamageNumber
 
         // 数字表示位置
         x_ = pos.x + (digit_ * W * 0.5f);
-        y_ = pos.y - (H * 0.5f) + 576;
+        y_ = pos.y - (H * 0.5f) + Config.IN_GAME_CAMERA_Y;
 
         effect_.SetActive(true);
         effect_.transform.localPosition = pos;

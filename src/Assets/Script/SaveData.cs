@@ -14,7 +14,7 @@ public static class SaveData {
     private const string KILLNUM = "Kill_Num";
     public static string TUTORIAL = "Tutorial";
 
-    public static int[] PartyId = new int[6];
+    public static int[] PartyId = new int[Config.PLAYER_MAX];
     public static int OutGameTab;
     public static float PlaySec;
     public static int KillNum;
@@ -38,7 +38,7 @@ public static class SaveData {
     /// </summary>
     public static void Load() {
         // ローカルセーブデータの参照
-        for (int i = 0; i < 6; i++) {
+        for (int i = 0; i < Config.PLAYER_MAX; i++) {
             PartyId[i] = PlayerPrefs.GetInt( PARTYID + i, 0 );
         }
         OutGameTab = PlayerPrefs.GetInt(GAMETAB, 0);
@@ -65,7 +65,7 @@ public static class SaveData {
     /// </summary>
     /// <param name="save">セッションセーブデータの保存もするか</param>
     public static void Save( bool save = true) {
-        for( int i = 0; i < 6; i++) {
+        for( int i = 0; i < Config.PLAYER_MAX; i++) {
            PlayerPrefs.SetInt( PARTYID + i, PartyId[i] );
         }
         PlayerPrefs.SetInt( GAMETAB, OutGameTab );
@@ -110,7 +110,7 @@ public static class SaveData {
     /// 編成を初期化
     /// </summary>
     public static void InitParty() {
-        for( int i = 0; i < 6; i++ ) {
+        for( int i = 0; i < Config.PLAYER_MAX; i++ ) {
             if ( PlayerPrefs.HasKey( PARTYID + i ) ) {
                 PlayerPrefs.SetInt( PARTYID + i, 0 );
             }

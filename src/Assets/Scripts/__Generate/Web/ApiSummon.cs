@@ -13,8 +13,8 @@ namespace Web
 			var data = new SendData(){id = id};
 			string body_str = UnityEngine.JsonUtility.ToJson(data);
 			
-			Model = "summon";
-			Method = "summon";
+			Model = model;
+			Method = method;
 			Body = body_str;
 		}
 

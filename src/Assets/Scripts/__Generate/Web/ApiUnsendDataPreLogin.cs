@@ -12,7 +12,7 @@ namespace Web
 			Model = model;
 			Method = method;
 			Body = body_str;
-			UpdateFlag = "0";
+			UpdateFlag = UPDATE_FLAG_FALSE;
 		}
 
 		protected override void Finish(string bodys)
