@@ -439,7 +439,7 @@ public class AssetManager {
 						return;
 					}
 					size_++;
-					Progress = (float)size_ / (float)max_;
+					Progress = (float)size_ / max_;
 					state_ = State.STREAM_NEXT;
 					break;
 				case State.STREAM_NEXT:
@@ -467,7 +467,7 @@ public class AssetManager {
 						return;
 					}
 					size_++;
-					Progress = (float)size_ / (float)max_;
+					Progress = (float)size_ / max_;
 					state_ = State.ASSET_NEXT;
 					break;
 				case State.ASSET_NEXT:

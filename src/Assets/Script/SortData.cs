@@ -42,7 +42,7 @@ public class SortData
         sort_value_ = new int[(int)LABEL.MAX][];
         for(var label = 0; label < (int)LABEL.MAX; label++)
         {
-            sort_value_[(int)label] = new int[(int)ITEM.MAX];
+            sort_value_[label] = new int[(int)ITEM.MAX];
         }
     }
 
@@ -50,7 +50,7 @@ public class SortData
     {
         for (var label = 0; label < (int)LABEL.MAX; label++)
         {
-            sort_value_[(int)label] = null;
+            sort_value_[label] = null;
         }
         sort_value_ = null;
     }

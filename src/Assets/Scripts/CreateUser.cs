@@ -162,7 +162,7 @@ public class CreateUser
 			SaveData.SaveOption();
 			WebViewManager.CloseWebView();
 			CreateComplete = true;
-			if ((int)callback_state_ == (int)CallBackState.STATE_CREATE_SX_NONE_PASS)
+			if (callback_state_ == CallBackState.STATE_CREATE_SX_NONE_PASS)
 			{
 				win_ = new Popup.OneWindow(OriginSysText.GetData("TITLE_WARNING_NONE_PASS_1").Text + "\n\n" +
 					OriginSysText.GetData("TITLE_WARNING_NONE_PASS_2").Text + OriginSysText.GetData("TITLE_WARNING_NONE_PASS_3").Text,

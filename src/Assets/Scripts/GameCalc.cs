@@ -246,7 +246,7 @@ public static class GameCalc
 
 	public static int HpCalc(int hp_base, int lv)
 	{
-		return Round((float)(hp_base*0.5f) * (1.0f + (0.09f + hp_base*0.0002f)*lv));
+		return Round(hp_base*0.5f * (1.0f + (0.09f + hp_base*0.0002f)*lv));
 	}
 
 	//============================================================
@@ -281,7 +281,7 @@ public static class GameCalc
 	public static long GetShopMoney()
 	{
 		long calc = OriginInitial.GetData("PayMoneyCalcBase").InitValueInt;
-		float calc_floor = (float)CommonData.Floor / 10.0f;
+		float calc_floor = CommonData.Floor / 10.0f;
 		return calc * (long)(10.0f * calc_floor);
 	}
 
@@ -295,7 +295,7 @@ public static class GameCalc
 		long cost = RoundLong((b*(b+1)*(2*b+1) - a*(a+1)*(2*a+1)) + 9 * (b - a));
 		cost = (long)(cost * CommonData.PowUpCostRate);
 		
-		return (long)cost;
+		return cost;
 	}
 	public static long HeroLvUpCost(HeroData hero,int up_lv)
 	{
@@ -366,7 +366,7 @@ public static class GameCalc
 		int escape = GetEscapeBonus(CommonData.Escape);
 		int skill  = GetSkillBonus(CommonData.UseSkill);
 	
-		float calc = (float)(kill + playsec + escape + skill + 100)*0.01f;
+		float calc = (kill + playsec + escape + skill + 100)*0.01f;
 		calc *= CommonData.ContinueBonusRate;
 		calc *= CommonData.PopularBonusRate;
 		int normal = FloorData.GetData(CommonData.Floor).ReturnBonus;

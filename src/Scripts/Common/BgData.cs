@@ -17,7 +17,7 @@ public static class BgData
 				bg_list_.Add (data);
 			}
 		}
-		return (Id.Atlas)bgs [(int)bg_list_[area]].AtlasID;
+		return (Id.Atlas)bgs [bg_list_[area]].AtlasID;
 	}
 	public static void Init()
 	{

@@ -16,7 +16,7 @@ public class StreamList {
 			for (int i=0; i<item_.Length; i++) {
 					item_[i].name = reader.GetStringAscii();
 					name2no_.Add(item_[i].name, i);		//Dictionary
-					item_[i].size = (int)reader.GetInt();
+					item_[i].size = reader.GetInt();
 					item_[i].install = false;
 			}
 		}

@@ -54,7 +54,7 @@ public class Swipe {
 		if ( fix_ ) {
 			max_pos_ = 0;
 		} else {
-			bar_size_ =  (float)view / (float)max;
+			bar_size_ =  (float)view / max;
 			bar_pos_ = ( 1f - bar_size_ ) / max_pos_;
 		}
 		

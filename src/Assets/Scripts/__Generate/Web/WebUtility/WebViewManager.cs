@@ -68,7 +68,7 @@ public static class WebViewManager
 		float	VIEW_ASPECT_Y = 192.0f;
 
 		float	view_aspect = VIEW_ASPECT_X / VIEW_ASPECT_Y;
-		float	screen_aspect = ( float )Screen.width / ( float )Screen.height;
+		float	screen_aspect = ( float )Screen.width / Screen.height;
 
 		float ofs_x = 0.0f;
 		float ofs_y = 0.0f;
@@ -92,10 +92,10 @@ public static class WebViewManager
 		position_ = pos;
 		scale_ = size;
 
-		pos.x *= (float)screen_rect_.width / 1080;
-		pos.y *= (float)screen_rect_.height / 1920;
-		size.x *= (float)screen_rect_.width / 1080;
-		size.y *= (float)screen_rect_.height / 1920;
+		pos.x *= screen_rect_.width / 1080;
+		pos.y *= screen_rect_.height / 1920;
+		size.x *= screen_rect_.width / 1080;
+		size.y *= screen_rect_.height / 1920;
 
 		float left = screen_rect_.x + (screen_rect_.width - size.x)*0.5f + pos.x;
 		float right = screen_rect_.x + (screen_rect_.width - size.x)*0.5f - pos.x;
