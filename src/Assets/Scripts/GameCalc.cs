@@ -81,19 +81,19 @@ public static class GameCalc
 	
 	//与ダメージ算出
 	//attacker 	攻撃者
-	//defenser	防御者
-	public static int DamageCalc(HeroData attacker,EnemyData defenser,bool skill = false)
+	//defender	防御者
+	public static int DamageCalc(HeroData attacker,EnemyData defender,bool skill = false)
 	{
-		return DamageCalc(attacker,defenser,skill,defenser.Origin.IsBoss);
+		return DamageCalc(attacker,defender,skill,defender.Origin.IsBoss);
 	}
 
-	public static int DamageCalc(EnemyData attacker,HeroData defenser,bool skill = false)
+	public static int DamageCalc(EnemyData attacker,HeroData defender,bool skill = false)
 	{
-		return DamageCalc(attacker,defenser,skill, false,
+		return DamageCalc(attacker,defender,skill, false,
 		                  attacker.Origin.OriginType.UniqueAtk);
 	}
 
-	private static int DamageCalc(CharaData attacker,CharaData defenser,bool skill,
+	private static int DamageCalc(CharaData attacker,CharaData defender,bool skill,
 	                     bool boss,int unique=0)
 	{
 		float skillpower = skill ? attacker.OriginBase.OriginSkill.Power *0.01f : 1.0f;	//アクティブスキル考慮
@@ -103,34 +103,34 @@ public static class GameCalc
 		//属性補正
 		if(boss)
 		{
-			if(attacker.OriginBase.Element == defenser.OriginBase.Element)
+			if(attacker.OriginBase.Element == defender.OriginBase.Element)
 			{
 				CorrectionValue-=0.5f;
 			}
 			
 			//武器種補正
 			if(attacker.Weapon != null
-			   &&defenser.Weapon != null
-			   && attacker.Weapon.Origin.Type == defenser.Weapon.Origin.Type)
+			   &&defender.Weapon != null
+			   && attacker.Weapon.Origin.Type == defender.Weapon.Origin.Type)
 			{
 				CorrectionValue-=0.35f;
 			}
 		}else{
-			if(attacker.OriginBase.Element == defenser.OriginBase.Element)
+			if(attacker.OriginBase.Element == defender.OriginBase.Element)
 			{
 				CorrectionValue-=0.2f;
 			}
 			
 			//武器種補正
 			if(attacker.Weapon != null
-			   &&defenser.Weapon != null
-			   && attacker.Weapon.Origin.Type == defenser.Weapon.Origin.Type)
+			   &&defender.Weapon != null
+			   && attacker.Weapon.Origin.Type == defender.Weapon.Origin.Type)
 			{
 				CorrectionValue-=0.15f;
 			}
 		}
 
-		if (attacker.OriginBase.Element == defenser.OriginBase.Weak) {
+		if (attacker.OriginBase.Element == defender.OriginBase.Weak) {
 			CorrectionValue+=0.5f;
 		}
 		

@@ -85,7 +85,7 @@ public static class Party
 				hero.IconSpine.SetMotion(MOTION.WALK, true);
 
 				if(hero.Hp <= 0){
-					hero.InitDeadProccess();
+					hero.InitDeadProcess();
 				}
 			} else {
 				SaveData.PartyId [i] = 0;

@@ -76,7 +76,7 @@ public class HeroData : CharaData
 		}
 	}
 
-	public void InitDeadProccess()
+	public void InitDeadProcess()
 	{
 		EscapeFloor = GameCalc.DeadFloorCalc(this);
 		UnsentData.UpdateHero(this);
