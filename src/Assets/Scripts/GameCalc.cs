@@ -81,19 +81,19 @@ public static class GameCalc
 	
 	//与ダメージ算出
 	//attacker 	攻撃者
-	//defenser	防御者
-	public static int DamageCalc(HeroData attacker,EnemyData defenser,bool skill = false)
+	//defender	防御者
+	public static int DamageCalc(HeroData attacker,EnemyData defender,bool skill = false)
 	{
-		return DamageCalc(attacker,defenser,skill,defenser.Origin.IsBoss);
+		return DamageCalc(attacker,defender,skill,defender.Origin.IsBoss);
 	}
 
-	public static int DamageCalc(EnemyData attacker,HeroData defenser,bool skill = false)
+	public static int DamageCalc(EnemyData attacker,HeroData defender,bool skill = false)
 	{
-		return DamageCalc(attacker,defenser,skill, false,
+		return DamageCalc(attacker,defender,skill, false,
 		                  attacker.Origin.OriginType.UniqueAtk);
 	}
 
-	private static int DamageCalc(CharaData attacker,CharaData defenser,bool skill,
+	private static int DamageCalc(CharaData attacker,CharaData defender,bool skill,
 	                     bool boss,int unique=0)
 	{
 		float skillpower = skill ? attacker.OriginBase.OriginSkill.Power *0.01f : 1.0f;	//アクティブスキル考慮
@@ -103,34 +103,34 @@ public static class GameCalc
 		//属性補正
 		if(boss)
 		{
-			if(attacker.OriginBase.Element == defenser.OriginBase.Element)
+			if(attacker.OriginBase.Element == defender.OriginBase.Element)
 			{
 				CorrectionValue-=0.5f;
 			}
 			
 			//武器種補正
 			if(attacker.Weapon != null
-			   &&defenser.Weapon != null
-			   && attacker.Weapon.Origin.Type == defenser.Weapon.Origin.Type)
+			   &&defender.Weapon != null
+			   && attacker.Weapon.Origin.Type == defender.Weapon.Origin.Type)
 			{
 				CorrectionValue-=0.35f;
 			}
 		}else{
-			if(attacker.OriginBase.Element == defenser.OriginBase.Element)
+			if(attacker.OriginBase.Element == defender.OriginBase.Element)
 			{
 				CorrectionValue-=0.2f;
 			}
 			
 			//武器種補正
 			if(attacker.Weapon != null
-			   &&defenser.Weapon != null
-			   && attacker.Weapon.Origin.Type == defenser.Weapon.Origin.Type)
+			   &&defender.Weapon != null
+			   && attacker.Weapon.Origin.Type == defender.Weapon.Origin.Type)
 			{
 				CorrectionValue-=0.15f;
 			}
 		}
 
-		if (attacker.OriginBase.Element == defenser.OriginBase.Weak) {
+		if (attacker.OriginBase.Element == defender.OriginBase.Weak) {
 			CorrectionValue+=0.5f;
 		}
 		
@@ -246,7 +246,7 @@ public static class GameCalc
 
 	public static int HpCalc(int hp_base, int lv)
 	{
-		return Round((float)(hp_base*0.5f) * (1.0f + (0.09f + hp_base*0.0002f)*lv));
+		return Round(hp_base*0.5f * (1.0f + (0.09f + hp_base*0.0002f)*lv));
 	}
 
 	//============================================================
@@ -281,7 +281,7 @@ public static class GameCalc
 	public static long GetShopMoney()
 	{
 		long calc = OriginInitial.GetData("PayMoneyCalcBase").InitValueInt;
-		float calc_floor = (float)CommonData.Floor / 10.0f;
+		float calc_floor = CommonData.Floor / 10.0f;
 		return calc * (long)(10.0f * calc_floor);
 	}
 
@@ -295,7 +295,7 @@ public static class GameCalc
 		long cost = RoundLong((b*(b+1)*(2*b+1) - a*(a+1)*(2*a+1)) + 9 * (b - a));
 		cost = (long)(cost * CommonData.PowUpCostRate);
 		
-		return (long)cost;
+		return cost;
 	}
 	public static long HeroLvUpCost(HeroData hero,int up_lv)
 	{
@@ -366,7 +366,7 @@ public static class GameCalc
 		int escape = GetEscapeBonus(CommonData.Escape);
 		int skill  = GetSkillBonus(CommonData.UseSkill);
 	
-		float calc = (float)(kill + playsec + escape + skill + 100)*0.01f;
+		float calc = (kill + playsec + escape + skill + 100)*0.01f;
 		calc *= CommonData.ContinueBonusRate;
 		calc *= CommonData.PopularBonusRate;
 		int normal = FloorData.GetData(CommonData.Floor).ReturnBonus;

@@ -128,9 +128,9 @@ public class CreateUser
 		case State.INPUT:
 			if(WebViewManager.call_back_ != null)
 			{
-				var callbackState = JsonUtility.FromJson<CallBackJson>(WebViewManager.call_back_);
-				smile_id_ = callbackState.smile_id;
-				callback_state_ = (CallBackState)callbackState.state;
+				var callbackJson = JsonUtility.FromJson<CallBackJson>(WebViewManager.call_back_);
+				smile_id_ = callbackJson.smile_id;
+				callback_state_ = (CallBackState)callbackJson.state;
 				if( callback_state_  == CallBackState.STATE_CANCEL ) { 
 					state_ = State.CANCEL;
 					break;
@@ -162,7 +162,7 @@ public class CreateUser
 			SaveData.SaveOption();
 			WebViewManager.CloseWebView();
 			CreateComplete = true;
-			if ((int)callback_state_ == (int)CallBackState.STATE_CREATE_SX_NONE_PASS)
+			if (callback_state_ == CallBackState.STATE_CREATE_SX_NONE_PASS)
 			{
 				win_ = new Popup.OneWindow(OriginSysText.GetData("TITLE_WARNING_NONE_PASS_1").Text + "\n\n" +
 					OriginSysText.GetData("TITLE_WARNING_NONE_PASS_2").Text + OriginSysText.GetData("TITLE_WARNING_NONE_PASS_3").Text,
