@@ -413,9 +413,9 @@ public class Character : SpineObject
     }
 
     // 待機モーション
-    protected virtual void MotionIdle(bool roop)
+    protected virtual void MotionIdle(bool loop)
     {
-        spine_.SetMotion(ID.MOTION.IDLE, roop, 0);
+        spine_.SetMotion(ID.MOTION.IDLE, loop, 0);
     }
 
     // 死亡モーション
@@ -425,9 +425,9 @@ public class Character : SpineObject
     }
 
     // ファンモーション
-    protected virtual void MotionFan(bool roop)
+    protected virtual void MotionFan(bool loop)
     {
-        spine_.SetMotion(ID.MOTION.FAN, roop, 0);
+        spine_.SetMotion(ID.MOTION.FAN, loop, 0);
     }
 
     // 武器の切り替えモーション
@@ -437,9 +437,9 @@ public class Character : SpineObject
     }
 
     // 移動モーション
-    protected virtual void MotionWalk(bool roop)
+    protected virtual void MotionWalk(bool loop)
     {
-        spine_.SetMotion(ID.MOTION.WALK, roop, 0);
+        spine_.SetMotion(ID.MOTION.WALK, loop, 0);
     }
 
     // 攻撃モーション
@@ -468,7 +468,7 @@ public class Character : SpineObject
     // 消滅開始
     protected virtual bool UpdateExtinction()
     {
-        return spine_.IsEndExitinction;
+        return spine_.IsEndExtinction;
     }
 
     // 死亡

@@ -144,7 +144,7 @@ public class CharacterEnemy : Character
     // 消滅開始
     protected override bool UpdateExtinction()
     {
-        if (spine_.IsEndExitinction == false) {
+        if (spine_.IsEndExtinction == false) {
             return false;
         }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 public class Lich : Unique
 {
     //--------------------------------
-    private string[] rich_attaches_ = new string[]{
+    private string[] lich_attaches_ = new string[]{
         "WPI_SC_A",  //通常敵
         "WPI_SC_B",  //ボス
     };
@@ -24,10 +24,10 @@ public class Lich : Unique
     {
         if (Enemy.Origin.IsBoss) {
             //ボス
-            spine_.SetAttachment(rich_attaches_[1], rich_attaches_[1]);
+            spine_.SetAttachment(lich_attaches_[1], lich_attaches_[1]);
         } else {
             //通常敵
-            spine_.SetAttachment(rich_attaches_[0], rich_attaches_[0]);
+            spine_.SetAttachment(lich_attaches_[0], lich_attaches_[0]);
         }
     }
 

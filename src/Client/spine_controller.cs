@@ -63,7 +63,7 @@ public class SpineController {
 			UnityEx.Delete(GameObject);
 			prefab_ = null;
 			GameObject = null;
-			exitinction_ = false;
+			extinction_ = false;
 		}
 		else {
 			destroy_ = true;
@@ -154,9 +154,9 @@ public class SpineController {
 		}
 	}
 	
-	public bool IsEndExitinction {
+	public bool IsEndExtinction {
 		get {
-			return !exitinction_;
+			return !extinction_;
 		}
 	}
 	
@@ -246,7 +246,7 @@ public class SpineController {
 		}
 	}
 	void Update(Spine.Unity.ISkeletonAnimation animated){
-		if(exitinction_) UpdateExtinction();
+		if(extinction_) UpdateExtinction();
 	}
 	
 	void Load(){
@@ -265,14 +265,14 @@ public class SpineController {
 
 	void UpdateExtinction() {
 		frame_ += UnityEngine.Time.deltaTime;
-		UnityEngine.Vector3 veloc_ = GameObject.transform.localScale;
-		veloc_.y = 1f - Garrimex.Math.Sin(16384f * frame_);
+		UnityEngine.Vector3 scale = GameObject.transform.localScale;
+		scale.y = 1f - Garrimex.Math.Sin(16384f * frame_);
 		if(frame_ >= 1f){
 			frame_ = 0f;
-			veloc_.y = 0f;
-			exitinction_ = false;
+			scale.y = 0f;
+			extinction_ = false;
 		}
-		GameObject.transform.localScale = veloc_;
+		GameObject.transform.localScale = scale;
 	}
 	
 	public void SetInit(UnityEngine.Vector3 pos, float scale = 1f) {
@@ -297,8 +297,8 @@ public class SpineController {
 		}
 	}
 	
-	public void AddMotion(ID.MOTION name, bool loop, float deley = 0f, int track_index = 0) {
-		track_entry_ = Animation.state.AddAnimation(track_index, MotionData.Table[(int)(name)], loop, deley);
+	public void AddMotion(ID.MOTION name, bool loop, float delay = 0f, int track_index = 0) {
+		track_entry_ = Animation.state.AddAnimation(track_index, MotionData.Table[(int)(name)], loop, delay);
 	}
 	
 	public void SetAttachment(string slot_name, string attach_name) {
@@ -348,7 +348,7 @@ public class SpineController {
 	}
 	
 	public void Extinction(){
-		exitinction_ = true;
+		extinction_ = true;
 		frame_ = 0f;
 	}
 	
@@ -363,7 +363,7 @@ public class SpineController {
 
 	private Spine.TrackEntry track_entry_;
 	
-	private bool exitinction_ = false;
+	private bool extinction_ = false;
 	private float frame_ = 0f;
 	private System.Collections.Generic.List<Spine.Slot> sub_slots_;
 

@@ -10,7 +10,7 @@ public class CharacterHero : Character
     public const int HAVE_CHARACTER = 2;
 
     // 片側に参加開始するまでの速度
-    protected const float PATICIPATE_SPEED = 300f;
+    protected const float PARTICIPATE_SPEED = 300f;
 
     //--------------------------------
     // 生成 / 削除
@@ -116,7 +116,7 @@ public class CharacterHero : Character
     {
         //--------------------------------
         //縦位置はランダム
-        WorldPos.y = UnityEngine.Random.Range(Size, PATICIPATE_SPEED - Size);
+        WorldPos.y = UnityEngine.Random.Range(Size, PARTICIPATE_SPEED - Size);
 
         //--------------------------------
         // 横位置
@@ -204,7 +204,7 @@ public class CharacterHero : Character
         //--------------------------------
         // 移動
         participate_time_ += Time.deltaTime;
-        WorldPos.x += PATICIPATE_SPEED * Time.deltaTime;
+        WorldPos.x += PARTICIPATE_SPEED * Time.deltaTime;
 
         return false;
     }

@@ -20,7 +20,7 @@ public static class LanguageManager {
 		if(ready_)
 		{
 			MainText.ChangeLanguage ();
-			InGame.ChangeLangage();
+			InGame.ChangeLanguage();
 			OutGame.ChangeLangage();
 		}
 	}

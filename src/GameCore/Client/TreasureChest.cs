@@ -75,7 +75,7 @@ public class TreasureChest : SpineObject {
 			state_ = State.NONE;
 			break;
 		case State.END:
-			if(!spine_.IsEndExitinction) break;
+			if(!spine_.IsEndExtinction) break;
 			Delete();
 			state_ = State.NONE;
 			break;

@@ -102,7 +102,7 @@ public class InGame
 
     #endregion
     /// <summary> 言語変更通知 </summary>
-    public static void ChangeLangage()
+    public static void ChangeLanguage()
     {
         if (ingame_status_ != null)
         {

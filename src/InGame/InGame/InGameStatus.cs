@@ -50,7 +50,7 @@ public class InGameStatus
     int floor_ = 1;
 
     //! 1Fに戻るボタン押下で、1Fに戻る処理
-    Return1F retrun_1f_;
+    Return1F return_1f_;
 
     /// <summary>テキストの実体</summary>
     Garrimex.Text.Environment env_;
@@ -194,13 +194,13 @@ public class InGameStatus
                 case Step.FREE:
                     if (ae_status_[13].Tap && !OutGame.PauseTab)
                     {
-                        retrun_1f_.Start();
+                        return_1f_.Start();
                         step_ = Step.RETURN;
                     }
                     break;
                 case Step.RETURN:
-                    retrun_1f_.Update();
-                    if (retrun_1f_.Done)
+                    return_1f_.Update();
+                    if (return_1f_.Done)
                     {
                         step_ = Step.FREE;
                     }

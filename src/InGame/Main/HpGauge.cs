@@ -17,7 +17,7 @@ public static class HpGauge
     }
 
     /// <summary>終了</summary>
-    public static void Destory()
+    public static void Destroy()
     {
     }
 

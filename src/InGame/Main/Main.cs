@@ -64,7 +64,7 @@ public class Main : BaseScene
     /// <summary>Unity終了</summary>
     public override void OnDestroy()
     {
-        HpGauge.Destory();
+        HpGauge.Destroy();
         ingame_.OnDestroy();
         outgame_.OnDestroy();
         Time.timeScale = 1.0f;

@@ -9,7 +9,7 @@ public class TapDestroyObject : SpineObject {
 	}
 
 	protected override void Update() {
-		if(!tap_enable_ && spine_.IsEndExitinction) Destroy();
+		if(!tap_enable_ && spine_.IsEndExtinction) Destroy();
 	}
 
 	public override void Tap() {
