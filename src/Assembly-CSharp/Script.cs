@@ -90,8 +90,8 @@ namespace Script
 		public override void Start(BinaryReader reader)
 		{
 			this.slot_ = reader.GetInt();
-			string invoke = reader.GetString();
-			OriginHero data = OriginHero.GetData(invoke);
+			string label = reader.GetString();
+			OriginHero data = OriginHero.GetData(label);
 			Data.Chara[this.slot_].Hero = data;
 			Data.Chara[this.slot_].Spine = SpineController.Create(data, Layer.EVENT, ID.MOTION.IDLE);
 		}
@@ -110,7 +110,7 @@ namespace Script
 
 		private Vector3 end_;
 
-		private float rmax_;
+		private float rate_;
 
 		private float now_;
 
@@ -123,8 +123,8 @@ namespace Script
 			int target = reader.GetInt();
 			int x = reader.GetInt();
 			int y = reader.GetInt();
-			int num = reader.GetInt();
-			this.rmax_ = 60f / (float)num;
+			int frames = reader.GetInt();
+			this.rate_ = 60f / (float)frames;
 			this.now_ = 0f;
 			this.spine_ = Data.Chara[target].Spine;
 			this.spine_.SetMotion(ID.MOTION.WALK, true, 0);
@@ -135,11 +135,11 @@ namespace Script
 		public override bool Update()
 		{
 			this.now_ += Time.deltaTime;
-			float num = this.now_ * this.rmax_;
+			float progress = this.now_ * this.rate_;
 			bool result;
-			if (num < 1f)
+			if (progress < 1f)
 			{
-				this.spine_.GameObject.transform.localPosition = Vector3.Lerp(this.start_, this.end_, num);
+				this.spine_.GameObject.transform.localPosition = Vector3.Lerp(this.start_, this.end_, progress);
 				result = false;
 			}
 			else
@@ -385,9 +385,9 @@ namespace Script
 
 		public override void Start(BinaryReader reader)
 		{
-			int atlas = reader.GetInt();
-			Atlas atlas2 = Loader.Atlas.Load(this.atlas_table_[atlas]);
-			this.ae_ = Loader.AePlayer.Load(this.ae_table_[atlas], atlas2, true);
+			int index = reader.GetInt();
+			Atlas atlas = Loader.Atlas.Load(this.atlas_table_[index]);
+			this.ae_ = Loader.AePlayer.Load(this.ae_table_[index], atlas, true);
 			this.ae_.Play();
 			this.ae_.Loop = false;
 			this.task_ = new Task(new Task.Func(this.Disp), Priority.USER_EVENT_TALK);
@@ -476,9 +476,9 @@ namespace Script
 		public override void Start(BinaryReader reader)
 		{
 			int target = reader.GetInt();
-			int num = reader.GetInt() - 1;
+			int rank = reader.GetInt() - 1;
 			int pos = reader.GetInt();
-			if (Data.Chara[target].Hero.Rank < num)
+			if (Data.Chara[target].Hero.Rank < rank)
 			{
 				reader.Pos = pos;
 			}
@@ -487,9 +487,9 @@ namespace Script
 
 	public class Talk : CommandBase
 	{
-		private global::System.Collections.Generic.HashSet<string> dic_;
+		private global::System.Collections.Generic.HashSet<string> personality_labels_;
 
-		private string[] parson_text_;
+		private string[] personality_suffix_;
 
 		private string[] down_floor_;
 
@@ -503,8 +503,8 @@ namespace Script
 			hashSet.Add("txt_eve_buyng");
 			hashSet.Add("txt_eve_evo");
 			hashSet.Add("txt_eve_sum");
-			this.dic_ = hashSet;
-			this.parson_text_ = new string[]
+			this.personality_labels_ = hashSet;
+			this.personality_suffix_ = new string[]
 			{
 				"_king",
 				"_00",
@@ -535,43 +535,43 @@ namespace Script
 
 		public override void Start(BinaryReader reader)
 		{
-			int num = reader.GetInt();
-			SpineController spine = Data.Chara[num].Spine;
+			int slot = reader.GetInt();
+			SpineController spine = Data.Chara[slot].Spine;
 			spine.SetMotion(ID.MOTION.TALK, false, 0);
 			spine.AddMotion(ID.MOTION.IDLE, true, 0f, 0);
 			string text = reader.GetString();
-			if (this.dic_.Contains(text))
+			if (this.personality_labels_.Contains(text))
 			{
-				int personality = Data.Chara[num].Hero.Personality;
-				if (num == 0 && Data.Chara[0].Hero.Job == ID.JOB_TYPE.KING)
+				int personality = Data.Chara[slot].Hero.Personality;
+				if (slot == 0 && Data.Chara[0].Hero.Job == ID.JOB_TYPE.KING)
 				{
 					personality = 1;
 				}
-				else if (Data.Chara[num].Hero.Job != ID.JOB_TYPE.KING)
+				else if (Data.Chara[slot].Hero.Job != ID.JOB_TYPE.KING)
 				{
 					personality++;
 				}
-				text += this.parson_text_[personality];
+				text += this.personality_suffix_[personality];
 			}
 			OriginEvent data = OriginEvent.GetData(text);
-			string text2 = data.Text;
+			string message = data.Text;
 			if (Data.Weapon != null)
 			{
-				text2 = text2.Replace("@weapon@", Data.Weapon.Name);
+				message = message.Replace("@weapon@", Data.Weapon.Name);
 			}
 			if (Data.Enemy != null)
 			{
-				text2 = text2.Replace("@monster@", Data.Enemy.Name);
+				message = message.Replace("@monster@", Data.Enemy.Name);
 			}
 			if (Data.Enemy != null)
 			{
-				text2 = text2.Replace("@element@", OriginElement.GetData(Data.Enemy.Weak).Name);
+				message = message.Replace("@element@", OriginElement.GetData(Data.Enemy.Weak).Name);
 			}
 			if (Data.DownFloor > 0)
 			{
-				text2 = text2.Replace("@floor@", this.down_floor_[Data.DownFloor]);
+				message = message.Replace("@floor@", this.down_floor_[Data.DownFloor]);
 			}
-			Event.TalkWindow.SetText(text2);
+			Event.TalkWindow.SetText(message);
 		}
 	}
 
@@ -648,8 +648,8 @@ namespace Script
 
 		public override void Start(BinaryReader reader)
 		{
-			int num = reader.GetInt();
-			this.time_ = (float)num * SEC_PER_COUNT;
+			int count = reader.GetInt();
+			this.time_ = (float)count * SEC_PER_COUNT;
 		}
 
 		public override bool Update()

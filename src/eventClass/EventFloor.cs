@@ -13,7 +13,7 @@ namespace Event
 	    }
 	    
 	    
-	    bool br; public bool Done { get{ return br; } private set{ br = value; } }
+	    bool done_; public bool Done { get{ return done_; } private set{ done_ = value; } }
 	    State state_;
 	    
 		// 起動する瞬間

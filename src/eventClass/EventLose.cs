@@ -16,7 +16,7 @@ namespace Event
 	        END,
 	    }
 	    
-	    bool bs; public bool Done { get{ return bs; } private set{ bs = value; } }
+	    bool done_; public bool Done { get{ return done_; } private set{ done_ = value; } }
 	    State state_;
 	    Web.ApiDefeat api_defeat_;
 	    

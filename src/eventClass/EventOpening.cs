@@ -16,7 +16,7 @@ namespace Event
 	    }
 	    
 	    
-	    bool bt; public bool Done { get{ return bt; } private set{ bt = value; } }
+	    bool done_; public bool Done { get{ return done_; } private set{ done_ = value; } }
 	    public State state_, next_;
 	    Popup.TutorialWindow tutorial_;
 	    Popup.TutorialWindow.Type type_;

@@ -12,7 +12,7 @@ namespace Event
 	        END,
 	    }
 	    
-	    bool bu; public bool Done { get{ return bu; } private set{ bu = value; } }
+	    bool done_; public bool Done { get{ return done_; } private set{ done_ = value; } }
 	    State state_;
 	    Web.ApiReturn1F api_ret_1f_;
 	    

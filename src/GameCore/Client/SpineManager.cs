@@ -57,24 +57,24 @@ public class SpineManager {
 			float dis_sqr = float.MaxValue;
 			SpineObject topSpine = null;
 
-			SpineObject spine_2 = SpineManager.Entry.Next;
-			while(spine_2 != SpineManager.Entry) {
-				if(!spine_2.TapEnable || !spine_2.Ready || !spine_2.InCamera || spine_2.TapPriority < tap_priority) {
-					spine_2 = spine_2.Next;
+			SpineObject candidate = SpineManager.Entry.Next;
+			while(candidate != SpineManager.Entry) {
+				if(!candidate.TapEnable || !candidate.Ready || !candidate.InCamera || candidate.TapPriority < tap_priority) {
+					candidate = candidate.Next;
 					continue;
 				}
 
-				Vector3 posda = spine_2.Spine.Position;
-				posda.x -= x1;
-				posda.y += spine_2.CenterY + 576f - y1;
-				float newDis_sqr = posda.x * posda.x + posda.y * posda.y;
-				if(!(newDis_sqr >= dis_sqr && spine_2.TapPriority == tap_priority)) 
-					if(!(newDis_sqr > spine_2.SizeHalf * spine_2.SizeHalf)) {
+				Vector3 offset = candidate.Spine.Position;
+				offset.x -= x1;
+				offset.y += candidate.CenterY + 576f - y1;
+				float newDis_sqr = offset.x * offset.x + offset.y * offset.y;
+				if(!(newDis_sqr >= dis_sqr && candidate.TapPriority == tap_priority)) 
+					if(!(newDis_sqr > candidate.SizeHalf * candidate.SizeHalf)) {
 					dis_sqr = newDis_sqr;
-					tap_priority = spine_2.TapPriority;
-					topSpine = spine_2;
+					tap_priority = candidate.TapPriority;
+					topSpine = candidate;
 				}
-				spine_2 = spine_2.Next;
+				candidate = candidate.Next;
 			}
 			
 			if(topSpine != null) topSpine.Tap();

@@ -58,11 +58,11 @@ public class TreasureChest : SpineObject {
 			ae_[0].Environment = env_;
 			
 			
-			string ftxt_ovr;
-			if(drop_.Type == 0) ftxt_ovr = OriginSysText.GetData("INGAME_ITEM_FULL").Text;
-			else ftxt_ovr = OriginSysText.GetData("INGAME_WEAPON_FULL").Text;
+			string full_text;
+			if(drop_.Type == 0) full_text = OriginSysText.GetData("INGAME_ITEM_FULL").Text;
+			else full_text = OriginSysText.GetData("INGAME_WEAPON_FULL").Text;
 			
-			ae_[0].String = ftxt_ovr;
+			ae_[0].String = full_text;
 			ae_.Play();
 			state_ = State.BOX_OVER_PLAY;
 			break;
@@ -107,16 +107,16 @@ public class TreasureChest : SpineObject {
 	}
 	
 	public void Complete() {
-		int iddda = 0;
+		int local_id = 0;
 		if(drop_.Type == 0) {
 			ItemData.AddData(drop_.Item, 1);
 		}
 		else if(drop_.Type == 1) {
-			iddda = (WeaponData.AddWeapon(drop_.Item)).LocalId;
+			local_id = (WeaponData.AddWeapon(drop_.Item)).LocalId;
 			if(WeaponTab.Instance_ != null) WeaponTab.Instance_.Sort();
 		}
 
-		UnsentData.DropItem(drop_.Label, CommonData.Floor, iddda);
+		UnsentData.DropItem(drop_.Label, CommonData.Floor, local_id);
 	}
 	
 	public void Delete() {

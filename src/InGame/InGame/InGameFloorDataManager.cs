@@ -40,9 +40,9 @@ public class InGameFloorDataManager
         {
             //! 最初じゃないので+5Fも調べる
             // エリアが違う場合にエリアが二個読まれてしまうので開始階を調べて直す
-            int tmp = FloorData.GetArea(floor + 5);
-            floor = FloorData.GetStartFloor(tmp);
-            data = FloorData.GetData(FloorData.GetStartFloor(tmp));
+            int area = FloorData.GetArea(floor + 5);
+            floor = FloorData.GetStartFloor(area);
+            data = FloorData.GetData(FloorData.GetStartFloor(area));
             if (data == null)
             {
                 //! データが取れていないので通信開始

@@ -62,17 +62,17 @@ public class Ai
         {
             if (Healer)
             {
-                int member_hp_zero = 0;
+                int max_lost_hp = 0;
                 foreach (var friend in owner_.Friend)
                 {
-                    int ov_hp = friend.HpMax - friend.Hp;
+                    int lost_hp = friend.HpMax - friend.Hp;
 
                     if (friend.Hp > 0)
                     {
-                        if (ov_hp > member_hp_zero)
+                        if (lost_hp > max_lost_hp)
                         {
                             Target = friend;
-                            member_hp_zero = ov_hp;
+                            max_lost_hp = lost_hp;
                         }
                     }
                 }
@@ -200,18 +200,18 @@ public class Ai
         }
 
         // 範囲内に収める
-        var bg = owner_.WorldPos;
+        var clamped = owner_.WorldPos;
 
-        if (bg.y < 0)
+        if (clamped.y < 0)
         {
-            bg.y = 0;
-            owner_.WorldPos = bg;
+            clamped.y = 0;
+            owner_.WorldPos = clamped;
         }
 
-        if (bg.y > 300)
+        if (clamped.y > 300)
         {
-            bg.y = 300;
-            owner_.WorldPos = bg;
+            clamped.y = 300;
+            owner_.WorldPos = clamped;
         }
 
         // 味方と重ならないようにする
