@@ -48,7 +48,7 @@ namespace QuestEffect
 
 		public CostCut(int cut_rate)
 		{
-			this.rate_ = (1f - (float)cut_rate * 0.01f);
+			this.rate_ = (1f - cut_rate * 0.01f);
 		}
 
 		public override void SetActive()
@@ -66,7 +66,7 @@ namespace QuestEffect
 
 		public FindSkillCrest(int up)
 		{
-			this.rate_ = ((float)up + 100f) * 0.01f;
+			this.rate_ = (up + 100f) * 0.01f;
 		}
 
 		public override void SetActive()
@@ -89,7 +89,7 @@ namespace QuestEffect
 
 		public GameSpeedUp(int up)
 		{
-			this.rate_ = ((float)up + 100f) * 0.01f;
+			this.rate_ = (up + 100f) * 0.01f;
 		}
 
 		public override void SetActive()
@@ -111,7 +111,7 @@ namespace QuestEffect
 		public HeroPowerUp(int type, int up)
 		{
 			this.type_ = (ID.JOB_TYPE)type;
-			this.rate_ = ((float)up + 100f) * 0.01f;
+			this.rate_ = (up + 100f) * 0.01f;
 		}
 
 		public override void SetActive()
@@ -137,7 +137,7 @@ namespace QuestEffect
 
 		public ItemDropUp(int up_rate)
 		{
-			this.rate_ = ((float)up_rate + 100f) * 0.01f;
+			this.rate_ = (up_rate + 100f) * 0.01f;
 		}
 
 		public override void SetActive()
@@ -155,7 +155,7 @@ namespace QuestEffect
 
 		public MoneyDropUp(int up)
 		{
-			this.rate_ = ((float)up + 100f) * 0.01f;
+			this.rate_ = (up + 100f) * 0.01f;
 		}
 
 		public override void SetActive()
@@ -173,7 +173,7 @@ namespace QuestEffect
 
 		public QuestCompleteUp(int up)
 		{
-			this.rate_ = (float)up * 0.01f;
+			this.rate_ = up * 0.01f;
 		}
 
 		public override void SetActive()
@@ -191,7 +191,7 @@ namespace QuestEffect
 
 		public Skip1F(int skip_rate)
 		{
-			this.rate_ = (float)skip_rate * 0.01f;
+			this.rate_ = skip_rate * 0.01f;
 		}
 
 		public override void SetActive()

@@ -68,7 +68,7 @@ namespace Script
 				spine.SetMotion(ID.MOTION.IDLE, true, 0);
 				spine.Visible = true;
 				spine.Layer = Layer.EVENT;
-				spine.Position = new Vector3((float)this.x_, (float)this.y_, 0f);
+				spine.Position = new Vector3(this.x_, this.y_, 0f);
 				result = true;
 			}
 			else
@@ -124,12 +124,12 @@ namespace Script
 			int x = reader.GetInt();
 			int y = reader.GetInt();
 			int frames = reader.GetInt();
-			this.rate_ = 60f / (float)frames;
+			this.rate_ = 60f / frames;
 			this.now_ = 0f;
 			this.spine_ = Data.Chara[target].Spine;
 			this.spine_.SetMotion(ID.MOTION.WALK, true, 0);
 			this.start_ = this.spine_.GameObject.transform.localPosition;
-			this.end_ = new Vector3((float)x, (float)y, 0f);
+			this.end_ = new Vector3(x, y, 0f);
 		}
 
 		public override bool Update()
@@ -390,7 +390,7 @@ namespace Script
 			this.ae_ = Loader.AePlayer.Load(this.ae_table_[index], atlas, true);
 			this.ae_.Play();
 			this.ae_.Loop = false;
-			this.task_ = new Task(new Task.Func(this.Disp), Priority.USER_EVENT_TALK);
+			this.task_ = new Task(this.Disp, Priority.USER_EVENT_TALK);
 		}
 
 		public override bool Update()
@@ -649,7 +649,7 @@ namespace Script
 		public override void Start(BinaryReader reader)
 		{
 			int count = reader.GetInt();
-			this.time_ = (float)count * SEC_PER_COUNT;
+			this.time_ = count * SEC_PER_COUNT;
 		}
 
 		public override bool Update()

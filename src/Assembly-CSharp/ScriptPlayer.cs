@@ -40,7 +40,7 @@ namespace Script
 			reader_.Pos = HEADER_SIZE;
 			command_ = null;
 			Data.Result = false;
-			task_ = new Task(new Task.Func(Update), Priority.USER_EVENT_TALK);
+			task_ = new Task(Update, Priority.USER_EVENT_TALK);
 		}
 
 		// 終了（表示物とキャラを片付ける。Data.Result と Data.WindowMode は残す）

@@ -17,7 +17,7 @@ namespace ShopEffect
 
 		internal virtual void SetActive(int rate, int time)
 		{
-			this.time_ = (float)time;
+			this.time_ = time;
 			this.Active = true;
 		}
 
@@ -48,7 +48,7 @@ namespace ShopEffect
 		internal override void SetActive(int rate, int time)
 		{
 			base.SetActive(rate, time);
-			CommonData.ShopGameSpeedRate = ((float)rate + 100f) * 0.01f;
+			CommonData.ShopGameSpeedRate = (rate + 100f) * 0.01f;
 			Main.ChangeSpeed();
 		}
 
@@ -66,7 +66,7 @@ namespace ShopEffect
 		internal override void SetActive(int rate, int time)
 		{
 			base.SetActive(rate, time);
-			CommonData.PopularBonusRate = ((float)rate + 100f) * 0.01f;
+			CommonData.PopularBonusRate = (rate + 100f) * 0.01f;
 		}
 
 		internal override void End()

@@ -106,8 +106,7 @@ public class CharacterEnemy : Character
         // 高さ
         float y = UnityEngine.Random.Range(100f, 200f);
 
-        var pos = new Vector3(x, y, 0f);
-        WorldPos = pos;
+        WorldPos = new Vector3(x, y, 0f);
     }
 
     // モーション初期設定
@@ -177,12 +176,11 @@ public class CharacterEnemy : Character
 
         //--------------------------------
         // ドロップアイテム抽選
-        HeroData dmg_hero = damage_hero_;
-        if (dmg_hero != null) {
-            if (GameCalc.IsDrop(dmg_hero)) {
+        if (damage_hero_ != null) {
+            if (GameCalc.IsDrop(damage_hero_)) {
                 // ドロップアイテム
                 TreasureChest.Create(WorldPos, Enemy.OriginDropItem);
-            } else if(GameCalc.IsSkillCrestDrop(dmg_hero)) {
+            } else if(GameCalc.IsSkillCrestDrop(damage_hero_)) {
                 // スキルクレスト
                 SkillCrest.Create(WorldPos);
             }

@@ -45,7 +45,7 @@ namespace Event {
 				//初期位置
 				case State.INIT:
 					//表示モーションの作成
-					spine_ = SpineController.Create((CharaData)hero_, Layer.EVENT, ID.MOTION.IDLE);
+					spine_ = SpineController.Create(hero_, Layer.EVENT, ID.MOTION.IDLE);
 					state_ = State.READY;
 					break;
 				//準備

@@ -45,11 +45,11 @@ namespace Event {
 						//両者を送り出す
 						//前
 						Script.Data.PrevUnit = hero_;
-						Script.Data.Chara[0].Spine = SpineController.Create((CharaData)hero_, Layer.EVENT, ID.MOTION.IDLE);
+						Script.Data.Chara[0].Spine = SpineController.Create(hero_, Layer.EVENT, ID.MOTION.IDLE);
 						Script.Data.Chara[0].Hero = hero_.Origin;
 						//後
 						Script.Data.Unit = next_;
-						Script.Data.Chara[1].Spine = SpineController.Create((CharaData)next_, Layer.EVENT, ID.MOTION.IDLE);
+						Script.Data.Chara[1].Spine = SpineController.Create(next_, Layer.EVENT, ID.MOTION.IDLE);
 						Script.Data.Chara[1].Hero = next_.Origin;
 
 						//スクリプトソー始動

@@ -34,7 +34,7 @@ namespace Event {
 				case State.READY:
 					if (!Loader.System.Loading) {
 						Script.Data.Chara[0].Spine = 
-							SpineController.Create((OriginChara)origin_, Layer.EVENT, ID.MOTION.IDLE);
+							SpineController.Create(origin_, Layer.EVENT, ID.MOTION.IDLE);
 						Script.Data.Chara[0].Hero = origin_;
 
 						//表示順を9に設定してダミー化

@@ -88,13 +88,13 @@ public class InGameBG : MonoBehaviour
     void Start()
     {
         mesh_back_.Init(MeshBack, -540, -128, W, BACK_H);
-        mesh_back_.SetUv((float)0.0f, (float)0.75f, (float)540.0f / 1024.0f, (float)0.25f);
+        mesh_back_.SetUv(0.0f, 0.75f, 540.0f / 1024.0f, 0.25f);
          
         mesh_main_.Init(MeshMain, -540, -384, W, MAIN_H);
-        mesh_main_.SetUv((float)1.0f * TEX_W * 0.0f, (float)0.3750f, (float)540.0f / 1024.0f, (float)0.375f);
+        mesh_main_.SetUv(1.0f * TEX_W * 0.0f, 0.3750f, 540.0f / 1024.0f, 0.375f);
         
         mesh_front_.Init(MeshFront, -540, -384, W, MAIN_H);
-        mesh_front_.SetUv((float)1.0f * TEX_W * 0.0f, (float)0.0000f, (float)540.0f / 1024.0f, (float)0.375f);
+        mesh_front_.SetUv(1.0f * TEX_W * 0.0f, 0.0000f, 540.0f / 1024.0f, 0.375f);
     }
 
     /// <summary>更新</summary>
@@ -150,9 +150,9 @@ public class InGameBG : MonoBehaviour
     /// <summary>UVを設定</summary>
     void SetUv()
     {
-        mesh_back_.SetUv((float)1.0f * TEX_W * x_ * 0.75f, (float)0.7500f, (float)540.0f / 1024.0f, (float)0.25f);
-        mesh_main_.SetUv((float)1.0f * TEX_W * x_, (float)0.3750f, (float)540.0f / 1024.0f, (float)0.375f);
-        mesh_front_.SetUv((float)1.0f * TEX_W * x_ * 1.5f, (float)0.0f, (float)540.0f / 1024.0f, (float)0.375f);
+        mesh_back_.SetUv(1.0f * TEX_W * x_ * 0.75f, 0.7500f, 540.0f / 1024.0f, 0.25f);
+        mesh_main_.SetUv(1.0f * TEX_W * x_, 0.3750f, 540.0f / 1024.0f, 0.375f);
+        mesh_front_.SetUv(1.0f * TEX_W * x_ * 1.5f, 0.0f, 540.0f / 1024.0f, 0.375f);
     }
 
     /// <summary>メッシュ用三角形</summary>

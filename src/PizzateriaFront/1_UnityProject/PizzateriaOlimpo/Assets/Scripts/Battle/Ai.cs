@@ -44,9 +44,7 @@ public class Ai
             {
                 Dir = new Vector3(owner_.Front, 0, 0);
 
-                var out_pos = owner_.WorldPos;
-                out_pos.x += owner_.Front * speed_ * Time.deltaTime; // 移動
-                owner_.WorldPos = out_pos;
+                owner_.WorldPos.x += owner_.Front * speed_ * Time.deltaTime; // 移動
             }
             return;
         }

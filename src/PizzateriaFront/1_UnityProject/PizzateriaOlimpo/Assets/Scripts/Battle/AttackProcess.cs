@@ -184,8 +184,7 @@ namespace AttackProcess
             owner_.MotionAttack();
             hit_ = false;
 
-            var log = OriginMotion.GetData(6);
-            hit_time_ = log.HitTime;
+            hit_time_ = OriginMotion.GetData(6).HitTime;
 
             Done = false;
         }
