@@ -493,7 +493,7 @@ public class Character : SpineObject
         // ＨＰゲージ
         if (Hp > 0) {
             Vector3 world = spine_.GameObject.transform.localPosition;
-            HpGauge.Disp(world.x, world.y + 576, Hp, HpMax);
+            HpGauge.Disp(world.x, world.y + Config.IN_GAME_CAMERA_Y, Hp, HpMax);
         }
     }
 
@@ -767,7 +767,7 @@ public class Character : SpineObject
             case State.WITHDRAWAL:
                 // 画面内にいたら退場
                 if (InCamera) {
-                    WorldPos.x -= 700 * Front * Time.deltaTime;
+                    WorldPos.x -= Config.WITHDRAWAL_SPEED * Front * Time.deltaTime;
                 } else {
                     IsWithdrawal = false;
                 }

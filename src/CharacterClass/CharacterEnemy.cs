@@ -15,7 +15,7 @@ public class CharacterEnemy : Character
 
     //--------------------------------
     // 生成 / 削除
-    public CharacterEnemy(float size=100f) : base(size)
+    public CharacterEnemy(float size=Config.CHARA_DEFAULT_SIZE) : base(size)
     {
         Front = -1f;
         RotationDir = Config.DEG_Y_180;

@@ -204,7 +204,7 @@ public class Collider2d
         var pos = owner_.WorldPos + SpineManager.Camera;
         if (add_ingame_y == true) {
             // 必殺エフェクトなど戦闘画面全体を網羅してたりするものには必要
-            pos.y += 576f;
+            pos.y += Config.IN_GAME_CAMERA_Y;
         }
         if (fig_ == 0) {
             Garrimex.Fig.Square.Disp(new Garrimex.Rect(pos.x + x_, pos.y + y_, w_, h_), col);

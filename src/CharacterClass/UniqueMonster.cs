@@ -8,7 +8,7 @@ public class Unique : CharacterEnemy
     //--------------------------------
 
     // 生成 / 削除
-    public Unique() : base(150f)
+    public Unique() : base(Config.UNIQUE_CHARA_SIZE)
     {
     }
 

@@ -5,7 +5,7 @@ public class SpineController {
 	public static class MotionData {
 		public static string[] Table;
 		static MotionData(){
-			Table = new string[12];
+			Table = new string[(int)ID.MOTION.LENGTH];
 			for(int i = 0; i < Table.Length; i++){
 				Table[i] = ((ID.MOTION)(i)).ToString();
 			}

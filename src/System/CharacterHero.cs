@@ -14,7 +14,7 @@ public class CharacterHero : Character
 
     //--------------------------------
     // 生成 / 削除
-    public CharacterHero() : base(100f)
+    public CharacterHero() : base(Config.CHARA_DEFAULT_SIZE)
     {
         RotationDir = Quaternion.identity;
 

@@ -50,7 +50,7 @@ public class SpineManager {
 			spine = next;
 		}
 
-		if(!InGame.Pause && InGame.Playing && !Event.Manager.Active && Garrimex.Touch.Edge(0) && Garrimex.Touch.Y(0) > 192f) {
+		if(!InGame.Pause && InGame.Playing && !Event.Manager.Active && Garrimex.Touch.Edge(0) && Garrimex.Touch.Y(0) > Config.INGAME_Y) {
 			float x1 = Garrimex.Touch.X(0);
 			float y1 = Garrimex.Touch.Y(0);
 			int tap_priority = -1;
@@ -66,7 +66,7 @@ public class SpineManager {
 
 				Vector3 offset = candidate.Spine.Position;
 				offset.x -= x1;
-				offset.y += candidate.CenterY + 576f - y1;
+				offset.y += candidate.CenterY + Config.IN_GAME_CAMERA_Y - y1;
 				float newDis_sqr = offset.x * offset.x + offset.y * offset.y;
 				if(!(newDis_sqr >= dis_sqr && candidate.TapPriority == tap_priority)) 
 					if(!(newDis_sqr > candidate.SizeHalf * candidate.SizeHalf)) {

@@ -458,7 +458,7 @@ public class InGame
     /// <summary>描画</summary>
     public void Disp()
     {
-        Garrimex.Sprite.Disp(render_texture_, 0, 576, Garrimex.Attribute.NORMAL);
+        Garrimex.Sprite.Disp(render_texture_, 0, Config.IN_GAME_CAMERA_Y, Garrimex.Attribute.NORMAL);
     }
 
     /// <summary>キャラを作る</summary>
@@ -476,7 +476,7 @@ public class InGame
                     case ID.ENEMY_TYPE.DRAGON:  enemy_[i] = new Dragon(); break;        //ドラゴン
                     case ID.ENEMY_TYPE.GOLEM:   enemy_[i] = new Golem(); break;         //ゴーレム
 
-                    default: enemy_[i] = new CharacterEnemy(100.0f); break;             //ノーマルエネミー
+                    default: enemy_[i] = new CharacterEnemy(Config.CHARA_DEFAULT_SIZE); break;             //ノーマルエネミー
                 }
        
                 //! プレイヤーが更新待ちでも演出できるようにHPを初期化しておく
@@ -485,7 +485,7 @@ public class InGame
             }
             else
             {
-                enemy_[i] = new CharacterEnemy(100.0f);
+                enemy_[i] = new CharacterEnemy(Config.CHARA_DEFAULT_SIZE);
             }
         }
 
@@ -564,7 +564,7 @@ public class InGame
     void CheckFloorChange()
     {
         //! ヒロイン全滅
-        if (CheckExistence(hero_) || CommonData.DeadCount >= 6)
+        if (CheckExistence(hero_) || CommonData.DeadCount >= Config.GAMEOVER_DEAD_COUNT)
         {
             foreach (CharacterEnemy enemy in enemy_)
             {

@@ -119,7 +119,7 @@ public class InGameBG : MonoBehaviour
         //! 平均値から目標値を設定する
         if (num > 0)
         {
-            pos = pos / num - 270;
+            pos = pos / num - Config.BG_CAMERA_CENTER;
             if (pos < 0)
             {
                 pos = 0;
@@ -150,9 +150,9 @@ public class InGameBG : MonoBehaviour
     /// <summary>UVを設定</summary>
     void SetUv()
     {
-        mesh_back_.SetUv(1.0f * TEX_W * x_ * 0.75f, 0.7500f, 540.0f / 1024.0f, 0.25f);
+        mesh_back_.SetUv(1.0f * TEX_W * x_ * Config.BG_BACK_SCROLL_RATE, 0.7500f, 540.0f / 1024.0f, 0.25f);
         mesh_main_.SetUv(1.0f * TEX_W * x_, 0.3750f, 540.0f / 1024.0f, 0.375f);
-        mesh_front_.SetUv(1.0f * TEX_W * x_ * 1.5f, 0.0f, 540.0f / 1024.0f, 0.375f);
+        mesh_front_.SetUv(1.0f * TEX_W * x_ * Config.BG_FRONT_SCROLL_RATE, 0.0f, 540.0f / 1024.0f, 0.375f);
     }
 
     /// <summary>メッシュ用三角形</summary>

@@ -36,7 +36,7 @@ public static class InGameFade
         if (all_)
         {
             all_ = false;
-            Garrimex.Fade.In(0.3f);
+            Garrimex.Fade.In(Config.FADE_SPEED);
         }
         else
         {
@@ -59,7 +59,7 @@ public static class InGameFade
         if (all_)
         {
             all_ = false;
-            Garrimex.Fade.Out(0.3f);
+            Garrimex.Fade.Out(Config.FADE_SPEED);
         }
         else
         {

@@ -88,13 +88,13 @@ public class InGameStatus
         ae_status_.Play(0);             //ハートを全て点灯
 
         //! 使えないスキルのえさを非表示
-        for(int i = 0; i < (9 - skill_crest_max_); i++)
+        for(int i = 0; i < (Config.SKILLCREST_MAX - skill_crest_max_); i++)
         {
             ae_skillcrest_[i * 2].Visible = false;
         }
 
         //! 残弾数表示更新
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < Config.SKILLCREST_MAX; i++)
         {
             if (skill_crest_ > i)
             {

@@ -138,7 +138,7 @@ namespace Skill {
             GameObject parent;
 
             // 位置計算
-            if (Origin.RangeType == 4) {
+            if (Origin.RangeType == (int)ID.SKILL_RANGE.ALL) {
                 //原点に表示
                 parent = SpineManager.RootObject;
                 effect.Play(parent, chara_.Front);

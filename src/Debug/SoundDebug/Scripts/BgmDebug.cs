@@ -58,7 +58,7 @@ namespace SoundDebug
 		
 		public void OnClickNext()
 		{
-            if (SetNo < (Id.Bgm)1)
+            if (SetNo < Id.Bgm.YOUTOBE_BGM_01B)
             {
                 SetNo = SetNo + 1;
                 Title.text = GetTitle;
@@ -67,7 +67,7 @@ namespace SoundDebug
 		
 		public void OnClickPrev()
 		{
-            if (SetNo > (Id.Bgm)0)
+            if (SetNo > Id.Bgm.YOUTOBE_BGM_01)
             {
                 SetNo = SetNo - 1;
                 Title.text = GetTitle;

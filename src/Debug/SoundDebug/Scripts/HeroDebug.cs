@@ -81,7 +81,7 @@ namespace SoundDebug
 
 		void UpdateMain()
 		{
-			Garrimex.Sprite.Disp(InGameRender, 0.0f, 576.0f, Garrimex.Attribute.NORMAL);
+			Garrimex.Sprite.Disp(InGameRender, 0.0f, Config.IN_GAME_CAMERA_Y, Garrimex.Attribute.NORMAL);
 
 			switch (State)
 			{
@@ -164,7 +164,7 @@ namespace SoundDebug
 
 			OriginHero origin = OriginHero.GetData(HeroNo);
 
-			NextHero = new SpineObject(100);
+			NextHero = new SpineObject(Config.CHARA_DEFAULT_SIZE);
 
 			if (EquipList[EquipNo].Type == origin.Equip1) {
 				HeroEquipType = (int)EquipList[EquipNo].Type;

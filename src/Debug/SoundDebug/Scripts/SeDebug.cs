@@ -45,7 +45,7 @@ namespace SoundDebug
 
 		public void OnClickNext()
 		{
-            if (SetNo < (ID.SE)34)
+            if (SetNo < ID.SE.youtobe_se_35)
             {
                 SetNo = SetNo + 1;
                 Title.text = GetTitle;
@@ -54,7 +54,7 @@ namespace SoundDebug
 		
 		public void OnClickPrev()
 		{
-            if (SetNo > (ID.SE)0)
+            if (SetNo > ID.SE.youtobe_se_01)
             {
                 SetNo = SetNo - 1;
                 Title.text = GetTitle;

@@ -206,9 +206,9 @@ public class Ai
             owner_.WorldPos = clamped;
         }
 
-        if (clamped.y > 300)
+        if (clamped.y > Config.RANGE_CHARA_Y)
         {
-            clamped.y = 300;
+            clamped.y = Config.RANGE_CHARA_Y;
             owner_.WorldPos = clamped;
         }
 

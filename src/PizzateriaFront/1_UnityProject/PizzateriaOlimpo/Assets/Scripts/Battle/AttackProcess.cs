@@ -184,7 +184,7 @@ namespace AttackProcess
             owner_.MotionAttack();
             hit_ = false;
 
-            hit_time_ = OriginMotion.GetData(6).HitTime;
+            hit_time_ = OriginMotion.GetData((int)ID.MOTION.ATTACK_01).HitTime;
 
             Done = false;
         }
