@@ -58,9 +58,9 @@ public class InGameStatus
     /// <summary>言語変更通知用 </summary>
     public void ChangeLanguage()
     {
-        ae_status_[17].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
-        ae_status_[18].String = OriginSysText.GetData("INGAME_STAGE").Text;
-        ae_status_[19].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
+        ae_status_[AeInGameStatus.LEVELTEXT].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
+        ae_status_[AeInGameStatus.STAGETEXT].String = OriginSysText.GetData("INGAME_STAGE").Text;
+        ae_status_[AeInGameStatus.FLOORTEXT].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
     }
 
     /// <summary> コンストラクタ</summary>
@@ -80,10 +80,10 @@ public class InGameStatus
         skill_crest_max_ = CommonData.MaxSkillCrest;
         dead_count_ = CommonData.DeadCount;
         floor_ = CommonData.Floor;
-        ae_status_[17].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
-        ae_status_[16].String = user_name_;
-        ae_status_[18].String = OriginSysText.GetData("INGAME_STAGE").Text;
-        ae_status_[19].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
+        ae_status_[AeInGameStatus.LEVELTEXT].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
+        ae_status_[AeInGameStatus.NAMETEXT].String = user_name_;
+        ae_status_[AeInGameStatus.STAGETEXT].String = OriginSysText.GetData("INGAME_STAGE").Text;
+        ae_status_[AeInGameStatus.FLOORTEXT].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
         ae_status_.Loop = false;
         ae_status_.Play(0);             //ハートを全て点灯
 
@@ -187,12 +187,12 @@ public class InGameStatus
         {
             //! テキスト
             ae_status_.Disp();
-            ae_status_[14].Environment = env_;
-            ae_status_[14].String = OriginSysText.GetData("MENU_1F_RETURN").Text;
+            ae_status_[AeInGameStatus.FLOORBACK_TEXT].Environment = env_;
+            ae_status_[AeInGameStatus.FLOORBACK_TEXT].String = OriginSysText.GetData("MENU_1F_RETURN").Text;
             switch (step_)
             {
                 case Step.FREE:
-                    if (ae_status_[13].Tap && !OutGame.PauseTab)
+                    if (ae_status_[AeInGameStatus.FLOORBACKBUTTON].Tap && !OutGame.PauseTab)
                     {
                         return_1f_.Start();
                         step_ = Step.RETURN;
@@ -222,7 +222,7 @@ public class InGameStatus
             return;
         }
         user_lv_ = CommonData.Lv;
-        ae_status_[17].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
+        ae_status_[AeInGameStatus.LEVELTEXT].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
     }
 
     void UserNameUpdate()
@@ -232,7 +232,7 @@ public class InGameStatus
             return;
         }
         user_name_ = CommonData.Name;
-        ae_status_[16].String = user_name_;
+        ae_status_[AeInGameStatus.NAMETEXT].String = user_name_;
     }
 
     void FloorUpdate()
@@ -242,7 +242,7 @@ public class InGameStatus
             return;
         }
         floor_ = CommonData.Floor;
-        ae_status_[19].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
+        ae_status_[AeInGameStatus.FLOORTEXT].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
     }
 
     void LifeUpdate()
