@@ -55,14 +55,14 @@ public class TreasureChest : SpineObject {
 		case State.BOX_OVER_INIT:
 			if(!ae_.Ready) break;
 			end_ = false;
-			ae_[0].Environment = env_;
+			ae_[AeItemOver.ITEMOVER_TEXT].Environment = env_;
 			
 			
 			string full_text;
 			if(drop_.Type == 0) full_text = OriginSysText.GetData("INGAME_ITEM_FULL").Text;
 			else full_text = OriginSysText.GetData("INGAME_WEAPON_FULL").Text;
 			
-			ae_[0].String = full_text;
+			ae_[AeItemOver.ITEMOVER_TEXT].String = full_text;
 			ae_.Play();
 			state_ = State.BOX_OVER_PLAY;
 			break;
