@@ -413,9 +413,9 @@ public class Character : SpineObject
     }
 
     // 待機モーション
-    protected virtual void MotionIdle(bool roop)
+    protected virtual void MotionIdle(bool loop)
     {
-        spine_.SetMotion(ID.MOTION.IDLE, roop, 0);
+        spine_.SetMotion(ID.MOTION.IDLE, loop, 0);
     }
 
     // 死亡モーション
@@ -425,9 +425,9 @@ public class Character : SpineObject
     }
 
     // ファンモーション
-    protected virtual void MotionFan(bool roop)
+    protected virtual void MotionFan(bool loop)
     {
-        spine_.SetMotion(ID.MOTION.FAN, roop, 0);
+        spine_.SetMotion(ID.MOTION.FAN, loop, 0);
     }
 
     // 武器の切り替えモーション
@@ -437,9 +437,9 @@ public class Character : SpineObject
     }
 
     // 移動モーション
-    protected virtual void MotionWalk(bool roop)
+    protected virtual void MotionWalk(bool loop)
     {
-        spine_.SetMotion(ID.MOTION.WALK, roop, 0);
+        spine_.SetMotion(ID.MOTION.WALK, loop, 0);
     }
 
     // 攻撃モーション
@@ -468,7 +468,7 @@ public class Character : SpineObject
     // 消滅開始
     protected virtual bool UpdateExtinction()
     {
-        return spine_.IsEndExitinction;
+        return spine_.IsEndExtinction;
     }
 
     // 死亡
@@ -493,7 +493,7 @@ public class Character : SpineObject
         // ＨＰゲージ
         if (Hp > 0) {
             Vector3 world = spine_.GameObject.transform.localPosition;
-            HpGauge.Disp(world.x, world.y + 576, Hp, HpMax);
+            HpGauge.Disp(world.x, world.y + Config.IN_GAME_CAMERA_Y, Hp, HpMax);
         }
     }
 
@@ -767,7 +767,7 @@ public class Character : SpineObject
             case State.WITHDRAWAL:
                 // 画面内にいたら退場
                 if (InCamera) {
-                    WorldPos.x -= 700 * Front * Time.deltaTime;
+                    WorldPos.x -= Config.WITHDRAWAL_SPEED * Front * Time.deltaTime;
                 } else {
                     IsWithdrawal = false;
                 }

@@ -50,7 +50,7 @@ public class InGameStatus
     int floor_ = 1;
 
     //! 1Fに戻るボタン押下で、1Fに戻る処理
-    Return1F retrun_1f_;
+    Return1F return_1f_;
 
     /// <summary>テキストの実体</summary>
     Garrimex.Text.Environment env_;
@@ -58,9 +58,9 @@ public class InGameStatus
     /// <summary>言語変更通知用 </summary>
     public void ChangeLanguage()
     {
-        ae_status_[17].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
-        ae_status_[18].String = OriginSysText.GetData("INGAME_STAGE").Text;
-        ae_status_[19].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
+        ae_status_[AeInGameStatus.LEVELTEXT].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
+        ae_status_[AeInGameStatus.STAGETEXT].String = OriginSysText.GetData("INGAME_STAGE").Text;
+        ae_status_[AeInGameStatus.FLOORTEXT].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
     }
 
     /// <summary> コンストラクタ</summary>
@@ -80,21 +80,21 @@ public class InGameStatus
         skill_crest_max_ = CommonData.MaxSkillCrest;
         dead_count_ = CommonData.DeadCount;
         floor_ = CommonData.Floor;
-        ae_status_[17].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
-        ae_status_[16].String = user_name_;
-        ae_status_[18].String = OriginSysText.GetData("INGAME_STAGE").Text;
-        ae_status_[19].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
+        ae_status_[AeInGameStatus.LEVELTEXT].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
+        ae_status_[AeInGameStatus.NAMETEXT].String = user_name_;
+        ae_status_[AeInGameStatus.STAGETEXT].String = OriginSysText.GetData("INGAME_STAGE").Text;
+        ae_status_[AeInGameStatus.FLOORTEXT].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
         ae_status_.Loop = false;
         ae_status_.Play(0);             //ハートを全て点灯
 
         //! 使えないスキルのえさを非表示
-        for(int i = 0; i < (9 - skill_crest_max_); i++)
+        for(int i = 0; i < (Config.SKILLCREST_MAX - skill_crest_max_); i++)
         {
             ae_skillcrest_[i * 2].Visible = false;
         }
 
         //! 残弾数表示更新
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < Config.SKILLCREST_MAX; i++)
         {
             if (skill_crest_ > i)
             {
@@ -187,20 +187,20 @@ public class InGameStatus
         {
             //! テキスト
             ae_status_.Disp();
-            ae_status_[14].Environment = env_;
-            ae_status_[14].String = OriginSysText.GetData("MENU_1F_RETURN").Text;
+            ae_status_[AeInGameStatus.FLOORBACK_TEXT].Environment = env_;
+            ae_status_[AeInGameStatus.FLOORBACK_TEXT].String = OriginSysText.GetData("MENU_1F_RETURN").Text;
             switch (step_)
             {
                 case Step.FREE:
-                    if (ae_status_[13].Tap && !OutGame.PauseTab)
+                    if (ae_status_[AeInGameStatus.FLOORBACKBUTTON].Tap && !OutGame.PauseTab)
                     {
-                        retrun_1f_.Start();
+                        return_1f_.Start();
                         step_ = Step.RETURN;
                     }
                     break;
                 case Step.RETURN:
-                    retrun_1f_.Update();
-                    if (retrun_1f_.Done)
+                    return_1f_.Update();
+                    if (return_1f_.Done)
                     {
                         step_ = Step.FREE;
                     }
@@ -222,7 +222,7 @@ public class InGameStatus
             return;
         }
         user_lv_ = CommonData.Lv;
-        ae_status_[17].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
+        ae_status_[AeInGameStatus.LEVELTEXT].String = OriginSysText.GetData("INGAME_LV").Text + user_lv_.ToString();
     }
 
     void UserNameUpdate()
@@ -232,7 +232,7 @@ public class InGameStatus
             return;
         }
         user_name_ = CommonData.Name;
-        ae_status_[16].String = user_name_;
+        ae_status_[AeInGameStatus.NAMETEXT].String = user_name_;
     }
 
     void FloorUpdate()
@@ -242,7 +242,7 @@ public class InGameStatus
             return;
         }
         floor_ = CommonData.Floor;
-        ae_status_[19].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
+        ae_status_[AeInGameStatus.FLOORTEXT].String = floor_.ToString() + OriginSysText.GetData("INGAME_F").Text;
     }
 
     void LifeUpdate()
