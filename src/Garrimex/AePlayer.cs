@@ -404,8 +404,8 @@ namespace Garrimex
                 W = data.GetFloat();
                 H = data.GetFloat();
                 int attr = data.GetByte();
-                int patw = data.GetShort();
-                int path = data.GetShort();
+                int anime_size = data.GetShort();
+                int anime_frame = data.GetShort();
                 int frame_num = data.GetInt();
                 frame_ = new FrameData[frame_num + 1];
                 switch (data.GetByte())
@@ -415,13 +415,13 @@ namespace Garrimex
                         {
                             AeLayer = new AeLayerAtlas(null);
                         }
-                        else if (patw == 0)
+                        else if (anime_size == 0)
                         {
                             AeLayer = new AeLayerAtlas(atlas[tex]);
                         }
                         else
                         {
-                            AeLayer = new AeLayerAtlas.Anime(atlas, atlas.GetTextureNo(tex), patw, path);
+                            AeLayer = new AeLayerAtlas.Anime(atlas, atlas.GetTextureNo(tex), anime_size, anime_frame);
                         }
                         for (int i = 0; i < frame_num; i++)
                         {
@@ -435,13 +435,13 @@ namespace Garrimex
                             {
                                 AeLayer = new AeLayerAtlas3d(null);
                             }
-                            else if (patw == 0)
+                            else if (anime_size == 0)
                             {
                                 AeLayer = new AeLayerAtlas3d(atlas[tex]);
                             }
                             else
                             {
-                                AeLayer = new AeLayerAtlas3d.Anime3d(atlas, atlas.GetTextureNo(tex), patw, path);
+                                AeLayer = new AeLayerAtlas3d.Anime3d(atlas, atlas.GetTextureNo(tex), anime_size, anime_frame);
                             }
                             if (zfuncless)
                             {
@@ -462,11 +462,11 @@ namespace Garrimex
                         break;
                     case 3:
                         {
-                            int seed = data.GetInt();
+                            int buf_size = data.GetInt();
                             data.GetInt();
-                            int life_min = data.GetByte();
-                            int life_max = data.GetByte();
-                            AeLayer = new AeLayerParticle(seed, life_min, life_max);
+                            int tex_no = data.GetByte();
+                            int fade = data.GetByte();
+                            AeLayer = new AeLayerParticle(buf_size, tex_no, fade);
                             for (int i = 0; i < frame_num; i++)
                             {
                                 frame_[i].InitParticle(data, attr);
@@ -475,19 +475,19 @@ namespace Garrimex
                         break;
                     case 4:
                         {
-                            int seed = data.GetInt();
+                            int buf_size = data.GetInt();
                             data.GetInt();
-                            int life_min = data.GetByte();
-                            var pos = new Vector3(data.GetFloat(), data.GetFloat(), data.GetFloat());
-                            float size = data.GetFloat();
-                            if (life_min == 255)
+                            int tex_no = data.GetByte();
+                            var gravity = new Vector3(data.GetFloat(), data.GetFloat(), data.GetFloat());
+                            float fade_rate = data.GetFloat();
+                            if (tex_no == 255)
                             {
-                                life_min = atlas.GetTextureNo(tex);
-                                AeLayer = new AeLayerParticle3d(seed, atlas, life_min, patw, path, pos, size);
+                                tex_no = atlas.GetTextureNo(tex);
+                                AeLayer = new AeLayerParticle3d(buf_size, atlas, tex_no, anime_size, anime_frame, gravity, fade_rate);
                             }
                             else
                             {
-                                AeLayer = new AeLayerParticle3d(seed, life_min, pos, size);
+                                AeLayer = new AeLayerParticle3d(buf_size, tex_no, gravity, fade_rate);
                             }
                             for (int i = 0; i < frame_num; i++)
                             {
@@ -500,12 +500,12 @@ namespace Garrimex
                             var lalign = data.GetByte();
                             var align = (lalign == 0) ? TextAlignment.Center : (lalign == 1) ? TextAlignment.Left : TextAlignment.Right;
                             float edge = data.GetFloat();
-                            var emd = new ColorEx((uint)data.GetInt());
+                            var edge_col = new ColorEx((uint)data.GetInt());
                             Text.Environment env;
                             if (edge > 0)
                             {
                                 env = new Text.Environment((int)H, align, 0, 0, edge);
-                                env.EdgeCol = emd;
+                                env.EdgeCol = edge_col;
                             }
                             else
                             {
@@ -524,12 +524,12 @@ namespace Garrimex
                             var lalign = data.GetByte();
                             var align = (lalign == 0) ? TextAlignment.Center : (lalign == 1) ? TextAlignment.Left : TextAlignment.Right;
                             float edge = data.GetFloat();
-                            var emd = new ColorEx((uint)data.GetInt());
+                            var edge_col = new ColorEx((uint)data.GetInt());
                             Text.Environment env;
                             if (edge > 0)
                             {
                                 env = new Text.Environment((int)H, align, 0, 0, edge);
-                                env.EdgeCol = emd;
+                                env.EdgeCol = edge_col;
                             }
                             else
                             {
@@ -584,10 +584,10 @@ namespace Garrimex
                         break; 
                     case 10:
                         {
-                            bool zfuncless = (data.GetByte() == 0) ? false : true;
-                            byte init_num = data.GetByte();
+                            bool right = (data.GetByte() == 0) ? false : true;
+                            byte digit = data.GetByte();
                             int no = atlas.GetTextureNo(tex);
-                            AeLayer = new AeLayerNumber(atlas, no, zfuncless, init_num);
+                            AeLayer = new AeLayerNumber(atlas, no, right, digit);
                             for (int i = 0; i < frame_num; i++)
                             {
                                 frame_[i].Init(data, attr);
