@@ -511,7 +511,7 @@ namespace Garrimex
                             {
                                 env = new Text.Environment((int)H, align, 0, 0, true);
                             }
-                            AeLayer = new AeLayerText("", env, (ColorEx)0xffffffff);
+                            AeLayer = new AeLayerText("", env, ColorEx.White);
                             for (int i = 0; i < frame_num; i++)
                             {
                                 frame_[i].InitText(data, attr);
@@ -535,7 +535,7 @@ namespace Garrimex
                             {
                                 env = new Text.Environment((int)H, align, 0, 0, true);
                             }
-                            AeLayer = new AeLayerText3d("", env, (ColorEx)0xffffffff);
+                            AeLayer = new AeLayerText3d("", env, ColorEx.White);
                             if (zfuncless)
                             {
                                 AeLayer.ZTest = false;
@@ -570,7 +570,7 @@ namespace Garrimex
                             string texon = tex + "On";
                             if (atlas.CheckTextureName(texon) == false)
                             {
-                                AeLayer = new AeLayerColorButton(atlas[tex], (ColorEx)0xe0e0e0ff, (ColorEx)0xffffffff);
+                                AeLayer = new AeLayerColorButton(atlas[tex], (ColorEx)0xe0e0e0ff, ColorEx.White);
                             }
                             else
                             {

@@ -159,7 +159,7 @@ namespace Garrimex
 		public void Init(Camera cam, bool three_d, Layer layer, int depth, CameraClearFlags flag)
 		{
 			camera_ = cam;
-			cam.backgroundColor = new ColorEx(255);
+			cam.backgroundColor = ColorEx.Black;
 			cam.clearFlags = flag;
 			cam.cullingMask = 1 << (int)layer;
 			cam.depth = depth;
