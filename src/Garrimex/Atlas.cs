@@ -114,7 +114,7 @@ namespace Garrimex
 
         private void Load(BinaryReader data)
         {
-            string hed = data.GetStringAscii();
+            string version = data.GetStringAscii();
             byte format = data.GetByte();
             data.Pos += 8;
             int w = data.GetShort();
@@ -156,34 +156,34 @@ namespace Garrimex
         }
         private byte[] LoadTexBytes(BinaryReader data)
         {
-            var nc = data.GetInt();
-            var img = new byte[nc];
-            var idat = data.Data;
-            int id = data.Pos;
-            int ie = 0;
-            while (ie < nc)
+            var size = data.GetInt();
+            var img = new byte[size];
+            var src = data.Data;
+            int src_pos = data.Pos;
+            int dst_pos = 0;
+            while (dst_pos < size)
             {
-                int num = (short)(idat[id] | (idat[id + 1] << 8));
-                id += 2;
+                int num = (short)(src[src_pos] | (src[src_pos + 1] << 8));
+                src_pos += 2;
                 if (0 <= num)
                 {
                     for (; num > 0; num--)
                     {
-                        img[ie++] = idat[id++];
+                        img[dst_pos++] = src[src_pos++];
                     }
                 }
                 else
                 {
-                    int ip = ie + num;
-                    num = idat[id] | (idat[id + 1] << 8);
-                    id += 2;
+                    int copy_pos = dst_pos + num;
+                    num = src[src_pos] | (src[src_pos + 1] << 8);
+                    src_pos += 2;
                     for (; num > 0; num--)
                     {
-                        img[ie++] = img[ip++];
+                        img[dst_pos++] = img[copy_pos++];
                     }
                 }
             }
-            data.Pos = id;
+            data.Pos = src_pos;
             return img;
         }
         private void LoadInfo(BinaryReader data)
@@ -225,7 +225,7 @@ namespace Garrimex
         }
         private IEnumerator LoadAsync(BinaryReader data)
         {
-            string hed = data.GetStringAscii();
+            string version = data.GetStringAscii();
             byte format = data.GetByte();
             data.Pos += 8;
             int w = data.GetShort();
