@@ -42,8 +42,7 @@ namespace Garrimex
         }
         public static AePlayer Create()
         {
-            var ae = new AePlayer();
-            return ae;
+            return new AePlayer();
         }
         public static AePlayer Create(string aedata, Atlas atlas, bool autoplay = false)
         {
@@ -430,7 +429,7 @@ namespace Garrimex
                         break;
                     case 1:
                         {
-                            bool zfuncless = (data.GetByte() == 0) ? false : true;
+                            bool zfuncless = data.GetByte() != 0;
                             if (tex.Length == 0)
                             {
                                 AeLayer = new AeLayerAtlas3d(null);
@@ -520,7 +519,7 @@ namespace Garrimex
                         break;
                     case 6:
                         {
-                            bool zfuncless = (data.GetByte() == 0) ? false : true;
+                            bool zfuncless = data.GetByte() != 0;
                             var lalign = data.GetByte();
                             var align = (lalign == 0) ? TextAlignment.Center : (lalign == 1) ? TextAlignment.Left : TextAlignment.Right;
                             float edge = data.GetFloat();
@@ -584,7 +583,7 @@ namespace Garrimex
                         break; 
                     case 10:
                         {
-                            bool right = (data.GetByte() == 0) ? false : true;
+                            bool right = data.GetByte() != 0;
                             byte digit = data.GetByte();
                             int no = atlas.GetTextureNo(tex);
                             AeLayer = new AeLayerNumber(atlas, no, right, digit);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Garrimex {
 	public partial class Math {
-		public const double PI = (double)System.Math.PI;
+		public const double PI = System.Math.PI;
 		public static float[] SinTbl;
 
 		public static float Sqrt(float a) {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using FieldId = System.Int32;
-using SaveLoadId = System.Int32;
 using Garrimex;
 
 namespace Loader
@@ -29,9 +27,7 @@ namespace Loader
 				if( recycle == true ) item_[(int)id].Bytes = bytes;
 			}
 			
-			Garrimex.AePlayer player = Garrimex.AePlayer.Create( bytes, atlas, false );
-			
-			return player;
+			return Garrimex.AePlayer.Create( bytes, atlas, false );
 		}
 		
 		// 完了状態を保持する

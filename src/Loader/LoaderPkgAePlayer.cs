@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using FieldId = System.Int32;
-using SaveLoadId = System.Int32;
 using Garrimex;
 
 namespace Loader
@@ -13,9 +11,7 @@ namespace Loader
 			TextAsset tx = Resources.Load<TextAsset>( Data.PkgAeList[(int)id] );
 			byte[] bytes = tx.bytes;
 			
-			Garrimex.AePlayer player = Garrimex.AePlayer.Create( bytes, atlas, false );
-			
-			return player;
+			return Garrimex.AePlayer.Create( bytes, atlas, false );
 		}
 		
 		static public Garrimex.AePlayer LoadAsync( Id.PkgAe id, Garrimex.Atlas atlas )

@@ -7,8 +7,7 @@ namespace Loader
 	{
 	    static public Garrimex.Atlas Load( Id.PkgAtlas id )
 	    {
-	        Garrimex.Atlas atlas = Garrimex.Atlas.Create( Data.PkgAtlasList[(int)id] );
-	        return atlas;
+	        return Garrimex.Atlas.Create( Data.PkgAtlasList[(int)id] );
 	    }
 	    
 	    

@@ -30,8 +30,7 @@ namespace Loader
 	        
 	        if( list_[(int)id] != null )
 	        {
-	        	prefab = list_[(int)id];
-	        	return prefab;
+	        	return list_[(int)id];
 	        }
 	        
 	        prefab = Garrimex.Prefab.Create();

@@ -243,7 +243,7 @@ namespace Garrimex {
                 SetMaterial(Graphic.MatTable[(int)this.attr_], Tex, tex_a_, this.pass_);
                 Tex = null;
                 tex_a_ = null;
-                GL.Color((Color)this.col_);
+                GL.Color(this.col_);
                 GL.TexCoord2(this.uv_.X0, this.uv_.Y0);
                 GL.Vertex3(this.pos_.X0, this.pos_.Y0, 0);
                 GL.TexCoord2(this.uv_.X1, this.uv_.Y1);

@@ -5,7 +5,6 @@ namespace Garrimex
     public class Text
     {
         public static Environment Default;
-        private static System.Action<Font> du;
         private static DrawText draw_top_ = null;
         private static DrawText draw_use_ = null;
         private static Matrix4x4 mat_ = Matrix4x4.identity;
@@ -63,14 +62,14 @@ namespace Garrimex
                     }
 
                     //フォントの高さを取得
-                    FontRate = (float)(font_.fontSize - font_.ascent) / (float)font_.fontSize;
+                    FontRate = (float)(font_.fontSize - font_.ascent) / font_.fontSize;
                 }
 
             }
             public void SetEdge(float edge_value, ColorEx col)
             {
                 //エッジ用テーブル作成
-                EdgeTable = new Vector2[8]; ;
+                EdgeTable = new Vector2[8];
                 float x = edge_value * 0.70710677f; // √2/2
                 //normalized
                 EdgeTable[1].x = x;
@@ -639,8 +638,7 @@ namespace Garrimex
         public static void Init()
         {
             Default = new Environment(64, TextAlignment.Center);
-            Font f = Resources.Load<Font>("Font/DFUDMaruGothicStdN-W4");
-            Default.Font = f;
+            Default.Font = Resources.Load<Font>("Font/DFUDMaruGothicStdN-W4");
             Font.textureRebuilt += DrawText.Rebuilt;
 
             draw_top_ = draw_use_ = new DrawText();

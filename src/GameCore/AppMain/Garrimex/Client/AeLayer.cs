@@ -163,7 +163,7 @@ namespace Garrimex {
 		}
 
 		public static implicit operator AeLayer(TextureHolder tex) {
-			return new AeLayerTexture((UnityEngine.Texture)tex);
+			return new AeLayerTexture(tex);
 		}
 
 		public virtual void Disp(AePlayer ae, ref AePlayer.FrameData dat) {

@@ -34,7 +34,7 @@ public class AeLayerMask : AeLayerAtlas {
 		mask_.Start();
 		
 		mask_.Clear(1.0f);
-		mask_.Disp((Atlas.Texture)Tex, ref pos_, false);
+		mask_.Disp(Tex, ref pos_, false);
 	}
 
 	/// <summary>

@@ -197,7 +197,7 @@ public class AeLayerNumber : AeLayerAtlas {
 			pos_.Y2 += py;
 			pos_.Y3 += py;
 			
-			Sprite.Disp((Atlas.Texture)Tex, ref pos_, col, dat.Attr);
+			Sprite.Disp(Tex, ref pos_, col, dat.Attr);
 			
 			px += wx;
 			py += wy;

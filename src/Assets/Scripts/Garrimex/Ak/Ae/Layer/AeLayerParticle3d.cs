@@ -107,7 +107,7 @@ namespace Garrimex {
 				if( dat.XX > 0.0f ) {
 					while( rate_ < 1.0f ) {
 						float rot_x = UnityEngine.Random.Range( -1f, 1f );
-						float size_y = Math.Cos((int)(short)(rot_x * 16384));
+						float size_y = Math.Cos((short)(rot_x * 16384));
 						short rot_y = (short)UnityEngine.Random.Range( 0, 65536 );
 						float size_x = Math.Cos(rot_y) * size_y;
 						float size_z = Math.Sin(rot_y) * size_y;
