@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Garrimex {
 /// <summary>
