@@ -64,7 +64,7 @@ namespace Garrimex {
 		public void Clear(int a) {
 			this.str_.Length = a;
 		}
-		public void Format(string s, params object[] f_p)
+		public void Format(string s, params object[] args)
 		{	int a = 0;
 			this.str_.Length = 0;
 			buf_.Length = 0;
@@ -72,7 +72,7 @@ namespace Garrimex {
 			for (int b= 0; b < buf_.Length; ++b) {
 				if (buf_[b] == '%') {
 					b++;
-					object arg = f_p[a];
+					object arg = args[a];
 					a++;
 					bool hasWidth = false;
 					bool zeroPad = false;
@@ -86,7 +86,7 @@ namespace Garrimex {
 						width = 0;
 						while (buf_[b] >= '0' && buf_[b] <= '9') {
 							width *= 10;
-							width += (int)(buf_[b] - '0');
+							width += buf_[b] - '0';
 							b++;
 						}
 					}
@@ -108,13 +108,13 @@ namespace Garrimex {
 							ival = (int)((double)arg);
 						}
 						else if (arg is short) {
-							ival = (int)((short)arg);
+							ival = (short)arg;
 						}
 						else if (arg is byte) {
-							ival = (int)((byte)arg);
+							ival = (byte)arg;
 						}
 						else if (arg is ushort) {
-							ival = (int)((ushort)arg);
+							ival = (ushort)arg;
 						}
 						if (hasWidth) {
 							change_.Change(ival, width, zeroPad);
@@ -145,10 +145,10 @@ namespace Garrimex {
 							xval = (uint)((short)arg);
 						}
 						else if (arg is byte) {
-							xval = (uint)((byte)arg);
+							xval = (byte)arg;
 						}
 						else if (arg is ushort) {
-							xval = (uint)((ushort)arg);
+							xval = (ushort)arg;
 						}
 						if (hasWidth) {
 							change_.ChangeX(xval, width, zeroPad);
@@ -167,22 +167,22 @@ namespace Garrimex {
 							f = (float)((double)arg);
 						}
 						else if (arg is int) {
-							f = (float)((int)arg);
+							f = (int)arg;
 						}
 						else if (arg is uint) {
-							f = (float)((uint)arg);
+							f = (uint)arg;
 						}
 						else if (arg is bool) {
 							f = (((bool)arg) ? 1f : 0f);
 						}
 						else if (arg is short) {
-							f = (float)((short)arg);
+							f = (short)arg;
 						}
 						else if (arg is byte) {
-							f = (float)((byte)arg);
+							f = (byte)arg;
 						}
 						else if (arg is ushort) {
-							f = (float)((ushort)arg);
+							f = (ushort)arg;
 						}
 						change_.Change(f);
 						this.str_.Append((StringBuilder)change_);
@@ -309,7 +309,7 @@ namespace Garrimex {
 				this.str_.Append(_f < 0 ? "-INF      " : " INF      ");
 				return;
 			}
-			double val = (double)_f;
+			double val = _f;
 			if (val < 0.0) {
 				val = -val;
 				this.str_.Append('-');
@@ -326,7 +326,7 @@ namespace Garrimex {
 			while (intDigits > 0) {
 				int digitValue = (int)val;
 				this.str_.Append(StringMaker.numtbl[digitValue]);
-				val -= (double)digitValue;
+				val -= digitValue;
 				val *= 10.0;
 				intDigits--;
 			}
@@ -338,7 +338,7 @@ namespace Garrimex {
 			while (i > 0) {
 				int digitValue = (int)val;
 				this.str_.Append(StringMaker.numtbl[digitValue]);
-				val -= (double)digitValue;
+				val -= digitValue;
 				val *= 10.0;
 				i--;
 			}
@@ -352,7 +352,7 @@ namespace Garrimex {
 				minus = true;
 			}
 			while (pos < this.str_.Length && this.str_[pos] >= '0' && this.str_[pos] <= '9') {
-				val = val * 10 + (int)(this.str_[pos] - '0');
+				val = val * 10 + (this.str_[pos] - '0');
 				pos++;
 			}
 			if (!minus) {
@@ -372,13 +372,13 @@ namespace Garrimex {
 				}
 				else {
 					if (this.str_[pos] >= 'a' && this.str_[pos] <= 'f') {
-						val = (val << 4) + (uint)(this.str_[pos] - 'a' + '\n');
+						val = (val << 4) + (uint)(this.str_[pos] - 'a' + 10);
 					}
 					else {
 						if (this.str_[pos] < 'A' || this.str_[pos] > 'F') {
 							return val;
 						}
-						val = (val << 4) + (uint)(this.str_[pos] - 'A' + '\n');
+						val = (val << 4) + (uint)(this.str_[pos] - 'A' + 10);
 					}
 				}
 				pos++;
@@ -395,7 +395,7 @@ namespace Garrimex {
 			}
 			while (pos < this.str_.Length && this.str_[pos] >= '0' && this.str_[pos] <= '9') {
 				val *= 10.0;
-				val += (double)(this.str_[pos] - '0');
+				val += this.str_[pos] - '0';
 				pos++;
 			}
 			if (pos < this.str_.Length && this.str_[pos] == '.') {
@@ -404,7 +404,7 @@ namespace Garrimex {
 				pos++;
 				while (pos < this.str_.Length && this.str_[pos] >= '0' && this.str_[pos] <= '9') {
 					scale *= 0.1;
-					frac += (double)(this.str_[pos] - '0') * scale;
+					frac += (this.str_[pos] - '0') * scale;
 					pos++;
 				}
 				val += frac;
