@@ -86,7 +86,7 @@ namespace Garrimex
 		}
 
 		// 端末の画面座標 (左下原点) を仮想画面座標 (中心原点、上が +) にする
-		public static void ChangePositionOrginalToVirtual(ref float x, ref float y)
+		public static void ChangePositionOriginalToVirtual(ref float x, ref float y)
 		{
 			x = x * ScreenW / Screen.width - ScreenW * 0.5f;
 			y = y * ScreenH / Screen.height - ScreenH * 0.5f;

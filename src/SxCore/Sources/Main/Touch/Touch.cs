@@ -306,7 +306,7 @@ public class Touch {
 			{
 				float tx = uet.position.x;
 				float ty = uet.position.y;
-				Graphic.ChangePositionOrginalToVirtual(ref tx, ref ty);
+				Graphic.ChangePositionOriginalToVirtual(ref tx, ref ty);
 				
 				Move  = (!Edge && Push && (X != tx || Y != ty));
 				Dx    = tx - X;
