@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Garrimex {
 /// <summary>
@@ -34,7 +33,7 @@ public class AeLayerMask : AeLayerAtlas {
 		mask_.Start();
 		
 		mask_.Clear(1.0f);
-		mask_.Disp((Atlas.Texture)Tex, ref pos_, false);
+		mask_.Disp(Tex, ref pos_, false);
 	}
 
 	/// <summary>
