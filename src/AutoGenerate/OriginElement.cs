@@ -54,7 +54,7 @@ public class OriginElement
 	{
 		//	インスタンス作成
 		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATELEMENTLIST);
-		reader.Pos = 8;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		
 		

@@ -75,7 +75,7 @@ public class OriginEnemy : OriginChara
 		Id.Prefab[][]	spine_;
 		{
 			Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATMONSTERSPINE);
-			reader.Pos = 8;
+			reader.Pos = OriginData.BYTES_HEADER;
 			int count = reader.GetInt();
 			
 			spine_ = new Id.Prefab[OriginEnemyType.Count][];
@@ -95,7 +95,7 @@ public class OriginEnemy : OriginChara
 		
 		//	インスタンス作成
 		Garrimex.BinaryReader reader2 = Loader.Bytes.Load(Id.Bytes.CHRENEMYLIST);
-		reader2.Pos = 8;
+		reader2.Pos = OriginData.BYTES_HEADER;
 		int count2 = reader2.GetInt();
 		
 		list_ = new OriginEnemy[count2];

@@ -51,7 +51,7 @@ public class OriginEnemyType
 	{
 		//	インスタンス作成
 		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.CHRENEMYCLASSLIST);
-		reader.Pos = 8;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 
 		list_ = new OriginEnemyType[count];

@@ -62,7 +62,7 @@ public class OriginEvent
 	{
 		//	インスタンス作成
 		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.EVTEVENTTXTLIST);
-		reader.Pos = 8;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		
 		list_ = new OriginEvent[count];

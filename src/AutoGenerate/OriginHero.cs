@@ -107,7 +107,7 @@ public class OriginHero : OriginChara
 		Id.Prefab[][]	spine_;
 		{
 			Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATHEROSPINE);
-			reader.Pos = 8;
+			reader.Pos = OriginData.BYTES_HEADER;
 			int count = reader.GetInt();
 			
 			spine_ = new Id.Prefab[OriginHeroClass.Count][];
@@ -127,7 +127,7 @@ public class OriginHero : OriginChara
 
 		//	インスタンス作成
 		Garrimex.BinaryReader reader2 = Loader.Bytes.Load(Id.Bytes.DATHEROLIST);
-		reader2.Pos = 8;
+		reader2.Pos = OriginData.BYTES_HEADER;
 		int count2 = reader2.GetInt();
 		
 		list_ = new OriginHero[count2];

@@ -45,7 +45,7 @@ public class OriginHeroClass
 	{
 		//	インスタンス作成
 		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATHEROCLASSLIST);
-		reader.Pos = 8;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		
 		list_ = new OriginHeroClass[count];

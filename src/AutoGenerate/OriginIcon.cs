@@ -60,7 +60,7 @@ public class OriginIcon
 	{
 		//	インスタンス作成
 		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.RESICONLIST);
-		reader.Pos = 8;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		
 		list_ = new OriginIcon[count];

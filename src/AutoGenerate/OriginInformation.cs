@@ -74,7 +74,7 @@ public class OriginInformation
 	{
 		//	インスタンス作成
 		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.TXTINFOMATION);
-		reader.Pos = 8;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		
 		OriginInformation.list_ = new OriginInformation[count];

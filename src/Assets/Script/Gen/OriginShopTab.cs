@@ -55,7 +55,7 @@ public class OriginShopTab
 	public static void Init()
 	{
 		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.DATSHOPTABLIST);
-		reader.Pos = 4 * 2;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginShopTab[count];
 		dic_ = new Dictionary<string, int>();

@@ -95,7 +95,7 @@ public class OriginSkill
 	public static void Init()
 	{
 		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.CHRSKILLLIST);
-		reader.Pos = 4 * 2;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginSkill[count];
 		dic_ = new Dictionary<string, int>();

@@ -89,7 +89,7 @@ public class OriginSkillEffect
 	public static void Init()
 	{
 		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.EFFSKILLLIST);
-		reader.Pos = 4 * 2;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginSkillEffect[count];
 		dic_ = new Dictionary<string, int>();

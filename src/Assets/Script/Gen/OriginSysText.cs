@@ -55,7 +55,7 @@ public class OriginSysText
 	public static void Init()
 	{
 		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.TXTSYSTEM);
-		reader.Pos = 4 * 2;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginSysText[count];
 		dic_ = new Dictionary<string, int>();

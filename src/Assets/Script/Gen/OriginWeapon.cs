@@ -93,7 +93,7 @@ public class OriginWeapon
 	public static void Init()
 	{
 		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.DATWEAPONLIST);
-		reader.Pos = 4 * 2;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginWeapon[count];
 		dic_ = new Dictionary<string, int>();

@@ -50,7 +50,7 @@ public class OriginWeaponType
 	public static void Init()
 	{
 		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.DATARMTIPELIST);
-		reader.Pos = 4 * 2;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginWeaponType[count];
 		dic_ = new Dictionary<string, int>();

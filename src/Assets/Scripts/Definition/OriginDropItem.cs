@@ -77,7 +77,7 @@ public class OriginDropItem
 	{
 		//	インスタンス作成
 		Garrimex.BinaryReader		reader = Loader.Bytes.Load( Id.Bytes.DATDROPITEMLIST );
-		reader.Pos = 8;
+		reader.Pos = OriginData.BYTES_HEADER;
 		int			count = reader.GetInt();
 		
 		list_ = new OriginDropItem[count];

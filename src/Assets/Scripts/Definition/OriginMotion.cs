@@ -45,7 +45,7 @@ public class OriginMotion
 	{
 		//	インスタンス作成
 		Garrimex.BinaryReader		reader			= Loader.Bytes.Load(Id.Bytes.CHRMOTIONLIST);		
-		reader.Pos = 8; int	count			= reader.GetInt();
+		reader.Pos = OriginData.BYTES_HEADER; int	count			= reader.GetInt();
 		
 		list_ = new OriginMotion[count];
 		dic_ = new Dictionary<string, int>();

@@ -36,7 +36,7 @@ public class OriginBattleStageEffect
     public static void Init()
     {
         BinaryReader reader = Loader.Bytes.Load(Id.Bytes.EFFBATTLESTAGE);
-        reader.Pos = 8;
+        reader.Pos = OriginData.BYTES_HEADER;
         int cnt = reader.GetInt();
         list_ = new OriginBattleStageEffect[cnt];
         dic_ = new Dictionary<string, int>();

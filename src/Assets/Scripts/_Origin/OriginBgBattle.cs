@@ -42,7 +42,7 @@ public class OriginBgBattle
     public static void Init()
     {
         BinaryReader reader = Loader.Bytes.Load(Id.Bytes.RESBGBATTLELIST);
-        reader.Pos = 8;
+        reader.Pos = OriginData.BYTES_HEADER;
         int cnt = reader.GetInt();
         list_ = new OriginBgBattle[cnt];
         dic_ = new Dictionary<string, int>();

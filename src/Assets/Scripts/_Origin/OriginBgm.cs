@@ -36,7 +36,7 @@ public class OriginBgm
     public static void Init()
     {
         BinaryReader reader = Loader.Bytes.Load(Id.Bytes.SNDBGMLIST);
-        reader.Pos = 8;
+        reader.Pos = OriginData.BYTES_HEADER;
         int cnt = reader.GetInt();
         list_ = new OriginBgm[cnt];
         dic_ = new Dictionary<string, int>();

@@ -36,7 +36,7 @@ public class OriginDropClass
     public static void Init()
     {
         BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATDROPCLASSLIST);
-        reader.Pos = 8;
+        reader.Pos = OriginData.BYTES_HEADER;
         int cnt = reader.GetInt();
         list_ = new OriginDropClass[cnt];
         dic_ = new Dictionary<string, int>();
