@@ -131,8 +131,7 @@ public class OriginQuest
 				component.name_en = reader.GetString();
 				component.text_ja = reader.GetString();
 				component.text_en = reader.GetString();
-				string atlasStr = reader.GetString();
-				component.Icon = OriginIcon.GetData(atlasStr ).Atlas;
+				component.Icon = OriginIcon.GetData(reader.GetString()).Atlas;
 				component.Type = (ID.QUEST_TYPE)Enum.Parse(typeof(ID.QUEST_TYPE), reader.GetString());
 				int param, param2;
 				string job_label = reader.GetString();

@@ -54,7 +54,7 @@ public class OriginShopTab
 	}
 	public static void Init()
 	{
-		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.DATSHOPTABLIST);
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATSHOPTABLIST);
 		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginShopTab[count];

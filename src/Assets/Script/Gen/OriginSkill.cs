@@ -94,7 +94,7 @@ public class OriginSkill
 	}
 	public static void Init()
 	{
-		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.CHRSKILLLIST);
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.CHRSKILLLIST);
 		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginSkill[count];

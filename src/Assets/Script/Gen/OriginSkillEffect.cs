@@ -88,7 +88,7 @@ public class OriginSkillEffect
 	}
 	public static void Init()
 	{
-		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.EFFSKILLLIST);
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.EFFSKILLLIST);
 		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginSkillEffect[count];

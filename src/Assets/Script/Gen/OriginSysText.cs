@@ -54,7 +54,7 @@ public class OriginSysText
 	}
 	public static void Init()
 	{
-		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.TXTSYSTEM);
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.TXTSYSTEM);
 		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginSysText[count];

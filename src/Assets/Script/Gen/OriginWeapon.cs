@@ -92,7 +92,7 @@ public class OriginWeapon
 	}
 	public static void Init()
 	{
-		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.DATWEAPONLIST);
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATWEAPONLIST);
 		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginWeapon[count];

@@ -49,7 +49,7 @@ public class OriginWeaponType
 	}
 	public static void Init()
 	{
-		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.DATARMTIPELIST);
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATARMTIPELIST);
 		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginWeaponType[count];

@@ -44,7 +44,7 @@ public class OriginBgm
         {
             OriginBgm data = new OriginBgm();
             data.Label = reader.GetString();
-            data.Repeat = reader.GetInt() == 1 ? true : false;
+            data.Repeat = reader.GetInt() == 1;
             list_[i] = data;
             if (dic_.ContainsKey(data.Label))
                 continue;

@@ -50,7 +50,7 @@ public class OriginChara {
     {
         UnityEngine.Color color = new UnityEngine.Color();
         string comp_str = "#" + str + "FF";
-        bool b = UnityEngine.ColorUtility.TryParseHtmlString(comp_str, out color);
+        UnityEngine.ColorUtility.TryParseHtmlString(comp_str, out color);
         UnityEngine.Color buff_color = color;
         buff_color.r = color.b;
         buff_color.b = color.r;
