@@ -27,7 +27,7 @@ public class OriginIcon
 		get;
 		private set;
 	}
-	public int Hight
+	public int Height
 	{
 		get;
 		private set;
@@ -73,7 +73,7 @@ public class OriginIcon
 				component.Name = reader.GetString();
 				component.Atlas =( Id.Atlas )reader.GetInt();
 				component.Width = reader.GetInt();
-				component.Hight = reader.GetInt();
+				component.Height = reader.GetInt();
 			
 			list_[i] = component;
 			if( !dic_.ContainsKey(component.Label) ) dic_.Add( component.Label, i );
