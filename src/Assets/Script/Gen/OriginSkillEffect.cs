@@ -88,8 +88,8 @@ public class OriginSkillEffect
 	}
 	public static void Init()
 	{
-		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.EFFSKILLLIST);
-		reader.Pos = 4 * 2;
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.EFFSKILLLIST);
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginSkillEffect[count];
 		dic_ = new Dictionary<string, int>();

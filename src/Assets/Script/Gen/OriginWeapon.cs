@@ -92,8 +92,8 @@ public class OriginWeapon
 	}
 	public static void Init()
 	{
-		Garrimex.BinaryReader reader = Loader.Bytes.Load((Id.Bytes)Id.Bytes.DATWEAPONLIST);
-		reader.Pos = 4 * 2;
+		Garrimex.BinaryReader reader = Loader.Bytes.Load(Id.Bytes.DATWEAPONLIST);
+		reader.Pos = OriginData.BYTES_HEADER;
 		int count = reader.GetInt();
 		list_ = new OriginWeapon[count];
 		dic_ = new Dictionary<string, int>();
